@@ -1,0 +1,11 @@
+namespace QuadaRo.Interfaces
+{
+    /// <summary>
+    /// Implemented per platform to fetch the named file.
+    /// </summary>
+    public interface IDownload
+    {
+        void Download(string File);
+
+    }
+}
