@@ -10,7 +10,6 @@ using System.Text;
 using Newtonsoft.Json;
 using Xamarin.Forms;
 using Xamarin.Forms.PlatformConfiguration.iOSSpecific;
-using QuadaRo.Messages;
 using Xamarin.Forms.Xaml;
 
 namespace QuadaRo

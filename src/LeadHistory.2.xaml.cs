@@ -3,13 +3,17 @@ using Xamarin.Forms;
 using Plugin.Connectivity;
 using System.Net.Http;
 using Newtonsoft.Json;
-using QuadaRo.Model;
 using System.Runtime.Serialization.Json;
 
 namespace QuadaRo
 {
     public partial class LeadHistory : ContentPage
     {
+        ActivityIndicator indicator;
+        Label lblclosedate, lblleadno, lbldate, lblCustomerName, lblCompanyName, lblproduct, lblMobileNo, lblEmailID, lblState, lblCity, lblvertical, lblcustomertype, lblCustomerRemark;
+        Label lblleadstatustext, lblunittext, lblamounttext, lblcommenttext, lblcompetitortest, lblleadstatusdata, lblunitdata, lblamountdata, lblcommentdata, lblcompetitordata;
+        ListView lvfollowuphistory, lvfollowup;
+
         /// <summary>
         /// Builds the page in code; bindings assume the page itself supplies IsBusy.
         /// </summary>

@@ -1,5 +1,4 @@
 using Plugin.DeviceInfo;
-using QuadaRo.Model;
 using Plugin.Connectivity;
 using Rg.Plugins.Popup.Extensions;
 using QuadaRo.Code;
@@ -13,6 +12,8 @@ namespace QuadaRo
 {
     public partial class LeadHistory : ContentPage
     {
+        DataTemplate LoadDataTemplate;
+
         public LeadHistory()
         {
             InitializeComponent();

@@ -3,7 +3,6 @@ using Xamarin.Forms.Xaml;
 
 namespace QuadaRo
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class LeadHistory : ContentPage
     {
         private static DataTemplate CreateHistoryItemTemplate()

@@ -1,4 +1,3 @@
-using QuadaRo.DataBase;
 using QuadaRo.Helpers;
 using QuadaRo.Interfaces;
 using QuadaRo.viewModel;

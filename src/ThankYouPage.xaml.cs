@@ -1,4 +1,3 @@
-using QuadaRo.Helper;
 using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

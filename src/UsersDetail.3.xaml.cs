@@ -2,15 +2,10 @@ using QuadaRo.viewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QuadaRo;
-using QuadaRo.Models;
-using QuadaRo.Presentationlayer.View;
-using QuadaRo.Classes;
 using QuadaRo.Helpers;
 using System.Net.Http;
 using System.Net.Http.Headers;
 using Newtonsoft.Json;
-using QuadaRo.Services.Auth;
-using QuadaRo.Presentationlayer.CustomControls;
 using Rg.Plugins.Popup.Extensions;
 using Plugin.Connectivity;
 
@@ -18,7 +13,6 @@ namespace QuadaRo
 {
     public partial class UsersDetail : ContentPage
     {
-        bool bExit;
         private void ddc()
         {
             bExit = false;

@@ -1,12 +1,9 @@
-using QuadaRo.Common;
-using QuadaRo.ViewModel;
 using Syncfusion.SfChart.XForms;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
 namespace QuadaRo
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class UsersDetail : ContentPage
     {
         /// <summary>

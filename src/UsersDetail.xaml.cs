@@ -27,6 +27,8 @@ namespace QuadaRo
         public UsersDetail()
         {
             InitializeComponent();
+            CarouselConversion.ItemTemplate = CreateConversationItemTemplate();
+            CarouselCommunication.ItemTemplate = CreateCommunicationTemplate();
             context = this;
             // This call is not awaited because it is async void. The constructor goes on to read
             // UserTypeID and set visibility before any response comes back, and exceptions raised

@@ -1,0 +1,30 @@
+// Stand-in for Rg.Plugins.Popup's ScaleAnimation and MoveAnimationOptions: the values a popup's
+// XAML sets; nothing is drawn.
+using Xamarin.Forms;
+
+namespace Rg.Plugins.Popup.Enums
+{
+    public enum MoveAnimationOptions
+    {
+        Center,
+        Right
+    }
+}
+
+namespace Rg.Plugins.Popup.Animations
+{
+    using Rg.Plugins.Popup.Enums;
+
+    public class ScaleAnimation
+    {
+        public MoveAnimationOptions PositionIn { get; set; }
+        public MoveAnimationOptions PositionOut { get; set; }
+        public double ScaleIn { get; set; }
+        public double ScaleOut { get; set; }
+        public uint DurationIn { get; set; }
+        public uint DurationOut { get; set; }
+        public Easing EasingIn { get; set; }
+        public Easing EasingOut { get; set; }
+        public bool HasBackgroundAnimation { get; set; }
+    }
+}
