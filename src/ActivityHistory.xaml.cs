@@ -1,5 +1,6 @@
 using System;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using Syncfusion.XForms.TabView;
 using QuadaRo.viewModel;
 using Rg.Plugins.Popup.Pages;

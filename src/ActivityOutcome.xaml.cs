@@ -6,6 +6,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
+using System.Linq;
 using System.Net.Http;
 using System.Text;
 using Xamarin.Forms;
@@ -13,8 +14,161 @@ using Xamarin.Forms.Xaml;
 
 namespace QuadaRo
 {
+    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ActivityOutcome : ContentPage
     {
+        string ActivityID, ActivityTypeId, SubactivityTypeId;
+        string SelectedfStartDate, SelectedfEndDate;
+        string DisplayFormat = "dd MMM yyyy";
+        string Format = "dd/MM/yyyy";
+        int endcustomerRadioId;
+        ActivityOutcome context;
+        SegmentVerticalResponse objResponse = new SegmentVerticalResponse();
+        StateResponse objState = new StateResponse();
+        CityResponse objCity = new CityResponse();
+
+        /// <summary>
+        /// Opens the outcome form for one activity row: a row of the dashboard list
+        /// (ManageActivityandResult) or of the activity list (ManageActivityListResult); the
+        /// other argument is null.
+        /// </summary>
+        public ActivityOutcome(ManageActivityandResult activity, ManageActivityListResult listActivity)
+        {
+            InitializeComponent();
+            context = this;
+            if (activity != null)
+            {
+                ActivityID = activity.Activity_ID;
+                ActivityTypeId = activity.ActivityType_ID;
+                SubactivityTypeId = activity.SubActivityType_ID;
+            }
+            else
+            {
+                ActivityID = listActivity.activityID;
+                ActivityTypeId = listActivity.activityTypeId;
+                SubactivityTypeId = listActivity.subActivityTypeId;
+            }
+            Utils.UpdatedOppotunityProductsVMList = new ObservableCollection<AddOppotunityProductsVM>();
+            Utils.addOppotunityProductsVM = null;
+            BindStatus(Convert.ToInt32(ActivityID));
+            BindOrderCategoryType();
+            BindProduct();
+            BindPartenr();
+            BindState();
+            BindSegmentVertical();
+            BindCompetitor();
+        }
+
+        /// <summary>
+        /// Back from the product or upload pages: shows the count of selected products and of
+        /// picked files.
+        /// </summary>
+        protected override void OnAppearing()
+        {
+            if (Utils.Add == "ADD")
+            {
+                int count = Utils.UpdatedOppotunityProductsVMList.Count(x => x.IsDeleted == false);
+                stc_Product_Selected.IsVisible = count > 0;
+                lbl_selected.IsVisible = count > 0;
+                lbl_selected.Text = "Selected Product(" + count + ")";
+            }
+            if (Utils.File_upload == "ADD")
+            {
+                lbl_file_selected.IsVisible = UploadFiles.FileCount > 0;
+                lbl_delete.IsVisible = UploadFiles.FileCount > 0;
+                lbl_file_selected.Text = "Selected Files(" + UploadFiles.FileCount + ")";
+            }
+            Utils.Add = "";
+            Utils.File_upload = "";
+        }
+
+        /// <summary>
+        /// Radio 1, a new partner: its details, address, GST/PAN/TIN and proprietor.
+        /// </summary>
+        private void radP_Checked(object sender, EventArgs e)
+        {
+            endcustomerRadioId = 1;
+            stc_newPartner.IsVisible = true;
+            stc_address.IsVisible = true;
+            stc_gst_pan_tin.IsVisible = true;
+            stc_proprietor.IsVisible = true;
+            stc_partner.IsVisible = false;
+            stc_Reseller.IsVisible = false;
+            stc_segment.IsVisible = false;
+        }
+
+        /// <summary>
+        /// Radio 2, a new reseller: as a new partner, plus the partner it comes under.
+        /// </summary>
+        private void radS_Checked(object sender, EventArgs e)
+        {
+            endcustomerRadioId = 2;
+            stc_newPartner.IsVisible = true;
+            stc_address.IsVisible = true;
+            stc_gst_pan_tin.IsVisible = true;
+            stc_proprietor.IsVisible = true;
+            stc_partner.IsVisible = true;
+            stc_Reseller.IsVisible = false;
+            stc_segment.IsVisible = false;
+        }
+
+        // Follow-up dates: the entry shows "dd MMM yyyy", the hidden date picker behind it sets
+        // SelectedfStartDate / SelectedfEndDate in "dd/MM/yyyy".
+        private void StartDatef_Focused(object sender, FocusEventArgs e)
+        {
+            edt_fstart_date.Unfocus();
+            txt_fstart_date.Focus();
+            edt_fend_date.Text = "";
+            if (!string.IsNullOrEmpty(edt_fstart_date.Text))
+            {
+                txt_fend_Date.MinimumDate = txt_fstart_date.Date;
+            }
+        }
+        private void Handle_Tapped_fStart_Date(object sender, EventArgs e)
+        {
+            StartDatef_Focused(sender, null);
+        }
+        private void StartDatef_DateSelected(object sender, DateChangedEventArgs e)
+        {
+            edt_fstart_date.Text = e.NewDate.ToString(DisplayFormat);
+            SelectedfStartDate = e.NewDate.ToString(Format);
+        }
+        private void StartDatef_Unfocused(object sender, FocusEventArgs e)
+        {
+            if (string.IsNullOrEmpty(edt_fstart_date.Text))
+            {
+                edt_fstart_date.Text = txt_fstart_date.Date.ToString(DisplayFormat);
+                SelectedfStartDate = txt_fstart_date.Date.ToString(Format);
+                txt_fend_Date.MinimumDate = txt_fstart_date.Date;
+            }
+        }
+        private void EndDatef_Focused(object sender, FocusEventArgs e)
+        {
+            edt_fend_date.Unfocus();
+            txt_fend_Date.Focus();
+            if (!string.IsNullOrEmpty(edt_fstart_date.Text))
+            {
+                txt_fend_Date.MinimumDate = txt_fstart_date.Date;
+            }
+        }
+        private void Handle_Tapped_fEnd_Date(object sender, EventArgs e)
+        {
+            EndDatef_Focused(sender, null);
+        }
+        private void EndDatef_DateSelected(object sender, DateChangedEventArgs e)
+        {
+            edt_fend_date.Text = e.NewDate.ToString(DisplayFormat);
+            SelectedfEndDate = e.NewDate.ToString(Format);
+        }
+        private void EndDatef_Unfocused(object sender, FocusEventArgs e)
+        {
+            if (string.IsNullOrEmpty(edt_fend_date.Text))
+            {
+                edt_fend_date.Text = txt_fend_Date.Date.ToString(DisplayFormat);
+                SelectedfEndDate = txt_fend_Date.Date.ToString(Format);
+            }
+        }
+
         // Submit Button
         public async void Submit()
         {

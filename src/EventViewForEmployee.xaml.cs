@@ -3,11 +3,9 @@ using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using QuadaRo.Helpers;
-using QuadaRo.Services;
 using QuadaRo.viewModel;
 using System.Net.Http;
 using Newtonsoft.Json;
-using QuadaRo.Views.OnBoard;
 using Plugin.FirebasePushNotification;
 
 namespace QuadaRo

@@ -1,9 +1,3 @@
-using QuadaRo.BusinessLogic.Company_Web_API;
-using QuadaRo.BusinessLogic.External_API_Helper_Class;
-using QuadaRo.BusinessLogic.PCPSQLite;
-using QuadaRo.DataAccess;
-using QuadaRo.Helper_Classes;
-using QuadaRo.Service;
 using Plugin.Media.Abstractions;
 using Rg.Plugins.Popup.Services;
 using System;
@@ -77,7 +71,7 @@ namespace QuadaRo
                 Margin = new Thickness(5, 0, 0, 0),
                 StyleId = "ImgCreate"
             };
-            nameScope.RegisterName("ImgCreate", imgCreate);
+            ((INameScope)nameScope).RegisterName("ImgCreate", imgCreate);
             // The create icon's context is narrowed to the activityID value, so ActivityClick
             // reads the id from the tapped image rather than the full item.
             imgCreate.SetBinding(BindableObject.BindingContextProperty, "activityID");

@@ -33,6 +33,7 @@ namespace QuadaRo
         public ManageActivityListGraph(ManageActivityRequest searchRequest)
         {
             InitializeComponent();
+            lvManageActivityType.ItemTemplate = new DataTemplate(CreateActivityCell);
             this.context = this;
             // A today-notification opens in list mode and resets the shared Utils filters to
             // today's date; any other entry opens in graph mode with the default 30-days-back to

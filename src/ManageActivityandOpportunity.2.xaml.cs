@@ -2,12 +2,9 @@ using System;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.XForms.TabView;
-using MIDALOR.Models;
-using static MIDALOR.CommonMethods;
 
 namespace QuadaRo
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ManageActivityandOpportunity : ContentPage
     {
         /// <summary>
@@ -116,7 +113,7 @@ namespace QuadaRo
                 BackgroundColor = Color.FromHex("#F2F2F2"),
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(LoadActivityItemTemplate),
+                ItemTemplate = CreateActivityTemplate(),
                 Footer = new StackLayout { HeightRequest = 10 }
             };
             activityLayout.Children.Add(lvManageActivity);
@@ -168,7 +165,7 @@ namespace QuadaRo
                 BackgroundColor = Color.FromHex("#F2F2F2"),
                 HasUnevenRows = true,
                 SeparatorVisibility = SeparatorVisibility.None,
-                ItemTemplate = new DataTemplate(LoadOpportunityItemTemplate),
+                ItemTemplate = CreateOpportunityTemplate(),
                 Footer = new StackLayout { HeightRequest = 10 }
             };
             opportunityLayout.Children.Add(lvManageOpportunity);
@@ -180,10 +177,6 @@ namespace QuadaRo
             rootLayout.Children.Add(contentLayout);
 
             Content = rootLayout;
-        }
-
-        private async void FilterClick(object sender, EventArgs e)
-        {
         }
 
         public async void NewTabClick(object sender, EventArgs e)

@@ -1,5 +1,4 @@
 using QuadaRo.Interfaces;
-using QuadaRo.Views;
 using Syncfusion.SfChart.XForms;
 using Syncfusion.SfTabView.XForms;
 using System.Diagnostics;
@@ -8,14 +7,8 @@ using Xamarin.Forms.Xaml;
 
 namespace QuadaRo
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ManageActivityandOpportunity : ContentPage
     {
-        public ManageActivityandOpportunity()
-        {
-            InitializeComponent();
-        }
-
         /// <summary>
         /// Builds the card shown for each activity: a header row with number and start date, a
         /// block of labelled details, and an action row whose icon depends on the activity's state.

@@ -4,6 +4,68 @@ namespace QuadaRo
 {
     public partial class ManageOpportunityListGraph : ContentPage
     {
+        ActivityIndicator indicator;
+        Syncfusion.XForms.TabView.SfTabView AType;
+        Syncfusion.SfChart.XForms.ColumnSeries Opt_Stages;
+        StackLayout st_norecord_view;
+        Syncfusion.SfChart.XForms.SfChart opt_closer_view;
+        Syncfusion.SfChart.XForms.DoughnutSeries Opt_closer;
+        Syncfusion.SfChart.XForms.DoughnutSeries Opt_Category;
+        Syncfusion.SfChart.XForms.AreaSeries Opt_projection_series;
+        Syncfusion.SfChart.XForms.AreaSeries Opt_projection_series1;
+        Syncfusion.XForms.TabView.SfTabView OpportunityListView;
+        StackLayout st_norecord;
+        ListView lvOpportunityList;
+        Plugin.InputKit.Shared.Controls.RadioButton chkList;
+        Plugin.InputKit.Shared.Controls.RadioButton chkGraph;
+        AbsoluteLayout floatingbutton;
+        StackLayout Create_Activity;
+
+        /// <summary>
+        /// Row template of lvOpportunityList: binds the BindList projection; the create icon
+        /// carries opportunityId to Create_Click.
+        /// </summary>
+        class OpportunityItemTemplate
+        {
+            public object[] parentValues;
+            public ManageOpportunityListGraph root;
+
+            public object LoadDataTemplate()
+            {
+                var details = new StackLayout();
+                foreach (var field in new[] {
+                    ("Opportunity Id :", "opportunityIdShow"), ("Category :", "category"), ("Organisation :", "organisationName"),
+                    ("Contact Name :", "Contact"), ("Order Type :", "orderType"), ("Opportunity Category :", "OppoCategory"),
+                    ("Quantity :", "quantity"), ("Value :", "expectedValue"), ("Start Date :", "startDate"),
+                    ("Exp. Closure Date :", "expectedClosureDate"), ("Opportunity Type :", "opportunityType"), ("Status :", "opportunitySatge_Status") })
+                {
+                    var value = new Label { TextColor = Color.Black, FontSize = 14 };
+                    value.SetBinding(Label.TextProperty, field.Item2);
+                    var row = new StackLayout { Orientation = StackOrientation.Horizontal };
+                    row.Children.Add(new Label { Text = field.Item1, TextColor = Color.Black, FontSize = 14, FontAttributes = FontAttributes.Bold });
+                    row.Children.Add(value);
+                    details.Children.Add(row);
+                }
+                var create = new Image { Source = "ic_create_activity.png", Margin = new Thickness(5, 0, 0, 0) };
+                create.SetBinding(BindableObject.BindingContextProperty, "opportunityId");
+                var tap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
+                tap.Tapped += root.Create_Click;
+                create.GestureRecognizers.Add(tap);
+                var createHolder = new StackLayout();
+                createHolder.SetBinding(VisualElement.IsVisibleProperty, "IsOpen");
+                createHolder.Children.Add(create);
+                var cross = new Image { Source = "ic_cross.png", Margin = new Thickness(5, 0, 0, 0), HeightRequest = 20, WidthRequest = 20 };
+                cross.SetBinding(VisualElement.IsVisibleProperty, "IsClosed");
+                var actions = new StackLayout { HorizontalOptions = LayoutOptions.End };
+                actions.Children.Add(createHolder);
+                actions.Children.Add(cross);
+                var content = new StackLayout { Orientation = StackOrientation.Vertical };
+                content.Children.Add(details);
+                content.Children.Add(actions);
+                return new ViewCell { View = new Frame { CornerRadius = 10, Margin = new Thickness(10, 5, 10, 0), Content = content } };
+            }
+        }
+
         /// <summary>
         /// Builds the whole page; the list starts hidden and both "no record" panels start hidden.
         /// </summary>

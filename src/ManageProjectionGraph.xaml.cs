@@ -5,11 +5,9 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Syncfusion.SfChart.XForms;
 using System.Net.Http;
-using QuadaRo.ViewLeadActivity;
 using QuadaRo.viewModel;
 using Newtonsoft.Json;
 using QuadaRo.Helpers;
-using QuadaRo.Activities;
 
 namespace QuadaRo
 {

@@ -3,7 +3,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
 using QuadaRo.viewModel;
-using QuadaRo.Webservice;
 
 namespace QuadaRo
 {

@@ -5,6 +5,15 @@ namespace QuadaRo
 {
     public partial class OpportunityOutcome : ContentPage
     {
+		Label lbl_OID, lbl_subject_title, lbl_organisation, lbl_contactName, lbl_quantity, lbl_value, lbl_subject, lbl_remarks, lbl_more, lbl_selected, lbl_exp_date;
+		ActivityIndicator indicator, indicator1;
+		Picker ddl_stage, ddl_status, ddl_category, ddl_type;
+		Entry edt_fstart_date, edt_fend_date, edt_remarks;
+		DatePicker txt_fstart_date, txt_fend_Date, txt_expected_end_Date;
+		TimePicker txt_fstart_time, txt_fend_time;
+		StackLayout stc_folowup, stc_Product_Selected, stc_Add_Product;
+		Button btnsave;
+
 		/// <summary>
 		/// Builds the page in code; named fields must exist before handlers use them.
 		/// </summary>

@@ -1,6 +1,5 @@
 using QuadaRo.Helpers;
 using QuadaRo.viewModel;
-using QuadaRo.Views;
 using Plugin.DeviceInfo;
 using Plugin.Media.Abstractions;
 using Rg.Plugins.Popup.Services;

@@ -1,13 +1,9 @@
 using Plugin.Connectivity;
-using QuadaRo.model;
-using QuadaRo.pages;
-using QuadaRo.pages.login;
 using QuadaRo.viewModel;
 using Plugin.FirebaseAnalytics;
 using Plugin.FirebasePushNotification;
 using Plugin.GoogleAnalytics;
 using Rg.Plugins.Popup.Services;
-using static QuadaRo.pages.login.splashPage;
 using Xamarin.Forms;
 using Newtonsoft.Json;
 using Xamarin.Forms.Xaml;

@@ -1,4 +1,3 @@
-using QuadaRo.helper;
 using QuadaRo.viewModel;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;

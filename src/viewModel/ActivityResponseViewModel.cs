@@ -49,22 +49,12 @@ namespace QuadaRo.viewModel
         public ObservableCollection<AccountList> ActivityTypeDetails { get; set; }
     }
 
-    public class ContactResponse : CommonResonse
-    {
-        public ObservableCollection<ContactList> ContactsDetails { get; set; }
-    }
-
     public class CompetitorResponse : CommonResonse
     {
         /// <summary>
         /// CompetaitorsDetails must match the JSON key exactly as spelled.
         /// </summary>
         public ObservableCollection<Competitor> CompetaitorsDetails { get; set; }
-    }
-
-    public class EventsResponse : CommonResonse
-    {
-        public ObservableCollection<Events> EventDetails { get; set; }
     }
 
     public class AttendeesResponse : CommonResonse

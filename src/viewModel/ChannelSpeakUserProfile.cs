@@ -74,4 +74,31 @@ namespace QuadaRo.viewModel
         /// </summary>
         public List<UserList> UserList { get; set; }
     }
+
+    /// <summary>
+    /// Profile details of a partner or employee.
+    /// </summary>
+    public class CSPProfileDetail
+    {
+        public string OrgName { get; set; }
+        public string UserName { get; set; }
+        public string Phone { get; set; }
+        public string PartnerCategory { get; set; }
+        public string Address { get; set; }
+        public string UserDescription { get; set; }
+    }
+
+    /// <summary>
+    /// One row of the profile's user directory; Type 1 partners, Type 2 employees.
+    /// </summary>
+    public class UserList
+    {
+        public int Type { get; set; }
+        public int UserID { get; set; }
+        public int UserTypeID { get; set; }
+        public int PartnerID { get; set; }
+        public string OrgName { get; set; }
+        public string EmailID { get; set; }
+        public string Phone { get; set; }
+    }
 }

@@ -40,21 +40,9 @@ namespace QuadaRo.viewModel
         public string Phone { get; set; }
     }
 
-    public class Events
-    {
-        public int ID { get; set; }
-        public string ActivityNo { get; set; }
-    }
-
     public class Competitor
     {
         public int CompetitorId { get; set; }
-        public string Name { get; set; }
-    }
-
-    public class ContactList
-    {
-        public int Contact_ID { get; set; }
         public string Name { get; set; }
     }
 

@@ -1,12 +1,5 @@
 namespace QuadaRo.viewModel
 {
-    public class ActivityType
-    {
-        public int ActivityType_Id { get; set; }
-        public string ActivityName { get; set; }
-        public int ActivityTypeID { get; set; }
-    }
-
     /// <summary>
     /// Dashboard totals come as strings, so they must be parsed before any arithmetic.
     /// </summary>

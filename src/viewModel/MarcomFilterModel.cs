@@ -29,6 +29,17 @@ namespace QuadaRo.viewModel
     }
 
     /// <summary>
+    /// Marketing filter request.
+    /// </summary>
+    public class MarcomFilterSendData
+    {
+        public DateTime FromDate { get; set; }
+        public DateTime ToDate { get; set; }
+        public string Emailsubject { get; set; }
+        public string UserID { get; set; }
+    }
+
+    /// <summary>
     /// Marketing filter reply.
     /// </summary>
     public class MarcomFilterObject

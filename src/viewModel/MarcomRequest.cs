@@ -22,6 +22,17 @@ namespace QuadaRo.viewModel
         public string AuthToken { get; set; }
         public List<MarcomSearchResult> Result { get; set; }
     }
+    /// <summary>
+    /// One creative found by the Marcom search.
+    /// </summary>
+    public class MarcomSearchResult
+    {
+        public int uploadid { get; set; }
+        public string caption { get; set; }
+        public string description { get; set; }
+        public string date { get; set; }
+        public string Specification { get; set; }
+    }
     public class MarcomSearchViewSend
     {
         public int CreativeID { get; set; }
@@ -31,7 +42,7 @@ namespace QuadaRo.viewModel
         public string Status { get; set; }
         public string Message { get; set; }
         public string AuthToken { get; set; }
-        public MarcomSearchviewResult Result { get; set; }
+        public MarcomViewResult Result { get; set; }
     }
     public class MarcomSearchProductSend
     {
@@ -51,6 +62,12 @@ namespace QuadaRo.viewModel
         public string Message { get; set; }
         public List<MarcomSearchProductResult> Result { get; set; }
         public List<MarcomSearchProductValue> Value { get; set; }
+    }
+    /// <summary>
+    /// Value entry of the product reply; nothing reads it.
+    /// </summary>
+    public class MarcomSearchProductValue
+    {
     }
     /// <summary>
     /// Requests creative file types for one product.

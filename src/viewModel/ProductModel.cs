@@ -32,6 +32,23 @@ namespace QuadaRo.viewModel
     /// <summary>
     /// One model under a product, with its thumbnail.
     /// </summary>
+    /// <summary>
+    /// Request for the models of one product.
+    /// </summary>
+    public class CategoryPostData
+    {
+        public int catid { get; set; }
+        public int prodid { get; set; }
+        public string modid { get; set; }
+        public string specid { get; set; }
+        public string var1 { get; set; }
+        public string var2 { get; set; }
+        public string var3 { get; set; }
+        public string var4 { get; set; }
+        public string UserID { get; set; }
+        public int UserTypeID { get; set; }
+        public string Product { get; set; }
+    }
     public class CategoryResult
     {
         public string thumbnail { get; set; }

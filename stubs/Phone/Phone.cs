@@ -46,6 +46,8 @@ namespace PhoneStandIn
         // How long a command may keep the app busy before the screen is shown anyway.
         public TimeSpan BusyLimit { get; set; } = TimeSpan.FromSeconds(60);
         public bool Ended { get; private set; }
+        // The screen as the app came up, before it was idle (the splash).
+        public string FirstScreen { get; private set; }
         public string BaseAddress { get; private set; }
 
         Phone() { }
@@ -105,6 +107,10 @@ namespace PhoneStandIn
                 Application.SetCurrentApplication(_app);
                 _app.SendStart();
             });
+            // What the user sees first (the splash, while it works), then the app once idle.
+            UiThread.Instance.Invoke(SyncPages);
+            FirstScreen = Screen();
+            Output?.Write(FirstScreen);
             Settle();
         }
 
@@ -203,15 +209,25 @@ namespace PhoneStandIn
         // Asks the user for a line (a picker's "file path?").
         internal string Ask(string prompt)
         {
-            Output?.WriteLine(prompt);
-            Output?.Flush();
             string answer;
             lock (Answers)
                 answer = Answers.Count > 0 ? Answers.Dequeue() : null;
-            answer ??= Input?.Invoke();
-            Print(prompt + " " + (answer ?? "(none)"));
+            if (answer != null)
+                Print(prompt + " " + answer);
+            else
+            {
+                Output?.WriteLine(prompt);
+                Output?.Flush();
+                _asking = true;
+                try { answer = Input?.Invoke(); }
+                finally { _asking = false; }
+                lock (_eventsLock)
+                    _events.Add(prompt + " " + (answer ?? "(none)"));
+            }
             return string.IsNullOrWhiteSpace(answer) ? null : answer.Trim();
         }
+
+        volatile bool _asking;
 
         void Crash(Exception e)
         {
@@ -257,12 +273,14 @@ namespace PhoneStandIn
 
         // Idle: no queued or running UI work, no HTTP request in flight, and quiet for a moment
         // (longer while the app's async methods are still pending, e.g. awaiting an alert).
-        static bool WaitQuiet(TimeSpan limit)
+        bool WaitQuiet(TimeSpan limit)
         {
             var ui = UiThread.Instance;
             var clock = Stopwatch.StartNew();
             while (clock.Elapsed < limit)
             {
+                if (_asking)
+                    clock.Restart();   // the user's answer is not the app's time
                 if (!ui.Busy && HttpWatch.Instance.InFlight == 0)
                 {
                     long last = Math.Max(ui.LastActivity, HttpWatch.Instance.LastChange);
@@ -329,9 +347,6 @@ namespace PhoneStandIn
                     // On Android both the menu and the detail live in the drawer layout.
                     Collect(flyout.Flyout, into);
                     Collect(flyout.Detail, into);
-                    break;
-                case IPageContainer<Page> container:
-                    Collect(container.CurrentPage, into);
                     break;
                 case TabbedPage tabs:
                     Collect(tabs.CurrentPage, into);

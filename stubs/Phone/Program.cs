@@ -37,9 +37,13 @@ namespace PhoneStandIn
             var phone = Phone.Start(baseAddress, state, version, Console.Out, () =>
             {
                 string answer = input.ReadLine();
+                if (echo && answer != null)
+                    Console.WriteLine(answer);
                 return answer;
             });
-            Console.Write(phone.Screen());
+            string screen = phone.Screen();
+            if (screen != phone.FirstScreen)
+                Console.Write(screen);
             while (!phone.Ended)
             {
                 Console.Write("> ");

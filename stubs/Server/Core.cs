@@ -6,6 +6,7 @@
 using System.Globalization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
+using QuadaRo.Server.Data;
 
 namespace QuadaRo.Server
 {
@@ -431,7 +432,7 @@ namespace QuadaRo.Server
 
     // ---- request bodies, as the app's classes serialise them ----
 
-    public class LoginRequest
+    internal class LoginRequest
     {
         public string lOGINNAME { get; set; }
         public string pASSWORD { get; set; }
@@ -441,18 +442,18 @@ namespace QuadaRo.Server
         public string PlateformType { get; set; }
     }
 
-    public class ForgotPasswordRequest { public string EmailID { get; set; } }
+    internal class ForgotPasswordRequest { public string EmailID { get; set; } }
 
-    public class ProfileRequest { public int UserID { get; set; } public int UserTypeID { get; set; } }
+    internal class ProfileRequest { public int UserID { get; set; } public int UserTypeID { get; set; } }
 
-    public class SeniorRequest { public int From_UserID { get; set; } public int UserTypeID { get; set; } }
+    internal class SeniorRequest { public int From_UserID { get; set; } public int UserTypeID { get; set; } }
 
-    public class EmployeeDashboardRequest { public int PartnerID { get; set; } public int UserID { get; set; } }
+    internal class EmployeeDashboardRequest { public int PartnerID { get; set; } public int UserID { get; set; } }
 
-    public class PartnerDashboardRequest { public string FinancialYear { get; set; } public int PartnerID { get; set; } public int UserID { get; set; } }
+    internal class PartnerDashboardRequest { public string FinancialYear { get; set; } public int PartnerID { get; set; } public int UserID { get; set; } }
 
     /// <summary>The app's ManageActivityRequest (all Prime CRM filters).</summary>
-    public class ManageActivityRequest
+    internal class ManageActivityRequest
     {
         public int UserID { get; set; }
         public DateTime StartDate { get; set; }
@@ -466,7 +467,7 @@ namespace QuadaRo.Server
         public string expectedClosureDate { get; set; }
     }
 
-    public class PushRegistrationRequest
+    internal class PushRegistrationRequest
     {
         public int UserID { get; set; }
         public string DeviceId { get; set; }
@@ -476,11 +477,11 @@ namespace QuadaRo.Server
     }
 
     /// <summary>The app's SendDataForSearch.</summary>
-    public class UserRequest { public int UserID { get; set; } }
+    internal class UserRequest { public int UserID { get; set; } }
 
     /// <summary>The app's SendDataForReadNotification.</summary>
-    public class ReadNotificationRequest { public int UserID { get; set; } public int NotificationID { get; set; } }
+    internal class ReadNotificationRequest { public int UserID { get; set; } public int NotificationID { get; set; } }
 
     /// <summary>The app's ViewNotificationPostData.</summary>
-    public class NotificationIdRequest { public int NotificationID { get; set; } }
+    internal class NotificationIdRequest { public int NotificationID { get; set; } }
 }

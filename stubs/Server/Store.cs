@@ -3,6 +3,7 @@
 // and their own seed sections. Lock Sync around every read and write.
 using System.Text.Json;
 using System.Text.Json.Serialization;
+using QuadaRo.Server.Data;
 
 namespace QuadaRo.Server
 {
@@ -128,7 +129,12 @@ namespace QuadaRo.Server
             return Leads.Where(l => l.PartnerID == u.PartnerID);
         }
     }
+}
 
+// Records of the store, apart from QuadaRo.Server so that code using both the server and the
+// app's viewModel namespace meets no clashing names (the app has its own Lead, Activity, Answer).
+namespace QuadaRo.Server.Data
+{
     public class User
     {
         public int UserID { get; set; }

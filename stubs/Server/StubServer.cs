@@ -67,6 +67,7 @@ namespace QuadaRo.Server
                 NumberHandling = JsonNumberHandling.AllowReadingFromString,
                 ReadCommentHandling = JsonCommentHandling.Skip,
                 AllowTrailingCommas = true,
+                Encoder = System.Text.Encodings.Web.JavaScriptEncoder.UnsafeRelaxedJsonEscaping,
             };
             o.Converters.Add(new LenientDateTimeConverter());
             return o;
