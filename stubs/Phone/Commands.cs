@@ -12,7 +12,7 @@ namespace PhoneStandIn
 {
     internal static class Commands
     {
-        public const string Help = "commands: type NAME TEXT · tap NAME-or-TEXT · tap NAME@ROW · row NAME ROW · pick NAME INDEX-or-TEXT · date NAME dd/MM/yyyy · time NAME HH:mm · check NAME on|off · menu · back · offline on|off · show · quit";
+        public const string Help = "commands: type NAME TEXT · tap NAME-or-TEXT[#N] · tap NAME@ROW · row NAME ROW · pick NAME INDEX-or-TEXT · date NAME dd/MM/yyyy · time NAME HH:mm · check NAME on|off · menu · back · offline on|off · show · quit";
 
         // Runs one command; returns an error to show, or null.
         public static string Execute(Phone phone, Application app, string line)
@@ -157,15 +157,23 @@ namespace PhoneStandIn
                     return $"no [{name}] in row {number}";
                 return TapElement(inRow.Element, inRow.Row);
             }
-            var toolbar = screen.Toolbar.FirstOrDefault(t => t.Text == target || t.StyleId == target);
+            var toolbar = screen.Toolbar.FirstOrDefault(t => Display.ToolbarName(t) == target || t.StyleId == target);
             if (toolbar != null)
             {
                 ((IMenuItemController)toolbar).Activate();
                 return null;
             }
-            var seen = screen.Seen.FirstOrDefault(s => s.Name == target)
-                ?? screen.Seen.FirstOrDefault(s => s.Text != null && s.Text.Trim() == target)
-                ?? screen.Seen.FirstOrDefault(s => s.Text != null && string.Equals(s.Text.Trim(), target, StringComparison.OrdinalIgnoreCase));
+            // TEXT#N: the Nth view showing TEXT (several labels may read "View All").
+            int nth = 1;
+            int hash = target.LastIndexOf('#');
+            if (hash > 0 && int.TryParse(target.Substring(hash + 1), out int k) && k >= 1)
+            {
+                nth = k;
+                target = target.Substring(0, hash);
+            }
+            var seen = screen.Seen.Where(s => s.Name == target).Skip(nth - 1).FirstOrDefault()
+                ?? screen.Seen.Where(s => s.Text != null && s.Text.Trim() == target).Skip(nth - 1).FirstOrDefault()
+                ?? screen.Seen.Where(s => s.Text != null && string.Equals(s.Text.Trim(), target, StringComparison.OrdinalIgnoreCase)).Skip(nth - 1).FirstOrDefault();
             if (seen == null)
                 return $"nothing called or showing \"{target}\" on screen";
             return TapElement(seen.Element, seen.Row);

@@ -125,10 +125,16 @@ namespace PhoneStandIn
                 foreach (var item in page.ToolbarItems)
                     Toolbar.Add(item);
             if (Toolbar.Count > 0)
-                _lines.Add("toolbar: " + string.Join(" ", Toolbar.Select(t => "[" + (t.Text ?? t.StyleId ?? "icon") + "]")));
+                _lines.Add("toolbar: " + string.Join(" ", Toolbar.Select(t => "[" + ToolbarName(t) + "]")));
             Walk(Page, null);
             _lines.Add("---");
         }
+
+        // A toolbar item by its text, else its x:Name, else its icon's file.
+        internal static string ToolbarName(ToolbarItem item) =>
+            !string.IsNullOrEmpty(item.Text) ? item.Text
+            : !string.IsNullOrEmpty(item.StyleId) ? item.StyleId
+            : (item.IconImageSource as FileImageSource)?.File ?? "icon";
 
         static string TitleOf(Page page) => string.IsNullOrEmpty(page.Title) ? "" : " " + Q(page.Title);
 
@@ -162,7 +168,8 @@ namespace PhoneStandIn
                 case Label label:
                     {
                         string text = LabelText(label);
-                        Add(e, row, $"label{n} {Q(text)}{t}", text);
+                        // An empty label shows nothing; it is listed when it has a name or a tap.
+                        Add(e, row, string.IsNullOrEmpty(text) && n == "" && t == "" ? null : $"label{n} {Q(text)}{t}", text);
                         if (label.FormattedText != null)
                             foreach (var span in label.FormattedText.Spans.Where(s => s.GestureRecognizers.Count > 0))
                                 Add(span, row, $"  span {Q(span.Text)} (tap)", span.Text);
@@ -211,8 +218,8 @@ namespace PhoneStandIn
                     WalkList(list, n, row);
                     return;
                 case Image image:
-                    if (t != "")
-                        Add(e, row, $"image{n}{t}");
+                    if (t != "" || n != "")
+                        Add(e, row, $"image{n} {ImageName(image.Source)}{t}");
                     return;
             }
 
@@ -453,6 +460,17 @@ namespace PhoneStandIn
             text = WebUtility.HtmlDecode(text);
             text = Regex.Replace(text, "[ \\t\\r]+", " ");
             return Regex.Replace(text, "\\s*\\n\\s*", "\n").Trim();
+        }
+
+        static string ImageName(ImageSource source)
+        {
+            switch (source)
+            {
+                case FileImageSource file: return file.File;
+                case UriImageSource uri: return uri.Uri?.ToString();
+                case null: return "(none)";
+                default: return "(" + source.GetType().Name + ")";
+            }
         }
 
         static string TextOr(string text, string placeholder, bool password)

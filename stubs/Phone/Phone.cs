@@ -107,8 +107,7 @@ namespace PhoneStandIn
                 Application.SetCurrentApplication(_app);
                 _app.SendStart();
             });
-            // What the user sees first (the splash, while it works), then the app once idle.
-            UiThread.Instance.Invoke(SyncPages);
+            // What the user sees first (the first page as drawn), then the app once idle.
             FirstScreen = Screen();
             Output?.Write(FirstScreen);
             Settle();
