@@ -135,7 +135,7 @@ namespace QuadaRo.Server
 // app's viewModel namespace meets no clashing names (the app has its own Lead, Activity, Answer).
 namespace QuadaRo.Server.Data
 {
-    public class User
+    public partial class User
     {
         public int UserID { get; set; }
         public int LID { get; set; }
@@ -164,7 +164,7 @@ namespace QuadaRo.Server.Data
         public bool IsActive { get; set; } = true;
     }
 
-    public class Partner
+    public partial class Partner
     {
         public int PartnerID { get; set; }
         public string PartnerName { get; set; }
@@ -173,7 +173,7 @@ namespace QuadaRo.Server.Data
         public int StateID { get; set; }
     }
 
-    public class Notification
+    public partial class Notification
     {
         public int NotificationID { get; set; }
         public int UserID { get; set; }
@@ -186,7 +186,7 @@ namespace QuadaRo.Server.Data
         public bool IsRead { get; set; }
     }
 
-    public class Lead
+    public partial class Lead
     {
         public int Lead_ID { get; set; }
         public string Lead_No { get; set; }
@@ -206,7 +206,7 @@ namespace QuadaRo.Server.Data
         public string EmailID { get; set; }
     }
 
-    public class Activity
+    public partial class Activity
     {
         public int ActivityID { get; set; }
         public string ActivityNo { get; set; }
@@ -222,7 +222,7 @@ namespace QuadaRo.Server.Data
         public string Remarks { get; set; }
     }
 
-    public class Opportunity
+    public partial class Opportunity
     {
         public int OpportunityID { get; set; }
         public string OpportunityNo { get; set; }
@@ -239,7 +239,7 @@ namespace QuadaRo.Server.Data
         [JsonIgnore] public bool IsOpen => Status == "Open" || Status == "In Process";
     }
 
-    public class Question
+    public partial class Question
     {
         public int Q_Id { get; set; }
         /// <summary>Starts with "Q": the app's thank-you page reads "2", "L" and "F" as other things.</summary>
@@ -260,7 +260,7 @@ namespace QuadaRo.Server.Data
         [JsonIgnore] public string StatusText => Is_Approved == 1 ? "Approved" : Is_Approved == 2 ? "Rejected" : "Pending for approval";
     }
 
-    public class Answer
+    public partial class Answer
     {
         public int A_Id { get; set; }
         public int UserID { get; set; }
@@ -268,7 +268,7 @@ namespace QuadaRo.Server.Data
         public DateTime Created_Date { get; set; }
     }
 
-    public class Communication
+    public partial class Communication
     {
         public int communication_ID { get; set; }
         public string EmailSubject { get; set; }
@@ -282,7 +282,7 @@ namespace QuadaRo.Server.Data
     }
 
     /// <summary>A partner's budget and actual sales of one month (business trend).</summary>
-    public class PartnerSale
+    public partial class PartnerSale
     {
         public int PartnerID { get; set; }
         public int Year { get; set; }

@@ -42,7 +42,12 @@ namespace QuadaRo.Server
             });
 
             CoreApi.Map(app);
-            // Later areas map their paths here, each from its own file.
+            ActivityApi.Map(app);
+            AccountApi.Map(app);
+            LeadApi.Map(app);
+            ChannelSpeakApi.Map(app);
+            EventApi.Map(app);
+            MarcomApi.Map(app);
 
             app.Map("/API/{**path}", (HttpContext ctx) =>
                 Results.Json(new { Status = "failure", Message = "No such API path: " + ctx.Request.Path }, Api.Options, statusCode: 404));

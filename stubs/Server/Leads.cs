@@ -1,0 +1,16 @@
+// Stand-in for the app's API server: the paths of leads.
+using Microsoft.AspNetCore.Builder;
+using Microsoft.AspNetCore.Http;
+using QuadaRo.Server.Data;
+
+namespace QuadaRo.Server
+{
+    public static class LeadApi
+    {
+        static Store S => StubServer.Store;
+
+        public static void Map(WebApplication app)
+        {
+        }
+    }
+}
