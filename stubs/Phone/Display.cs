@@ -188,7 +188,7 @@ namespace PhoneStandIn
                     Add(e, row, $"button{n} {Q(button.Text)}{off}", button.Text);
                     return;
                 case ImageButton imageButton:
-                    Add(e, row, $"button{n} (image){off}");
+                    Add(e, row, $"button{n} (image) {ImageName(imageButton.Source)}{off}", ImageName(imageButton.Source));
                     return;
                 case Picker picker:
                     {
@@ -219,7 +219,7 @@ namespace PhoneStandIn
                     return;
                 case Image image:
                     if (t != "" || n != "")
-                        Add(e, row, $"image{n} {ImageName(image.Source)}{t}");
+                        Add(e, row, $"image{n} {ImageName(image.Source)}{t}", ImageName(image.Source));
                     return;
             }
 

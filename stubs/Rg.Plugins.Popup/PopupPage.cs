@@ -23,6 +23,9 @@ namespace Rg.Plugins.Popup.Pages
         // True: a tap on the background closes the popup.
         protected virtual bool OnBackgroundClicked() => true;
 
+        // False: the back button closes the popup.
+        protected override bool OnBackButtonPressed() => false;
+
         // Run by PopupNavigation when the popup is shown and hidden (no animation is drawn).
         internal async Task ShowAsync()
         {
