@@ -254,9 +254,7 @@ namespace QuadaRo
                 outcomeRequest.EmailId = edt_emailid.Text;
                 outcomeRequest.Address = edt_address.Text;
                 outcomeRequest.Phone = edt_mobileno.Text;
-                // Overwritten by edt_proprietor a few lines below, so only the proprietor entry
-                // reaches the request.
-                outcomeRequest.Proprietor = edt_competitor.Text;
+                outcomeRequest.CompetitorName = edt_competitor.Text;
 
                 outcomeRequest.GST = edt_gst.Text;
                 outcomeRequest.PAN = edt_pan.Text;

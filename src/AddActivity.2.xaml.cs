@@ -521,6 +521,10 @@ namespace QuadaRo
                 {
                     ss.PREmailID = edt_emailid.Text;
                 }
+                if (edt_mobileno.Text != null)
+                {
+                    ss.PRContactNo = edt_mobileno.Text;
+                }
                 // Attendees go only when the selected-attendees label is visible, so a hidden list
                 // is never posted even if it still holds items.
                 if (Utils.UpdatedVMLists != null && lbl_selected_attendees.IsVisible == true

@@ -43,11 +43,9 @@ namespace QuadaRo
             txt_start_date.Date = DateTime.Now;
             txt_end_Date.Date = DateTime.Now;
             txt_start_time.Time = DateTime.Now.TimeOfDay;
-            // Adds 10 to the minute field directly, so the end time starts ten minutes after the
-            // current hour and minute, dropping seconds. At 14:55 the minutes become 65, and the
-            // TimeSpan constructor carries that into 15:05. At 23:55 the result is 24:05, a full
-            // day plus five minutes, which is outside the range a time picker expects.
-            txt_end_time.Time = new TimeSpan(Convert.ToInt32(DateTime.Now.ToString("HH")), Convert.ToInt32(DateTime.Now.ToString("mm"))+10,0);
+            // The end time starts ten minutes after the current hour and minute, dropping seconds;
+            // from 23:50 it wraps past midnight (23:55 gives 00:05).
+            txt_end_time.Time = new TimeSpan(DateTime.Now.AddMinutes(10).Hour, DateTime.Now.AddMinutes(10).Minute, 0);
 
             edt_start_date.Text = "";
             edt_end_date.Text = "";

@@ -129,8 +129,8 @@ namespace QuadaRo
 
                 FinalQuestionSend QuesData = new FinalQuestionSend();
                 QuesData.Q_Text = typed;
-                QuesData.UserType_Id = 5;
-                QuesData.User_id = 200;
+                QuesData.UserType_Id = Convert.ToInt32(Application.Current.Properties["UserTypeID"].ToString());
+                QuesData.User_id = Convert.ToInt32(Application.Current.Properties["UserID"].ToString());
                 QuesData.Department_id = SelectDept.DepartmentID;
                 QuesData.Module_Id = SelectArea.Mid;
                 // Private ("2") becomes Q_Type 2, and Public ("3") becomes 1.

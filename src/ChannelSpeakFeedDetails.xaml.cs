@@ -308,7 +308,7 @@ namespace QuadaRo
 
                     var data = placeobject3.Result;
 
-                    // The cells bind UserName, UserType and DepartmentName.
+                    // The cells bind UserName, UserTYPE and DepartmentName.
                     listFollowerFollowing.ItemsSource = data;
 
 

@@ -66,8 +66,7 @@ namespace QuadaRo
                 // the server's message is shown and the previous values stay.
                 if(EventDetailsObject.Status == "success")
                 {
-                    // The activity label also shows the activity number.
-                    lblActivity.Text = EventDetailsObject.PREVIEWREQUEST.ActivityNo;
+                    lblActivity.Text = EventDetailsObject.PREVIEWREQUEST.Activity_Process;
                     lblActivityno.Text = EventDetailsObject.PREVIEWREQUEST.ActivityNo;
                     lblOrgName.Text = EventDetailsObject.PREVIEWREQUEST.POrganisationName;
                     lveventdetails.ItemsSource = EventDetailsObject.PREVIEWMaterialReques;

@@ -65,8 +65,7 @@ namespace QuadaRo
                 if (EventDetailsObject.Status == "success")
                 {
 
-                    // ActivityNo fills both lblActivity and lblActivityno.
-                    lblActivity.Text = EventDetailsObject.PREVIEWREQUEST.ActivityNo;
+                    lblActivity.Text = EventDetailsObject.PREVIEWREQUEST.Activity_Process;
                     lblreason.Text =EventDetailsObject.PREVIEWREQUEST.Request_Reason;
                     lblActivityname.Text = EventDetailsObject.PREVIEWREQUEST.Activity_Process;
                     lblActivityno.Text = EventDetailsObject.PREVIEWREQUEST.ActivityNo;

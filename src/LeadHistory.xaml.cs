@@ -18,9 +18,10 @@ namespace QuadaRo
     public partial class LeadHistory : ContentPage
     {
         private HttpClient _Client = new HttpClient();
-        public LeadHistory(int LeadID)
+        public LeadHistory(int LeadID) : this()
         {
-            InitializeComponent();
+            lvfollowuphistory.ItemTemplate = LoadDataTemplate;
+            lvfollowup.ItemTemplate = CreateHistoryItemTemplate();
             LeadDataBind(LeadID);
         }
 

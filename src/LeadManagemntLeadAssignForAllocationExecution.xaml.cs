@@ -57,9 +57,12 @@ namespace QuadaRo
             string url = "LeadManagement/BindingLeadDetailsAssignForAllocationExecution";
             indicator.IsRunning = true;
             indicator.IsVisible = true;
-            _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-            _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-            _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+            if (_Client.BaseAddress == null)
+            {
+                _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+            }
             LeadManagementSendParameterForAllocationExecution offermsg = new LeadManagementSendParameterForAllocationExecution()
             {
                 LeadID = LeadID.ToString()
@@ -161,9 +164,12 @@ namespace QuadaRo
             try
             {
                 string url = "LeadManagement/ExecutorTypeRoleBind";
-                _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-                _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                if (_Client.BaseAddress == null)
+                {
+                    _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                    _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                    _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                }
                 var response = await _Client.GetStringAsync(url);
                 var listcat = JsonConvert.DeserializeObject<ExecutorRoleObject>(response);
                 if (listcat.Status == "success")
@@ -193,9 +199,12 @@ namespace QuadaRo
                 ExecutorRoleResult rol = (ExecutorRoleResult)(picker.ItemsSource[index]);
 
                 string url = "LeadManagement/ExecutorNameBind";
-                _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-                _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                if (_Client.BaseAddress == null)
+                {
+                    _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                    _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                    _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                }
                 LeadExecutorNameSendParameter obj = new LeadExecutorNameSendParameter()
                 {
 
@@ -235,9 +244,12 @@ namespace QuadaRo
             try
                 {
                     string url = "LeadManagement/BindingRegionAssignForAllocationExecution";
-                    _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-                    _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                    _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                    if (_Client.BaseAddress == null)
+                    {
+                        _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                        _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                        _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                    }
                     var response = await _Client.GetStringAsync(url);
                     var listcat = JsonConvert.DeserializeObject<LeadAllocatorRegionObject>(response);
                     if (listcat.Status == "success")
@@ -260,9 +272,12 @@ namespace QuadaRo
             try
             {
                 string url = "LeadManagement/AllocatorRoleBind";
-                _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-                _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                if (_Client.BaseAddress == null)
+                {
+                    _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                    _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                    _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                }
                 var response = await _Client.GetStringAsync(url);
                 var listcat = JsonConvert.DeserializeObject<LeadAllocatorRoleObject>(response);
                 if (listcat.Status == "success")
@@ -293,9 +308,12 @@ namespace QuadaRo
                 LeadAllocatorRegionResult reg = (LeadAllocatorRegionResult)(ddlRegion.ItemsSource[ddlRegion.SelectedIndex]);
 
                 string url = "LeadManagement/AllocatorNameBind";
-                _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-                _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                if (_Client.BaseAddress == null)
+                {
+                    _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                    _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                    _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                }
                 LeadAllocatorNameSend obj = new LeadAllocatorNameSend()
                 {
 
@@ -334,9 +352,12 @@ namespace QuadaRo
             try
             {
                 string url = "LeadManagement/AssignLeadForAllocationExectionInsert";
-                _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-                _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                if (_Client.BaseAddress == null)
+                {
+                    _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                    _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                    _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                }
                 LeadAssignForAllocationExecuyionInsertSend obj = new LeadAssignForAllocationExecuyionInsertSend();
                 // The process ID is the mode text, so it is 2 for Allocation and 3 for Execution.
                 obj.LWFProcess_ID = Convert.ToInt32(lblradiostatus.Text);

@@ -205,9 +205,8 @@ namespace QuadaRo
                 objResponse = JsonConvert.DeserializeObject<ManageGraphResponse>(resultJsonString);
                 if (objResponse.Status.ToUpper() == Strings.success.ToUpper())
                 {
-                    // Each Count is divided by 100000 and rounded with decimal's default to-even
-                    // rounding. For example, 250000 gives 2, 350000 gives 4, and 40000 gives 0.
-                    var chartData = objResponse.AccountDetails.Select(g => new { Label = g.Label, Count = Math.Round(Convert.ToDecimal(g.Count) / 100000) }).ToList();
+                    // Each Count is the number of accounts of that label, plotted as it comes.
+                    var chartData = objResponse.AccountDetails.Select(g => new { Label = g.Label, Count = Convert.ToDecimal(g.Count) }).ToList();
                     A_Type.ItemsSource = chartData;
                 }
                 else
@@ -279,8 +278,8 @@ namespace QuadaRo
                              TransferedDate = x.TransferedDate,
                              TransferredTo = x.TransferredTo,
                              VerticalName = x.VerticalName,
-                             IsRequiredApproval = x.status == "Not Transferred" ? "true" : "false",
-                             IsApproved = x.status == "Transferred" ? "true" : "false",
+                             IsVisable = x.status == "Transferred" ? "false" : "true",
+                             IsTransferred = x.status == "Transferred" ? "true" : "false",
                          }).OrderByDescending(x=>x.AccountID).ToList();
                         // With a filter, the count in the heading is the number of matches. An
                         // empty result clears the list and shows the no-record panel.
@@ -320,8 +319,8 @@ namespace QuadaRo
                             TransferedDate = x.TransferedDate,
                             TransferredTo = x.TransferredTo,
                             VerticalName = x.VerticalName,
-                            IsRequiredApproval = x.status == "Not Transferred" ? "true" : "false",
-                            IsApproved = x.status == "Transferred" ? "true" : "false",
+                            IsVisable = x.status == "Transferred" ? "false" : "true",
+                            IsTransferred = x.status == "Transferred" ? "true" : "false",
                         }).OrderByDescending(x=>x.AccountID).ToList();
                         lvManage.ItemsSource = accounts;
                         st_norecord.IsVisible = false;

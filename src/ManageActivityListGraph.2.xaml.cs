@@ -32,13 +32,13 @@ namespace QuadaRo
                        SearchbyName == "" || x.PRName.ToUpper().Contains(SearchbyName.ToUpper()) ||
                        SearchbyName == "" || x.PRorganisationName.ToUpper().Contains(SearchbyName.ToUpper())) &&
                        (x.ActivityStatus == "Open" || x.ActivityStatus == "Scheduled")).
-                        Select(g => new { g.activityID, g.activityNo, g.category, g.PRorganisationName, g.PRName, g.activityType, g.subActivityType, g.startDate, g.endDate, g.ActivityStatus, g.status, IsDelete = g.status == "0" ? "true" : "false",IsEdit= g.status == "0" ? "false" : "true" }).OrderByDescending(x => x.activityNo).ToList();
+                        Select(g => new { g.activityID, g.activityNo, g.category, g.PRorganisationName, g.PRName, g.activityType, g.subActivityType, g.startDate, g.endDate, g.ActivityStatus, g.status, IsOpenVisible = g.status == "0" ? "true" : "false", IsCloseVisible = g.status == "0" ? "false" : "true" }).OrderByDescending(x => x.activityNo).ToList();
             }
             else
             {
                 // Projects to anonymous objects, so the list binding works by property name;
-                // status "0" turns on delete and turns off edit.
-                list = objResponse.AccountDetails.Where(x =>(x.ActivityStatus == "Open" || x.ActivityStatus == "Scheduled")).Select(g => new { g.activityID, g.activityNo, g.category, g.PRorganisationName, g.PRName, g.activityType, g.subActivityType, g.startDate, g.endDate, g.ActivityStatus, g.status, IsDelete = g.status == "0" ? "true" : "false", IsEdit = g.status == "0" ? "false" : "true" }).OrderByDescending(x => x.activityNo).ToList();
+                // status "0" shows the create icon and hides the cross.
+                list = objResponse.AccountDetails.Where(x =>(x.ActivityStatus == "Open" || x.ActivityStatus == "Scheduled")).Select(g => new { g.activityID, g.activityNo, g.category, g.PRorganisationName, g.PRName, g.activityType, g.subActivityType, g.startDate, g.endDate, g.ActivityStatus, g.status, IsOpenVisible = g.status == "0" ? "true" : "false", IsCloseVisible = g.status == "0" ? "false" : "true" }).OrderByDescending(x => x.activityNo).ToList();
             }
 
 

@@ -17,9 +17,8 @@ namespace QuadaRo
         private HttpClient _Client = new HttpClient();
         ManageActivityandOpportunity context;
         ManageActivityResponse objResponse = new ManageActivityResponse(); 
-        public ManageActivityandOpportunity(ManageActivityRequest searchRequest,int Type)
+        public ManageActivityandOpportunity(ManageActivityRequest searchRequest,int Type) : this()
         {
-            InitializeComponent();
 
             // The filter popup gets this page, so it can call BindManageActivity with the chosen
             // filter.
@@ -27,10 +26,10 @@ namespace QuadaRo
 
             BindManageActivity(searchRequest);
 
-            // Type 2 opens the page on the tab at index 2.
+            // Type 2 opens the page on the opportunity tab (index 1).
             if (Type == 2)
             {
-                Tab_View.SelectedIndex = 2;
+                Tab_View.SelectedIndex = 1;
             }
 
             // This resets the shared filter values to 30 days back through 60 days ahead. These
@@ -97,9 +96,9 @@ namespace QuadaRo
                     
                     if (objResponse.ActivityDetails.Count > 0)
                     {
-                        // Null organisation and contact names show as "NA". IsAdd and IsEdit are
-                        // the strings "true" and "false" for the item template. For activities,
-                        // both are always opposite to each other. IsAdd is "true" only for status
+                        // Null organisation and contact names show as "NA". IsOpenVisible and
+                        // IsCloseVisible are the strings "true" and "false" for the item template,
+                        // always opposite to each other. IsOpenVisible is "true" only for status
                         // "0" rows that the requesting user created.
                         var sortByTextAscending = objResponse.ActivityDetails.Select(x => new
                         {
@@ -114,8 +113,8 @@ namespace QuadaRo
                             UserName = x.UserName,
                             Status = x.Status,
                             remarks = x.remarks,
-                            IsAdd = x.Status == "0" && x.CreatedBY == searchRequest.UserID ? "true" : "false",
-                            IsEdit = x.Status == "0" && x.CreatedBY == searchRequest.UserID ? "false" : "true",
+                            IsOpenVisible = x.Status == "0" && x.CreatedBY == searchRequest.UserID ? "true" : "false",
+                            IsCloseVisible = x.Status == "0" && x.CreatedBY == searchRequest.UserID ? "false" : "true",
                          }).OrderByDescending(x => x.ActivityNo).ToList();
                         lvManageActivity.ItemsSource = sortByTextAscending;
                         st_norecord_activity.IsVisible = false;
@@ -151,8 +150,8 @@ namespace QuadaRo
                             Status = x.Status,
                             remarks = x.remarks,
                             Subject = x.Subject,                            
-                            IsAdd = ((x.Status == "Open" || x.Status == "In Process") && x.CreatedBY == searchRequest.UserID ? "true" : "false"),
-                            IsEdit = ((x.Status != "Open" || x.Status != "In Process") && x.CreatedBY == searchRequest.UserID ? "false" : "true"),
+                            IsOpenVisible = ((x.Status == "Open" || x.Status == "In Process") && x.CreatedBY == searchRequest.UserID ? "true" : "false"),
+                            IsCloseVisible = ((x.Status == "Open" || x.Status == "In Process") && x.CreatedBY == searchRequest.UserID ? "false" : "true"),
                         }).OrderByDescending(x => x.ActivityNo).ToList();
                         lvManageOpportunity.ItemsSource = sortByTextAscending;
                         st_norecord_Opportunity.IsVisible = false;

@@ -107,7 +107,6 @@ namespace QuadaRo
                 search.opportunityStages = 5;
                 type = Strings.Closed;
             }
-            search.opportunityStages = 1;
 
             // If no radio button is checked, type stays "" and OnAppearing skips the analytics
             // call next time.

@@ -50,17 +50,6 @@ namespace QuadaRo
                     _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
                 }
                 QuadaRo.viewModel.MarcomSendData Marcom = new MarcomSendData();
-                // The value comes from Application.Current.Properties. A missing key or a
-                // non-numeric value throws here, the catch below swallows it, and the count labels
-                // stay as they were.
-                if (Convert.ToInt32(Application.Current.Properties["UserTypeID"].ToString()) == 3)
-                {
-                    XFToast.ShortMessage("Permission not Allowed.");
-                }
-                else
-                {
-                    await Navigation.PushAsync(new AddLead());
-                }
                 Marcom.FromDate = txtFromDate.Date;
                 Marcom.ToDate = txtToDate.Date;
                 HttpContent PostUserDetails = new StringContent(JsonConvert.SerializeObject(Marcom), Encoding.UTF8, "application/json");
@@ -102,14 +91,6 @@ namespace QuadaRo
                     _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
                 }
                 QuadaRo.viewModel.MarketingSendData Marcom = new MarketingSendData();
-                if (Convert.ToInt32(Application.Current.Properties["UserTypeID"].ToString()) == 3)
-                {
-                    XFToast.ShortMessage("Permission not Allowed.");
-                }
-                else
-                {
-                    await Navigation.PushAsync(new AddLead());
-                }
                 Marcom.UserType = "Admin";
                 Marcom.CategoryID = 1;
                 HttpContent PostUserDetails = new StringContent(JsonConvert.SerializeObject(Marcom), Encoding.UTF8, "application/json");

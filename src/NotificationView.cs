@@ -57,8 +57,8 @@ namespace QuadaRo
                 // the exception lands in the catch.
                 if (ar.Status == "success")
                 {
-                    lblQuestionid.Text = ar.Result.Name;
-                    lbldate.Text = ar.Result.Name;
+                    lblQuestionid.Text = ar.Result.ID.ToString();
+                    lbldate.Text = ar.Result.Date;
                     lblQuestion.Text = ar.Result.Q_Text;
                     lblStatus.Text = ar.Result.Status;
                 }

@@ -182,8 +182,8 @@ namespace QuadaRo
                                                                      g.opportunityType,
                                                                      g.opportunitySatge_Status,
                                                                      g.subjectTitle,
-                                                                     isUpdate = g.opportunitySatge_Status == "In Process" ? "true" : g.opportunitySatge_Status == "Open" ? "true" : "false",
-                                                                     isClose = g.opportunitySatge_Status == "In Process" ? "false" : g.opportunitySatge_Status == "Open" ? "false" : "true"
+                                                                     IsOpenVisible = g.opportunitySatge_Status == "In Process" ? "true" : g.opportunitySatge_Status == "Open" ? "true" : "false",
+                                                                     IsCloseVisible = g.opportunitySatge_Status == "In Process" ? "false" : g.opportunitySatge_Status == "Open" ? "false" : "true"
                                                                  }).OrderByDescending(x => x.opportunityId).ToList().ToList();
 
                         if (accountDetails.Count > 0)
@@ -231,8 +231,8 @@ namespace QuadaRo
                                                                      g.opportunityType,
                                                                      g.opportunitySatge_Status,
                                                                      g.subjectTitle,
-                                                                     isUpdate = g.opportunitySatge_Status == "In Process" ? "true" : g.opportunitySatge_Status == "Open" ? "true" : "false",
-                                                                     isClose = g.opportunitySatge_Status == "In Process" ? "false" : g.opportunitySatge_Status == "Open" ? "false" : "true"
+                                                                     IsOpenVisible = g.opportunitySatge_Status == "In Process" ? "true" : g.opportunitySatge_Status == "Open" ? "true" : "false",
+                                                                     IsCloseVisible = g.opportunitySatge_Status == "In Process" ? "false" : g.opportunitySatge_Status == "Open" ? "false" : "true"
                                                                  }).OrderByDescending(x => x.opportunityId).ToList().ToList();
 
                         if (accountDetails.Count > 0)

@@ -50,10 +50,9 @@ namespace QuadaRo
             txt_expected_end_Date.MinimumDate = ss;
 
             txt_fstart_time.Time = DateTime.Now.TimeOfDay;
-            // Adds ten minutes to the current minute with no carry into the hour. At 14:55 this
-            // gives TimeSpan(14, 65, 0), which TimeSpan normalises to 15:05. At 23:55 it becomes
-            // 24:05, a value past one day.
-            txt_fend_time.Time = new TimeSpan(Convert.ToInt32(DateTime.Now.ToString("HH")), Convert.ToInt32(DateTime.Now.ToString("mm")) + 10, 0);
+            // Ten minutes after now, on the clock: from 23:50 it wraps past midnight (00:05).
+            var fend = DateTime.Now.AddMinutes(10);
+            txt_fend_time.Time = new TimeSpan(fend.Hour, fend.Minute, 0);
         }
         protected override async void OnAppearing()
         {

@@ -102,7 +102,7 @@ namespace QuadaRo
                 s.fileType = "PS";
                 // A null subject is sent as an empty string.
                 s.subject = objdata.Subject == null ? "" : objdata.Subject;
-                s.projectId = "";
+                s.projectId = objdata.Product.ToString();
 
                 HttpContent contentPost = new StringContent(JsonConvert.SerializeObject(s), Encoding.UTF8, "application/json");
 

@@ -56,7 +56,7 @@ namespace QuadaRo
                 VideoPostData VD = new VideoPostData();
                 VD.ModelID = VPD.ModelID;
                 VD.ProductID = VPD.ProductID;
-                VD.ModelID = VPD.ModelID;
+                VD.VideoID = VPD.VideoID;
                 VD.Specification = VPD.Specification;
                 HttpContent content = new StringContent(JsonConvert.SerializeObject(VD), Encoding.UTF8, "application/json");
                 var response = await _Client.PostAsync(endpoint,content);

@@ -40,7 +40,8 @@ namespace QuadaRo
                 };
                 // Binding paths are plain strings, so renaming Date, EmailSubject or
                 // communication_ID on the model leaves the labels empty with no compile error.
-                lblDate.SetBinding(Label.TextProperty, "Date");
+                // The employee's items carry their date as CreationDate.
+                lblDate.SetBinding(Label.TextProperty, UserTypeID == 5 ? "CreationDate" : "Date");
 
                 var lblSubject = new Label
                 {

@@ -127,11 +127,10 @@ namespace QuadaRo
                 indicator.IsRunning = true;
                 indicator.IsVisible = true;
                 string api = "EmployeeDashboard/SeniourPersonDetailsBind";
-                // For RoleID 22 this swaps the endpoint for the HO dashboard and renames the three
-                // employee buttons. DashBoardBindEmployee does the same, so the button texts and
-                // the handlers AllocationEmployee, ExecutionEmployee and ClosedEmployee must stay
-                // in step for role 22.
-                if (Application.Current.Properties["RoleID"].ToString() == "22") { api = "EmployeeDashboard/HOHomeDashboard"; btnEmployeeopen.Text = "Open"; btnEmployeeinprogress.Text = "Allocation"; btnEmployeeclosed.Text = "Execution"; }
+                // For RoleID 22 this renames the three employee buttons. DashBoardBindEmployee
+                // does the same, so the button texts and the handlers AllocationEmployee,
+                // ExecutionEmployee and ClosedEmployee must stay in step for role 22.
+                if (Application.Current.Properties["RoleID"].ToString() == "22") { btnEmployeeopen.Text = "Open"; btnEmployeeinprogress.Text = "Allocation"; btnEmployeeclosed.Text = "Execution"; }
                 // _Client is shared by every bind method, and DefaultRequestHeaders can only be
                 // added once without making duplicate headers. Whichever method runs first sets
                 // them up, and the BaseAddress check keeps the others from adding them again. If

@@ -29,6 +29,7 @@ namespace QuadaRo.viewModel
         public long? subActivityTypeId { get; set; }
         public string subActivityType { get; set; }
         public long? competitorId { get; set; }
+        public string CompetitorName { get; set; }
         public string startDate { get; set; }
         public string endDate { get; set; }
         public string status { get; set; }

@@ -1,6 +1,7 @@
 // Stand-in for Plugin.FirebasePushNotification and Plugin.FirebaseAnalytics: no push service and
-// no analytics here. Registration and topics do nothing, the token is empty and never refreshed,
-// and analytics calls are dropped.
+// no analytics here. The push service hands the app one fixed token from the start (as a phone's
+// push service does once registered) and never refreshes it; registration and topics do nothing;
+// analytics calls are dropped.
 using System;
 
 namespace Plugin.FirebasePushNotification.Abstractions
@@ -33,7 +34,8 @@ namespace Plugin.FirebasePushNotification
 
         private sealed class NoPush : IFirebasePushNotification
         {
-            public string Token => string.Empty;
+            // This phone's registration token with the push service (fixed: there is one phone).
+            public string Token => "phone-push-token-5f1c0a9e7b3d4e21";
 
             public event FirebasePushNotificationTokenEventHandler OnTokenRefresh { add { } remove { } }
 

@@ -1,4 +1,5 @@
-// J2 sign in (Login), through the phone as a user would.
+// C2 sign in (Login), through the phone as a user would.
+using System.Linq;
 using Xunit;
 
 namespace QuadaRo.Tests
@@ -36,15 +37,51 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void EmptyPasswordAsksForIt()
+        public void EmptyFieldsAskForThem()
         {
             var user = TestPhone.Employee;
             using var phone = TestPhone.Start();
 
+            phone.Run("tap Login");
+            Assert.Equal(new[] { "Please enter UserName" }, phone.Toasts);
+
             phone.Run("type txtUserName " + user.LoginName);
             phone.Run("tap Login");
 
-            Assert.Contains("Please enter password", phone.Toasts);
+            Assert.Equal("Please enter password", phone.Toasts.Last());
+            Assert.IsType<Login>(phone.CurrentPage);
+        }
+
+        [Fact]
+        public void AUserTypeNotOnPhonesIsRefusedWithItsText()
+        {
+            QuadaRo.Server.Data.User admin;
+            lock (QuadaRo.Server.StubServer.Store.Sync)
+                admin = QuadaRo.Server.StubServer.Store.Users.First(u => u.UserTypeID != 2 && u.UserTypeID != 3 && u.UserTypeID != 5);
+            using var phone = TestPhone.Start();
+
+            phone.Run("type txtUserName " + admin.LoginName);
+            phone.Run("type txtpassword " + admin.Password);
+            string screen = phone.Run("tap Login");
+
+            Assert.Contains("Sorry ! Access not granted.", phone.Toasts);
+            Assert.Contains("[info_sms] \"Sorry ! Access not granted in mobile version, kindly access the MIDALOR Web.Thanks!\"", screen);
+            Assert.IsType<Login>(phone.CurrentPage);
+            Assert.Empty(phone.Popups);
+        }
+
+        [Fact]
+        public void OfflineSignInAsksForTheNetwork()
+        {
+            var user = TestPhone.Employee;
+            using var phone = TestPhone.Start();
+            phone.Run("type txtUserName " + user.LoginName);
+            phone.Run("type txtpassword " + user.Password);
+            phone.Run("offline on");
+
+            phone.Run("tap Login");
+
+            Assert.Equal(new[] { "Please check internet connection." }, phone.Toasts);
             Assert.IsType<Login>(phone.CurrentPage);
         }
     }

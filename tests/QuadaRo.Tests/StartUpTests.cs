@@ -1,4 +1,4 @@
-// J1 start-up: a second start signs in again from the splash with what the first one kept.
+// C1 start-up: a second start signs in again from the splash with what the first one kept.
 using System;
 using System.IO;
 using Xunit;
