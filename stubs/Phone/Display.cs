@@ -218,7 +218,7 @@ namespace PhoneStandIn
                     WalkList(list, n, row);
                     return;
                 case Image image:
-                    if (t != "" || n != "")
+                    if (t != "" || n != "" || ImageName(image.Source) != null)
                         Add(e, row, $"image{n} {ImageName(image.Source)}{t}", ImageName(image.Source));
                     return;
             }
@@ -228,7 +228,8 @@ namespace PhoneStandIn
             {
                 string text = Get(e, "Text") as string ?? (e as Xamarin.Forms.RadioButton)?.Content?.ToString();
                 string kind = e.GetType().Name.Contains("Radio") ? "radio" : "check";
-                Add(e, row, $"{kind}{n} {(text != null ? Q(text) + " " : "")}{OnOff(isChecked)}{off}", text);
+                // One with no name and no text answers to its kind: tap check@ROW, tap check#N.
+                Add(e, row, $"{kind}{n} {(text != null ? Q(text) + " " : "")}{OnOff(isChecked)}{off}", text ?? (n == "" ? kind : null));
                 return;
             }
             if (Get(e, "Series") is IEnumerable series)

@@ -3,7 +3,6 @@
 // Request and reply names are those of the app's viewModel classes (EventPostData.cs,
 // EventSearch.cs, GetEventDetailsByID.cs, Model123.cs, PREVIEWREQUEST.cs).
 using System.Globalization;
-using System.Text.Json.Serialization;
 using Microsoft.AspNetCore.Builder;
 using Microsoft.AspNetCore.Http;
 using QuadaRo.Server.Data;

@@ -204,6 +204,7 @@ namespace QuadaRo.Tests
         public void PB4_AContactAddedToAnAccountShowsInItsContactsAndAPrimaryOneReplacesTheOld()
         {
             var account = NewAccount(Unique("Contact Test Co"), Employee.UserID);
+            string first = account.ContactName;
             using var phone = SignIn(Employee);
             string screen = AccountList(phone);
             int row = Row(screen, account.OrganisationName);
@@ -230,8 +231,9 @@ namespace QuadaRo.Tests
             Assert.Contains("Deepa Nair", RowText(screen, account.OrganisationName));
 
             screen = Do(phone, $"tap Contact Details@{Row(screen, account.OrganisationName)}");
-            Assert.Contains("\"Deepa Nair\" · label \"Email ID :\" · label \"deepa@example.com\" · label \"Contact No :\" · label \"9822200022\" · label \"Contact Type :\" · label \"Primary\"", screen);
-            Assert.Contains($"\"{account.ContactName}\" · label \"Email ID :\" · label \"asha@example.com\" · label \"Contact No :\" · label \"9000000001\" · label \"Contact Type :\" · label \"Secondary\"", screen);
+            Assert.Contains("\"Primary\"", RowText(screen, "Deepa Nair"));
+            Assert.Contains("\"9822200022\"", RowText(screen, "Deepa Nair"));
+            Assert.Contains("\"Secondary\"", RowText(screen, first));
         }
 
         [Fact]

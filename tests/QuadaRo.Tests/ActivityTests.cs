@@ -43,9 +43,9 @@ namespace QuadaRo.Tests
 
         static string LastToast(Phone phone) => phone.Toasts.LastOrDefault();
 
-        // The phone lists no unnamed view that has no gesture of its own: the chart page's "+" (an
-        // image inside a tappable area) and a check box in an attendee row. The test touches those
-        // on the phone's UI thread as a finger would, then lets the app settle.
+        // Until the phone lists an unnamed image inside a tappable area (the chart page's "+") and
+        // answers for an unnamed check box in a list row (an attendee's tick), the test touches
+        // those on the phone's UI thread as a finger would, then lets the app settle.
         static string OnScreen(Phone phone, Action<Page> touch)
         {
             var page = phone.CurrentPage;
@@ -69,13 +69,22 @@ namespace QuadaRo.Tests
 
         static bool Shown(Element e) => e == null || e is Page || (!(e is VisualElement v) || v.IsVisible) && Shown(e.Parent);
 
-        static string Tick(Phone phone, int row) => OnScreen(phone, page =>
+        static string Tick(Phone phone, int row)
+        {
+            int before = phone.Events.Count;
+            string screen = phone.Run($"tap check@{row}");
+            if (!phone.Events.Skip(before).Any(e => e.StartsWith("??")))
+                return screen;
+            return OnScreen(phone, page => TickOnUi(page, row));
+        }
+
+        static void TickOnUi(Page page, int row)
         {
             var list = (ListView)page.FindByName("lv_attendees");
             var cell = (ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[row - 1];
             var box = Descendants(cell.View).OfType<Checkbox>().First();
             box.IsChecked = !box.IsChecked;
-        });
+        }
 
         static System.Collections.Generic.IEnumerable<Element> Descendants(Element e) =>
             new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Descendants));
