@@ -77,20 +77,6 @@ namespace QuadaRo.Server
             app.MapPost("/API/PrimeCRM/AacountWiseActivityBind", async (HttpRequest r) => AccountActivities(await Api.Body<AccountBody>(r)));
         }
 
-        // ---- names of the master data, for the accounts area too (null when unknown) ----
-
-        public static string SegmentName(int id) => S.Segments.FirstOrDefault(x => x.Segment_id == id)?.Segment_Name;
-        public static string VerticalName(int id) => S.Verticals.FirstOrDefault(x => x.Vertical_ID == id)?.VerticalName;
-        public static string StateName(int id) => S.States.FirstOrDefault(x => x.StateID == id)?.Statename;
-        public static string CityName(int id) => S.Cities.FirstOrDefault(x => x.CityID == id)?.CityName;
-        public static string ResellerName(int partnerId, int resellerId) =>
-            S.Resellers.FirstOrDefault(x => x.ResellerID == resellerId && (partnerId == 0 || x.PartnerID == partnerId))?.Name;
-        public static string ProductName(int id) => S.CatalogProducts.FirstOrDefault(x => x.ProductID == id)?.ProductName;
-        public static string ModelName(int id) => S.CatalogModels.FirstOrDefault(x => x.Id == id)?.Material_description;
-        public static string OrderTypeName(int id) => S.OrderTypes.FirstOrDefault(x => x.OrderTypeId == id)?.OrderType;
-        public static string CategoryName(int id) => S.OpportunityCategories.FirstOrDefault(x => x.CategoryId == id)?.Category;
-        public static string OpportunityTypeName(int id) => S.OpportunityTypes.FirstOrDefault(x => x.A_ID == id)?.OpportunityStatus;
-
         static string Num(int n) => n.ToString(CultureInfo.InvariantCulture);
 
         static IResult Success(object lists) => Api.Json(lists);
@@ -307,8 +293,8 @@ namespace QuadaRo.Server
             subActivityType = SubTypeName(a),
             subActivityTypeId = a.SubActivityTypeID == 0 ? "" : Num(a.SubActivityTypeID),
             SubActivityName = a.SubActivityName ?? "",
-            startDate = Api.Stamp(a.StartDate),
-            endDate = Api.Stamp(a.EndDate),
+            startDate = Api.Day(a.StartDate) + a.StartDate.ToString(" HH:mm", CultureInfo.InvariantCulture),
+            endDate = Api.Day(a.EndDate) + a.EndDate.ToString(" HH:mm", CultureInfo.InvariantCulture),
             ActivityStatus = StatusText(a),
             status = Num(a.Status),
             partnerId = Num(a.PartnerID),

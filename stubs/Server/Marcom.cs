@@ -153,10 +153,7 @@ namespace QuadaRo.Server
 
         // ---- Marcom dashboard ----
 
-        /// <summary>The user's type, or 0 (any) when no user is named.</summary>
-        static int TypeOf(int userId) => S.UserById(userId)?.UserTypeID ?? 0;
-
-        static bool SharedWith(string codes, int userType) => userType == 0 || Store.Codes(codes).Contains(userType);
+        static bool SharedWith(string codes, int userType) => Store.Codes(codes).Contains(userType);
 
         /// <summary>Price lists and schemes, communications and training videos of the days asked, shared with the user (none named: all).</summary>
         static IResult DashboardCount(MarcomCountRequest q)
@@ -164,8 +161,8 @@ namespace QuadaRo.Server
             if (q == null) return Api.BadRequest();
             lock (S.Sync)
             {
-                if (q.UserID != 0 && S.UserById(q.UserID) == null) return Api.Fail("User not found.");
-                var type = TypeOf(q.UserID);
+                var u = q.UserID == 0 ? null : S.UserById(q.UserID);
+                if (q.UserID != 0 && u == null) return Api.Fail("User not found.");
                 var (from, to) = Store.Window(q.FromDate, q.ToDate);
                 bool In(DateTime d) => d >= from && d < to;
                 return Api.Json(new
@@ -175,8 +172,8 @@ namespace QuadaRo.Server
                     AuthToken = (string)null,
                     MarcomCount = new
                     {
-                        Pricelist = S.PriceLists.Count(p => In(p.UploadDate) && SharedWith(p.SharedWith, type)),
-                        Communication = S.Communications.Count(c => In(c.Date) && SharedWith(c.SharedWith, type)),
+                        Pricelist = S.PriceLists.Count(p => In(p.UploadDate) && (u == null || p.IsFor(u))),
+                        Communication = S.Communications.Count(c => In(c.Date) && (u == null || SharedWith(c.SharedWith, u.UserTypeID))),
                         TrainingVideo = S.TrainingVideos.Count(v => In(v.UploadDate)),
                     },
                     CategoryBind = S.Creatives.GroupBy(c => c.CategoryID).Select(g => new { CATEGORY_ID = g.Key, CATEGORY_NAME = g.First().CategoryName }).ToList(),

@@ -157,15 +157,20 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M5_PartnerSeesOnlyThePriceListsMeantForThem()
+        public void M5_PartnerSeesOnlyThePriceListsMeantForThemOfAnyDateWhenUnfiltered()
         {
             using var phone = Partner();
-            phone.Run("tap Notifications");
-            var screen = phone.Run("tap New price list published");
+            var screen = phone.Run("tap Price List");
             Assert.IsType<PriceListViewAdmin>(phone.CurrentPage);
             Assert.Contains("PrintWorld special prices", screen);
             Assert.Contains("Printer price list", screen);
             Assert.DoesNotContain("Copier price list", screen);   // employees only
+            Assert.DoesNotContain("Festive scheme on C500", screen);   // older than 90 days
+
+            phone.Run("check chk off");
+            screen = phone.Run("tap btnSearch");
+            Assert.Contains("Festive scheme on C500", screen);
+            Assert.DoesNotContain("Copier price list", screen);
         }
 
         [Fact]
