@@ -19,7 +19,6 @@ namespace QuadaRo
         ManageActivityResponse objResponse = new ManageActivityResponse(); 
         public ManageActivityandOpportunity(ManageActivityRequest searchRequest,int Type) : this()
         {
-
             // The filter popup gets this page, so it can call BindManageActivity with the chosen
             // filter.
             context = this;

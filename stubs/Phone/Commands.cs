@@ -12,7 +12,7 @@ namespace PhoneStandIn
 {
     internal static class Commands
     {
-        public const string Help = "commands: type NAME TEXT · tap NAME-or-TEXT[#N] · tap NAME@ROW · row NAME ROW · pick NAME INDEX-or-TEXT · date NAME dd/MM/yyyy · time NAME HH:mm · check NAME on|off · menu · back · offline on|off · show · quit";
+        public const string Help = "commands: type NAME TEXT · tap NAME-or-TEXT[#N] · tap NAME@ROW · row NAME ROW · pick NAME INDEX-or-TEXT · date NAME dd/MM/yyyy · time NAME HH:mm · check NAME on|off · menu · back · offline on|off · permissions grant|refuse · show · quit";
 
         // Runs one command; returns an error to show, or null.
         public static string Execute(Phone phone, Application app, string line)
@@ -80,6 +80,11 @@ namespace PhoneStandIn
                     if (rest != "on" && rest != "off")
                         return "offline on|off";
                     phone.Offline = rest == "on";
+                    return null;
+                case "permissions":
+                    if (rest != "grant" && rest != "refuse")
+                        return "permissions grant|refuse";
+                    phone.RefusePermissions = rest == "refuse";
                     return null;
                 default:
                     return "unknown command. " + Help;

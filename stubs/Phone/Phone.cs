@@ -54,15 +54,15 @@ namespace PhoneStandIn
 
         // Starts the platform and the app against the API at baseAddress (ending in "/API/"),
         // keeping Application.Properties in statePath; version is what IScreen reports (null: the
-        // API's current app version).
-        public static Phone Start(string baseAddress, string statePath, string version = null, TextWriter output = null, Func<string> input = null)
+        // API's current app version); offline starts the phone off the network.
+        public static Phone Start(string baseAddress, string statePath, string version = null, TextWriter output = null, Func<string> input = null, bool offline = false)
         {
             var phone = new Phone { Output = output, Input = input, BaseAddress = baseAddress };
-            phone.Boot(statePath, version ?? AskVersion(baseAddress));
+            phone.Boot(statePath, version ?? AskVersion(baseAddress), offline);
             return phone;
         }
 
-        void Boot(string statePath, string version)
+        void Boot(string statePath, string version, bool offline)
         {
             _ = HttpWatch.Instance;
             UiThread.Instance.Crashed = Crash;
@@ -81,7 +81,7 @@ namespace PhoneStandIn
             DependencyService.RegisterSingleton<IPhoneCall>(device);
 
             // The plugins' hooks into the device.
-            Plugin.Connectivity.CrossConnectivity.Connected = true;
+            Plugin.Connectivity.CrossConnectivity.Connected = !offline;
             Plugin.Permissions.CrossPermissions.Refuse = false;
             Plugin.Media.CrossMedia.AskFile = () => Ask("file path?");
             Plugin.FilePicker.CrossFilePicker.AskFile = () => Ask("file path?");

@@ -3,7 +3,7 @@
 // Starts the API stand-in (stubs/Server) on 127.0.0.1:QUADARO_PORT (default 5080) unless
 // QUADARO_API names a base address; keeps Application.Properties in QUADARO_STATE (default in the
 // temp folder), so a second start signs in from the splash; IScreen reports QUADARO_VERSION
-// (default the seed's current app version). Then it shows the screen, reads one command a line,
+// (default the seed's current app version); QUADARO_OFFLINE=on starts it off the network. Then it shows the screen, reads one command a line,
 // runs it, waits until the app is idle and shows the screen again. End of input = quit.
 using System;
 using System.IO;
@@ -40,7 +40,7 @@ namespace PhoneStandIn
                 if (echo && answer != null)
                     Console.WriteLine(answer);
                 return answer;
-            });
+            }, Env("QUADARO_OFFLINE") == "on");
             string screen = phone.Screen();
             if (screen != phone.FirstScreen)
                 Console.Write(screen);

@@ -6,7 +6,6 @@ using System.Text.RegularExpressions;
 using PhoneStandIn;
 using QuadaRo.Server;
 using QuadaRo.Server.Data;
-using Xamarin.Forms;
 using Xunit;
 
 namespace QuadaRo.Tests
@@ -35,32 +34,6 @@ namespace QuadaRo.Tests
             Do(phone, "tap Prime CRM");
             return phone;
         }
-
-        // The floating "+" is an image inside a tappable area. The phone lists images only when
-        // they are tappable or named themselves, so when "tap FILE#N" finds nothing the test
-        // touches the Nth area holding that image, as a finger on the image would.
-        static string TapImage(Phone phone, string file, int nth = 1)
-        {
-            int before = phone.Events.Count;
-            string screen = phone.Run($"tap {file}#{nth}");
-            if (!phone.Events.Skip(before).Any(e => e.StartsWith("?? nothing called")))
-                return screen;
-            var root = (Element)phone.Popups.LastOrDefault() ?? phone.CurrentPage;
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                var image = All(root).OfType<Image>().Where(i => i.IsVisible && (i.Source as FileImageSource)?.File == file).ElementAt(nth - 1);
-                for (Element e = image; e != null; e = e.Parent)
-                    if (e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any())
-                    {
-                        foreach (var tap in v.GestureRecognizers.OfType<TapGestureRecognizer>()) tap.SendTapped(v);
-                        break;
-                    }
-            });
-            return Do(phone, "show");
-        }
-
-        static System.Collections.Generic.IEnumerable<Element> All(Element e) =>
-            new[] { e }.Concat(((IElementController)e).LogicalChildren.Where(c => !(c is VisualElement ve) || ve.IsVisible).SelectMany(All));
 
         // The number of the list row showing TEXT.
         static int Row(string screen, string text)
@@ -99,7 +72,7 @@ namespace QuadaRo.Tests
         static string AccountList(Phone phone)
         {
             Do(phone, "tap Account");
-            TapImage(phone, "ic_addon_button.png");
+            Do(phone, "tap ic_addon_button.png");
             return Do(phone, "tap Account List");
         }
 
@@ -136,7 +109,7 @@ namespace QuadaRo.Tests
             string screen = AccountList(phone);
             int count = int.Parse(Regex.Match(screen, @"Account List \((\d+)\)").Groups[1].Value);
 
-            TapImage(phone, "ic_addon_button.png", 2);
+            Do(phone, "tap ic_addon_button.png#2");
             Assert.IsType<AddAccount>(phone.CurrentPage);
             Do(phone, "pick ddl_segment Other");
             Do(phone, "type edt_othersegment Retail chain");
@@ -170,7 +143,7 @@ namespace QuadaRo.Tests
             lock (S.Sync) taken = S.Accounts.First().OrganisationName;
             using var phone = SignIn(Employee);
             AccountList(phone);
-            TapImage(phone, "ic_addon_button.png", 2);
+            Do(phone, "tap ic_addon_button.png#2");
 
             (string command, string toast)[] steps =
             {
@@ -383,7 +356,7 @@ namespace QuadaRo.Tests
             Assert.Contains("Opportunity Closure", screen);
 
             // The list filter's stage (Closed) is the chart filter's preselected stage.
-            TapImage(phone, "ic_addon_button.png");
+            Do(phone, "tap ic_addon_button.png");
             Do(phone, "tap Opportunity List");
             Do(phone, "tap ic_filltericon.png");
             Do(phone, "pick dd_type Closed");
@@ -403,7 +376,7 @@ namespace QuadaRo.Tests
             lock (S.Sync) won = S.Opportunities.First(x => x.UserID == Employee.UserID && x.Status == "Won").OpportunityNo;
             using var phone = SignIn(Employee);
             Do(phone, "tap Opportunity");
-            TapImage(phone, "ic_addon_button.png");
+            Do(phone, "tap ic_addon_button.png");
             string screen = Do(phone, "tap Opportunity List");
             Assert.Contains("ImgCreate", RowText(screen, o.OpportunityNo));
             Assert.DoesNotContain("ImgCreate", RowText(screen, won));
@@ -420,7 +393,7 @@ namespace QuadaRo.Tests
             Assert.DoesNotContain(won, screen);
 
             Do(phone, "back");
-            TapImage(phone, "ic_addon_button.png");
+            Do(phone, "tap ic_addon_button.png");
             screen = Do(phone, "tap Opportunity Outcome");
             Assert.Contains(o.OpportunityNo, screen);
             Assert.DoesNotContain(won, screen);
@@ -432,7 +405,7 @@ namespace QuadaRo.Tests
         static void OpenOutcome(Phone phone, Opportunity o)
         {
             Do(phone, "tap Opportunity");
-            TapImage(phone, "ic_addon_button.png");
+            Do(phone, "tap ic_addon_button.png");
             string screen = Do(phone, "tap Opportunity Outcome");
             Do(phone, $"tap ImgCreate@{Row(screen, o.OpportunityNo)}");
         }
@@ -450,7 +423,7 @@ namespace QuadaRo.Tests
             Do(phone, "date txt_fstart_date " + Day(1));
             Do(phone, "date txt_fend_Date " + Day(2));
             Do(phone, "type edt_remarks Quotation shared");
-            TapImage(phone, "ic_create_activity.png");
+            Do(phone, "tap ic_create_activity.png");
             Do(phone, "pick ddl_product Copiers");
             Do(phone, "pick ddl_model C300 Copier");
             Do(phone, "type edt_exp_qty 3");
@@ -502,7 +475,7 @@ namespace QuadaRo.Tests
             Do(phone, "tap Submit");
             Assert.Equal("Please Add Product", phone.Toasts.Last());
 
-            TapImage(phone, "ic_create_activity.png");
+            Do(phone, "tap ic_create_activity.png");
             (string command, string toast)[] product =
             {
                 ("pick ddl_product Printers", "Please Select Product"),
