@@ -91,7 +91,6 @@ namespace QuadaRo.Server
                     {
                         UserID = l.CreatedBy,
                         Segment_id = 0,
-                        Vertical_id = l.Vertical_ID,
                         l.Mobile,
                         l.CompanyName,
                         l.CustomerName,

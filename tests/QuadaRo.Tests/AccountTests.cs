@@ -12,7 +12,8 @@ namespace QuadaRo.Tests
 {
     public class AccountTests
     {
-        static Store S => StubServer.Store;
+        // The store of the shared server (TestPhone.Employee starts it).
+        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
 
         // Runs a command and fails on the phone's "??" (nothing to type into, tap, pick).
         static string Do(Phone phone, string command)
@@ -134,6 +135,68 @@ namespace QuadaRo.Tests
             screen = Do(phone, "tap Contact Details@1");
             Assert.Contains("\"Pooja Sharma\"", screen);
             Assert.Contains("\"Primary\"", screen);
+        }
+
+        [Fact]
+        public void PB3_PB4_AnAccountAndContactAddedFromAddActivityFillItsPickers()
+        {
+            string name = Unique("Patil Movers");
+            using var phone = SignIn(Employee);
+            Do(phone, "tap Activity");
+            Do(phone, "tap ic_addon_button.png");
+            Do(phone, "tap Create Activity");
+            Do(phone, "pick ddl_activity_type Field Visit");
+            Do(phone, "pick ddl_sub_activity Customer Visit");
+            Do(phone, "check radC on");
+            Do(phone, "tap ic_create_activity.png");
+            Do(phone, "pick ddl_segment Corporate");
+            Do(phone, "pick ddl_vertical Logistics");
+            Do(phone, "type edt_organisation " + name);
+            Do(phone, "type edt_ContactName Ajay Patil");
+            Do(phone, "type edt_emailid ajay@patilmovers.example");
+            Do(phone, "type edt_mobileno 9844400001");
+            Do(phone, "pick ddl_state Maharashtra");
+            Do(phone, "pick ddl_city Pune");
+            Do(phone, "tap Submit");
+            Assert.IsType<AddActivity>(phone.CurrentPage);
+
+            string screen = Do(phone, "pick ddl_account " + name);
+            Assert.Contains("picker [ddl_contact] (--Select Contact--), 1 items: 1 Ajay Patil", screen);
+            Do(phone, "tap ic_create_activity.png#2");
+            Do(phone, "type edt_ContactName Sneha Patil");
+            Do(phone, "type edt_emailid sneha@patilmovers.example");
+            Do(phone, "type edt_mobileno 9844400002");
+            Do(phone, "tap Submit");
+            Assert.Equal("Contact added successfully.", phone.Toasts.Last());
+            Assert.Contains("Sneha Patil", Do(phone, "pick ddl_account " + name));
+        }
+
+        [Fact]
+        public void PB3_AnActivitysLeadPrefillsTheNewAccountsContact()
+        {
+            Lead lead;
+            string partner;
+            lock (S.Sync)
+            {
+                lead = S.Leads.First(l => !Store.IsClosed(l) && l.PartnerID > 0);
+                partner = S.PartnerById(lead.PartnerID).PartnerName;
+            }
+            using var phone = SignIn(Employee);
+            Do(phone, "tap Activity");
+            Do(phone, "tap ic_addon_button.png");
+            Do(phone, "tap Create Activity");
+            Do(phone, "pick ddl_activity_type Field Visit");
+            Do(phone, "pick ddl_sub_activity Customer Visit");
+            Do(phone, "check radP on");
+            Do(phone, "pick ddl_partner " + partner);
+            Do(phone, $"pick ddl_lead {lead.Lead_No} - {lead.CompanyName}");
+            string screen = Do(phone, "tap ic_create_activity.png");
+
+            Assert.IsType<AddAccount>(phone.CurrentPage);
+            Assert.Contains($"entry [edt_ContactName] \"{lead.CustomerName}\"", screen);
+            Assert.Contains($"entry [edt_emailid] \"{lead.EmailID}\"", screen);
+            Assert.Contains($"entry [edt_mobileno] \"{lead.Mobile}\"", screen);
+            Assert.Contains($"picker [ddl_state] \"{S.States.First(x => x.StateID == lead.StateID).Statename}\"", screen);
         }
 
         [Fact]

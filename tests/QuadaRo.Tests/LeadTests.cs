@@ -117,12 +117,13 @@ namespace QuadaRo.Tests
                 phone.Run(line);
         }
 
-        // L3: a partner adds a lead; the thank-you page gives its number and it lists as open.
+        // L3: a partner adds a lead from the lead dashboard's "+"; the thank-you page gives its number and it lists as open.
         [Fact]
         public void PartnerAddsALeadThatListsAsOpen()
         {
             using var phone = SignIn(PartnerUser);
-            phone.Run("tap Add Lead");
+            OpenLeads(phone);
+            phone.Run("tap ic_floatbutton.png");
             Assert.Contains("Maharashtra", phone.Run("pick ddlstate Maharashtra"));
             FillLeadForm(phone, "rohit@sharmadx.example");
             var screen = phone.Run("tap Submit");
@@ -363,16 +364,13 @@ namespace QuadaRo.Tests
             Assert.Contains("label \"Anita Desai\" · label \"Ravi Kumar\" · label \"Execution\"", screen);
         }
 
-        // L1: the sub-user sees the firm's leads but its "+" is refused (the phone cannot name the
-        // unnamed floating button, so its tap gesture is sent on the UI thread).
+        // L1: the sub-user sees the firm's leads but its "+" is refused.
         [Fact]
         public void SubUserMayNotAddALeadFromTheDashboard()
         {
             using var phone = SignIn(SubUser);
             OpenLeads(phone);
-            var button = (View)View<AbsoluteLayout>(phone, "floatingbutton").Children[0];
-            Device.BeginInvokeOnMainThread(() => button.GestureRecognizers.OfType<TapGestureRecognizer>().Single().SendTapped(button));
-            phone.Run("show");
+            phone.Run("tap ic_floatbutton.png");
             Assert.Equal("Permission not Allowed.", phone.Toasts.Last());
             Assert.IsType<LeadDashBoard>(phone.CurrentPage);
         }
