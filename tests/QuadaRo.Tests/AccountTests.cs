@@ -7,6 +7,7 @@ using PhoneStandIn;
 using QuadaRo.Server;
 using QuadaRo.Server.Data;
 using Xunit;
+using static QuadaRo.Tests.TestPhone;
 
 namespace QuadaRo.Tests
 {
@@ -14,41 +15,6 @@ namespace QuadaRo.Tests
     {
         // The store of the shared server (TestPhone.Employee starts it).
         static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
-
-        // Runs a command and fails on the phone's "??" (nothing to type into, tap, pick).
-        static string Do(Phone phone, string command)
-        {
-            int before = phone.Events.Count;
-            string screen = phone.Run(command);
-            var errors = phone.Events.Skip(before).Where(e => e.StartsWith("??")).ToList();
-            Assert.True(errors.Count == 0, command + ": " + string.Join("; ", errors));
-            return screen;
-        }
-
-        static Phone SignIn(User user)
-        {
-            var phone = TestPhone.Start();
-            Do(phone, "type txtUserName " + user.LoginName);
-            Do(phone, "type txtpassword " + user.Password);
-            Do(phone, "tap Login");
-            Do(phone, "menu");
-            Do(phone, "tap Prime CRM");
-            return phone;
-        }
-
-        // The number of the list row showing TEXT.
-        static int Row(string screen, string text)
-        {
-            var line = screen.Split('\n').First(l => Regex.IsMatch(l, @"^\s+\d+\.") && l.Contains("\"" + text + "\""));
-            return int.Parse(Regex.Match(line, @"\d+").Value);
-        }
-
-        static string RowText(string screen, string text) =>
-            screen.Split('\n').First(l => Regex.IsMatch(l, @"^\s+\d+\.") && l.Contains("\"" + text + "\""));
-
-        static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-
-        static User Employee => TestPhone.Employee;
 
         static Account NewAccount(string name, int userId)
         {
@@ -66,8 +32,6 @@ namespace QuadaRo.Tests
                 return a;
             }
         }
-
-        static string Unique(string name) => name + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
 
         // Opens the account list: the chart page's "+" and its "Account List".
         static string AccountList(Phone phone)
@@ -90,7 +54,7 @@ namespace QuadaRo.Tests
                     return S.Accounts.Count(a => team.Contains(a.UserID) && a.Segment_id == 1 && a.CreatedDate > DateTime.Now.AddDays(-30));
                 }
             }
-            using var phone = SignIn(senior);
+            using var phone = SignInToPrimeCrm(senior);
 
             string screen = Do(phone, "tap Account");
             Assert.Contains($"Corporate {Corporate(senior.UserID)}", screen);
@@ -106,7 +70,7 @@ namespace QuadaRo.Tests
         public void PB2_PB3_AnAddedAccountTopsTheListAndItsPrimaryContactIsListed()
         {
             string name = Unique("Sharma Stores");
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string screen = AccountList(phone);
             int count = int.Parse(Regex.Match(screen, @"Account List \((\d+)\)").Groups[1].Value);
 
@@ -141,7 +105,7 @@ namespace QuadaRo.Tests
         public void PB3_PB4_AnAccountAndContactAddedFromAddActivityFillItsPickers()
         {
             string name = Unique("Patil Movers");
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             Do(phone, "tap Activity");
             Do(phone, "tap ic_addon_button.png");
             Do(phone, "tap Create Activity");
@@ -181,7 +145,7 @@ namespace QuadaRo.Tests
                 lead = S.Leads.First(l => !Store.IsClosed(l) && l.PartnerID > 0);
                 partner = S.PartnerById(lead.PartnerID).PartnerName;
             }
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             Do(phone, "tap Activity");
             Do(phone, "tap ic_addon_button.png");
             Do(phone, "tap Create Activity");
@@ -204,7 +168,7 @@ namespace QuadaRo.Tests
         {
             string taken;
             lock (S.Sync) taken = S.Accounts.First().OrganisationName;
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             AccountList(phone);
             Do(phone, "tap ic_addon_button.png#2");
 
@@ -241,9 +205,9 @@ namespace QuadaRo.Tests
         {
             var account = NewAccount(Unique("Contact Test Co"), Employee.UserID);
             string first = account.ContactName;
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string screen = AccountList(phone);
-            int row = Row(screen, account.OrganisationName);
+            int row = RowOf(screen, account.OrganisationName);
             Do(phone, $"tap ic_createaccount.png@{row}");
             Assert.Contains($"\"{account.OrganisationName}\"", phone.Screen());
 
@@ -266,7 +230,7 @@ namespace QuadaRo.Tests
             Assert.Equal("Contact added successfully.", phone.Toasts.Last());
             Assert.Contains("Deepa Nair", RowText(screen, account.OrganisationName));
 
-            screen = Do(phone, $"tap Contact Details@{Row(screen, account.OrganisationName)}");
+            screen = Do(phone, $"tap Contact Details@{RowOf(screen, account.OrganisationName)}");
             Assert.Contains("\"Primary\"", RowText(screen, "Deepa Nair"));
             Assert.Contains("\"9822200022\"", RowText(screen, "Deepa Nair"));
             Assert.Contains("\"Secondary\"", RowText(screen, first));
@@ -283,9 +247,9 @@ namespace QuadaRo.Tests
                 reseller = r.Name;
                 partner = S.PartnerById(r.PartnerID).PartnerName;
             }
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string screen = AccountList(phone);
-            Do(phone, $"tap ic_transferaccount.png@{Row(screen, account.OrganisationName)}");
+            Do(phone, $"tap ic_transferaccount.png@{RowOf(screen, account.OrganisationName)}");
 
             Do(phone, "tap Save");
             Assert.Equal("Please Select Partner", phone.Toasts.Last());
@@ -312,9 +276,9 @@ namespace QuadaRo.Tests
             lock (S.Sync)
                 S.Contacts.Add(new Contact { Contact_ID = Store.NextId(S.Contacts, c => c.Contact_ID), AccountID = account.AccountID,
                     UserID = Employee.UserID, Name = "Kiran Bose", EmailID = "kiran@example.com", ContactNo = "9000000002", ContactType = "S", CreatedDate = DateTime.Now });
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string screen = AccountList(phone);
-            screen = Do(phone, $"tap Contact Details@{Row(screen, account.OrganisationName)}");
+            screen = Do(phone, $"tap Contact Details@{RowOf(screen, account.OrganisationName)}");
             Assert.Contains("list [lvManage] 2 rows", screen);
 
             Do(phone, "tap ic_filltericon.png");
@@ -337,7 +301,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PB9_ACallWithThePhonePermissionRefusedIsDenied()
         {
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             AccountList(phone);
             phone.RefusePermissions = true;
             string screen = Do(phone, "tap ic_callicon.png@1");
@@ -351,11 +315,11 @@ namespace QuadaRo.Tests
         public void PB7_PB8_ManageContactsListsPrimariesAndTheSecondariesOfAnAccount()
         {
             var account = NewAccount(Unique("Secondary Co"), Employee.UserID);
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string screen = Do(phone, "tap Contact");
             Assert.DoesNotContain("Secondary Contact Details", RowText(screen, account.OrganisationName));
 
-            Do(phone, $"tap ic_createaccount.png@{Row(screen, account.OrganisationName)}");
+            Do(phone, $"tap ic_createaccount.png@{RowOf(screen, account.OrganisationName)}");
             Do(phone, "type edt_ContactName Meena Iyer");
             Do(phone, "type edt_emailid meena@example.com");
             Do(phone, "type edt_mobileno 9000000003");
@@ -363,7 +327,7 @@ namespace QuadaRo.Tests
             Assert.Equal("Contact added successfully.", phone.Toasts.Last());
             Assert.DoesNotContain("\"Meena Iyer\"", screen);
 
-            screen = Do(phone, $"tap Secondary Contact Details@{Row(screen, account.OrganisationName)}");
+            screen = Do(phone, $"tap Secondary Contact Details@{RowOf(screen, account.OrganisationName)}");
             Assert.Contains("list [lvManage] 1 rows", screen);
             Assert.Contains("\"Meena Iyer\"", screen);
             Do(phone, "tap ic_filltericon.png");
@@ -405,7 +369,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PB10_OpportunityChartsShowFunnelsInLacsAndTheFilterKeepsTheChosenStage()
         {
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string screen = Do(phone, "tap Opportunity");
             decimal open, closed;
             lock (S.Sync)
@@ -437,7 +401,7 @@ namespace QuadaRo.Tests
             var o = NewOpportunity(Unique("Toner contract"));
             string won;
             lock (S.Sync) won = S.Opportunities.First(x => x.UserID == Employee.UserID && x.Status == "Won").OpportunityNo;
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             Do(phone, "tap Opportunity");
             Do(phone, "tap ic_addon_button.png");
             string screen = Do(phone, "tap Opportunity List");
@@ -460,7 +424,7 @@ namespace QuadaRo.Tests
             screen = Do(phone, "tap Opportunity Outcome");
             Assert.Contains(o.OpportunityNo, screen);
             Assert.DoesNotContain(won, screen);
-            Do(phone, $"tap ImgCreate@{Row(screen, o.OpportunityNo)}");
+            Do(phone, $"tap ImgCreate@{RowOf(screen, o.OpportunityNo)}");
             Assert.IsType<OpportunityOutcome>(phone.CurrentPage);
         }
 
@@ -470,14 +434,14 @@ namespace QuadaRo.Tests
             Do(phone, "tap Opportunity");
             Do(phone, "tap ic_addon_button.png");
             string screen = Do(phone, "tap Opportunity Outcome");
-            Do(phone, $"tap ImgCreate@{Row(screen, o.OpportunityNo)}");
+            Do(phone, $"tap ImgCreate@{RowOf(screen, o.OpportunityNo)}");
         }
 
         [Fact]
         public void PB12_AnOutcomeMovesTheStageAndReplacesTheProducts()
         {
             var o = NewOpportunity(Unique("Copier fleet"));
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             OpenOutcome(phone, o);
             Assert.Contains("[lbl_selected] \"Selected Product(1)\"", phone.Screen());
 
@@ -519,7 +483,7 @@ namespace QuadaRo.Tests
         public void PB12_TheOutcomeAndItsProductAskForEachRequiredField()
         {
             var o = NewOpportunity(Unique("Blank outcome"), categoryId: 0);
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             OpenOutcome(phone, o);
 
             (string command, string toast)[] steps =

@@ -1,14 +1,13 @@
 // Prime CRM activities (PA1-PA9), through the phone as a user would. Tests that write sign in as
 // the head of the hierarchy (no other area counts his figures) and work on activities they create.
 using System;
-using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using PhoneStandIn;
 using QuadaRo.Server;
 using QuadaRo.Server.Data;
-using Xamarin.Forms;
 using Xunit;
+using static QuadaRo.Tests.TestPhone;
 
 namespace QuadaRo.Tests
 {
@@ -16,93 +15,10 @@ namespace QuadaRo.Tests
     {
         static Store S => StubServer.Store;
 
-        static User Employee => TestPhone.Employee;
         static User Senior { get { lock (S.Sync) return S.UserById(Employee.ManagerID); } }
         static User Head { get { _ = Employee; lock (S.Sync) return S.Users.First(u => u.UserTypeID == 5 && u.ManagerID == 0); } }
 
-        // Runs a command and fails on the phone's "??" (nothing to type into, tap, pick).
-        static string Do(Phone phone, string command)
-        {
-            int before = phone.Events.Count;
-            string screen = phone.Run(command);
-            var errors = phone.Events.Skip(before).Where(e => e.StartsWith("??")).ToList();
-            Assert.True(errors.Count == 0, command + ": " + string.Join("; ", errors));
-            return screen;
-        }
-
-        static Phone SignIn(User user)
-        {
-            var phone = TestPhone.Start();
-            Do(phone, "type txtUserName " + user.LoginName);
-            Do(phone, "type txtpassword " + user.Password);
-            Do(phone, "tap Login");
-            Do(phone, "menu");
-            Do(phone, "tap Prime CRM");
-            return phone;
-        }
-
         static string LastToast(Phone phone) => phone.Toasts.LastOrDefault();
-
-        // Until the phone lists an unnamed image inside a tappable area (the chart page's "+") and
-        // answers for an unnamed check box in a list row (an attendee's tick), the test touches
-        // those on the phone's UI thread as a finger would, then lets the app settle.
-        static string OnScreen(Phone phone, Action<Page> touch)
-        {
-            var page = phone.CurrentPage;
-            Device.BeginInvokeOnMainThread(() => touch(page));
-            return Do(phone, "show");
-        }
-
-        static string GraphPlus(Phone phone)
-        {
-            int before = phone.Events.Count;
-            string screen = phone.Run("tap ic_addon_button.png");
-            if (!phone.Events.Skip(before).Any(e => e.StartsWith("??")))
-                return screen;
-            return OnScreen(phone, page =>
-            {
-                var image = Descendants(page).OfType<Image>().First(i => i.IsVisible && (i.Source as FileImageSource)?.File == "ic_addon_button.png" && Shown(i));
-                var area = (View)image.Parent;
-                foreach (var tap in area.GestureRecognizers.OfType<TapGestureRecognizer>()) tap.SendTapped(area);
-            });
-        }
-
-        static bool Shown(Element e) => e == null || e is Page || (!(e is VisualElement v) || v.IsVisible) && Shown(e.Parent);
-
-        static string Tick(Phone phone, int row)
-        {
-            int before = phone.Events.Count;
-            string screen = phone.Run($"tap check@{row}");
-            if (!phone.Events.Skip(before).Any(e => e.StartsWith("??")))
-                return screen;
-            return OnScreen(phone, page => TickOnUi(page, row));
-        }
-
-        static void TickOnUi(Page page, int row)
-        {
-            var list = (ListView)page.FindByName("lv_attendees");
-            var cell = (ViewCell)((ITemplatedItemsView<Cell>)list).TemplatedItems[row - 1];
-            var box = Descendants(cell.View).OfType<Checkbox>().First();
-            box.IsChecked = !box.IsChecked;
-        }
-
-        static System.Collections.Generic.IEnumerable<Element> Descendants(Element e) =>
-            new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Descendants));
-
-        static int Row(string screen, string text)
-        {
-            var line = screen.Split('\n').First(l => Regex.IsMatch(l, @"^\s+\d+\.") && l.Contains("\"" + text + "\""));
-            return int.Parse(Regex.Match(line, @"\d+").Value);
-        }
-
-        static string RowText(string screen, string text) =>
-            screen.Split('\n').First(l => Regex.IsMatch(l, @"^\s+\d+\.") && l.Contains("\"" + text + "\""));
-
-        static string[] Rows(string screen) => screen.Split('\n').Where(l => Regex.IsMatch(l, @"^\s+\d+\.")).ToArray();
-
-        static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
-
-        static string Unique(string text) => text + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
 
         static Activity ActivityNo(string no) { lock (S.Sync) return S.Activities.First(a => a.ActivityNo == no); }
 
@@ -110,7 +26,7 @@ namespace QuadaRo.Tests
         static string ActivityList(Phone phone)
         {
             Do(phone, "tap Activity");
-            GraphPlus(phone);
+            Do(phone, "tap ic_addon_button.png");
             return Do(phone, "tap Activity List");
         }
 
@@ -142,7 +58,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA1_DashboardShowsTheTopActivitiesAndItsTilesAndFaqOpen()
         {
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string screen = phone.Screen();
             Activity next;
             lock (S.Sync)
@@ -166,7 +82,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA2_ManageDashboardOpensOnTheTabOfTheItemAndItsFilterSearches()
         {
-            using var phone = SignIn(Employee);
+            using var phone = SignInToPrimeCrm(Employee);
             string dashboard = phone.Screen();
             int opportunity = Rows(dashboard).Select((l, i) => (l, i)).First(x => x.l.Contains("label \"Opportunity\"")).i + 1;
 
@@ -209,7 +125,7 @@ namespace QuadaRo.Tests
                     return S.Activities.Count(a => team.Contains(a.UserID) && a.ActivityTypeID == 1 && a.StartDate >= DateTime.Today.AddDays(-30) && a.StartDate < DateTime.Today.AddDays(61));
                 }
             }
-            using var phone = SignIn(Senior);
+            using var phone = SignInToPrimeCrm(Senior);
             string screen = Do(phone, "tap Activity");
             Assert.Contains("series (DoughnutSeries lable/Count):", screen);
             Assert.Contains($"Field Visit {Visits(Senior.UserID)}", screen);
@@ -221,7 +137,7 @@ namespace QuadaRo.Tests
             screen = Do(phone, "pick AType 3");
             Assert.Contains("Open ", screen);
 
-            screen = GraphPlus(phone);
+            screen = Do(phone, "tap ic_addon_button.png");
             Assert.Contains("popup ManageActivityPopup", screen);
             Assert.Contains("\"Create Activity\"", screen);
             screen = Do(phone, "tap Activity Outcome");
@@ -232,7 +148,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA4_ListFiltersByCategoryStatusAndText()
         {
-            using var phone = SignIn(Senior);
+            using var phone = SignInToPrimeCrm(Senior);
             string screen = ActivityList(phone);
             Assert.Matches(@"\*Activity List \(\d+\)\*", screen);
             Assert.Contains("\"Reseller\"", screen);
@@ -262,13 +178,13 @@ namespace QuadaRo.Tests
         public void PA5_PA6_ACreatedActivityIsListedAndKeepsItsAttendees()
         {
             string remarks = Unique("Demo at the partner");
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             Do(phone, "tap Create_Activity");
             FillLeadVisit(phone, 4);
             Do(phone, "tap Add_Attendees");
-            Tick(phone, 1);
-            string screen = Tick(phone, 2);
+            Do(phone, "tap check@1");
+            string screen = Do(phone, "tap check@2");
             Assert.Contains("button [btnsave] \"Add(2)\"", screen);
             screen = Do(phone, "tap btnsave");
             Assert.Contains("label [lbl_selected_attendees] \"Selected Attendees(2)\"", screen);
@@ -290,7 +206,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA5_CreateAsksForTheFirstMissingFieldAndSendsTheNewPartnersMobile()
         {
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             Do(phone, "tap Create_Activity");
             void Expect(string toast) { Do(phone, "tap Submit"); Assert.Equal(toast, LastToast(phone)); }
@@ -331,7 +247,7 @@ namespace QuadaRo.Tests
         public void PA5_ACompetitorAddedFromTheFormIsPickedAndADuplicateIsRefused()
         {
             string name = Unique("Vertex Print");
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             Do(phone, "tap Create_Activity");
             Do(phone, "pick ddl_activity_type Field Visit");
@@ -357,7 +273,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA6_AttendeesAreSearchedAndAtLeastOneIsNeeded()
         {
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             Do(phone, "tap Create_Activity");
             string screen = Do(phone, "tap Add_Attendees");
@@ -371,7 +287,7 @@ namespace QuadaRo.Tests
             Do(phone, "type edt_search " + Employee.UserName.Split(' ')[0].ToLowerInvariant());
             screen = Do(phone, "tap Search");
             Assert.Contains("list [lv_attendees] 1 rows", screen);
-            Tick(phone, 1);
+            Do(phone, "tap check@1");
             screen = Do(phone, "tap btnsave");
             Assert.IsType<AddActivity>(phone.CurrentPage);
             Assert.Contains("\"Selected Attendees(1)\"", screen);
@@ -387,11 +303,11 @@ namespace QuadaRo.Tests
             System.IO.File.WriteAllText(pdf, "quotation");
             System.IO.File.WriteAllBytes(jpg, new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
             string subject = Unique("X500 printers");
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             string no = CreateLeadVisit(phone, Unique("Visit"));
 
-            string screen = Do(phone, $"tap ImgCreate@{Row(phone.Screen(), no)}");
+            string screen = Do(phone, $"tap ImgCreate@{RowOf(phone.Screen(), no)}");
             Assert.IsType<ActivityOutcome>(phone.CurrentPage);
             Do(phone, "pick ddl_status Order Expected");
             Do(phone, "type edt_sub_title " + subject);
@@ -438,10 +354,10 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA7_OutcomeAsksForTheFirstMissingFieldAndProductsCanBeDropped()
         {
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             string no = CreateLeadVisit(phone, Unique("Visit"));
-            Do(phone, $"tap ImgCreate@{Row(phone.Screen(), no)}");
+            Do(phone, $"tap ImgCreate@{RowOf(phone.Screen(), no)}");
             void Expect(string toast) { Do(phone, "tap Submit"); Assert.Equal(toast, LastToast(phone)); }
 
             Expect("Please Select Activity Status");
@@ -487,10 +403,10 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA7_AFollowUpEndingBeforeItStartsIsRefusedThenScheduled()
         {
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             string no = CreateLeadVisit(phone, Unique("Visit"));
-            Do(phone, $"tap ImgCreate@{Row(phone.Screen(), no)}");
+            Do(phone, $"tap ImgCreate@{RowOf(phone.Screen(), no)}");
             Do(phone, "pick ddl_status Follow up");
             Do(phone, "date txt_fstart_date " + Day(8));
             Do(phone, "date txt_fend_Date " + Day(7));
@@ -520,7 +436,7 @@ namespace QuadaRo.Tests
                 S.Accounts.Add(account);
                 S.Contacts.Add(new Contact { Contact_ID = Store.NextId(S.Contacts, c => c.Contact_ID), AccountID = account.AccountID, UserID = Head.UserID, Name = "Nilesh Patel", ContactType = "P", CreatedDate = DateTime.Now });
             }
-            using var phone = SignIn(Head);
+            using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
             Do(phone, "tap Create_Activity");
             Do(phone, "pick ddl_activity_type Field Visit");
@@ -537,9 +453,9 @@ namespace QuadaRo.Tests
 
             Do(phone, "back");
             Do(phone, "tap Account");
-            GraphPlus(phone);
+            Do(phone, "tap ic_addon_button.png");
             string screen = Do(phone, "tap Account List");
-            screen = Do(phone, $"tap Activity Details@{Row(screen, account.OrganisationName)}");
+            screen = Do(phone, $"tap Activity Details@{RowOf(screen, account.OrganisationName)}");
             Assert.IsType<AccountWiseActivityList>(phone.CurrentPage);
             var row = RowText(screen, no);
             Assert.Contains("\"End Customer\"", row);
@@ -560,7 +476,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void PA9_AnActivitysNumberShowsItsHistoryPage()
         {
-            using var phone = SignIn(Senior);
+            using var phone = SignInToPrimeCrm(Senior);
             string screen = ActivityList(phone);
             var first = Regex.Match(Rows(screen)[0], "label \"(ACT\\d+)\" \\(tap\\)").Groups[1].Value;
             screen = Do(phone, "tap " + first);

@@ -3,29 +3,18 @@
 // run: counts are read relative to the store, and each writing test uses a user or a record the
 // others leave alone.
 using System;
-using System.Collections.Generic;
 using System.Linq;
 using PhoneStandIn;
 using QuadaRo.Server;
-using QuadaRo.viewModel;
 using Xamarin.Forms;
 using Xunit;
+using static QuadaRo.Tests.TestPhone;
 using Data = QuadaRo.Server.Data;
 
 namespace QuadaRo.Tests
 {
     public class ChannelSpeakTests
     {
-        static Phone SignIn(string login, string password)
-        {
-            var phone = TestPhone.Start();
-            phone.Run("type txtUserName " + login);
-            phone.Run("type txtpassword " + password);
-            phone.Run("tap Login");
-            Assert.IsType<UsersDetail>(phone.CurrentPage);
-            return phone;
-        }
-
         static string OpenFeed(Phone phone)
         {
             phone.Run("menu");
@@ -42,56 +31,6 @@ namespace QuadaRo.Tests
             return screen;
         }
 
-        // The screen's list row (1-based) whose line shows the text.
-        static int RowOf(string screen, string text)
-        {
-            var line = screen.Split('\n').First(l => l.Contains(text) && l.TrimStart().Length > 2 && char.IsDigit(l.TrimStart()[0]));
-            return int.Parse(line.Trim().Split('.')[0]);
-        }
-
-        static string Line(string screen, string start) => screen.Split('\n').First(l => l.Contains(start));
-
-        static Data.User User(int id) { lock (StubServer.Store.Sync) return StubServer.Store.UserById(id); }
-
-        // The phone has no handle for two kinds of view on these pages: an unnamed check box (the
-        // region ticks, the partner and employee rows: "check off") and a tap area holding only an
-        // unnamed image (the feed card's like and dislike: "area (tap)"). This does, on the app's UI
-        // thread, what a finger on it does: the view's tap gesture (a check box's flips it).
-        static string Touch(Phone phone, Func<Page, View> find)
-        {
-            var page = phone.CurrentPage;
-            Exception error = null;
-            Device.BeginInvokeOnMainThread(() =>
-            {
-                try
-                {
-                    var view = find(page);
-                    foreach (var tap in view.GestureRecognizers.OfType<TapGestureRecognizer>().ToList())
-                        tap.SendTapped(view);
-                }
-                catch (Exception e) { error = e; }
-            });
-            string screen = phone.Run("show");
-            if (error != null) throw error;
-            return screen;
-        }
-
-        static IEnumerable<Element> Under(Element e) =>
-            new[] { e }.Concat(((IElementController)e).LogicalChildren.SelectMany(Under));
-
-        static View RowView(Page page, string list, int index) => ((ViewCell)page.FindByName<ListView>(list).TemplatedItems[index]).View;
-
-        static View CheckInRow(Page page, string list, int index) => Under(RowView(page, list, index)).OfType<Checkbox>().First();
-
-        // The feed card's like (or dislike) area of the question.
-        static View VoteArea(Page page, string question, string image)
-        {
-            var items = page.FindByName<ListView>("lvChannelSpeak").TemplatedItems;
-            int index = Enumerable.Range(0, items.Count).First(i => ((QuestionDetailsBind)items[i].BindingContext).Q_Text == question);
-            return Under(RowView(page, "lvChannelSpeak", index)).OfType<StackLayout>()
-                .First(s => s.GestureRecognizers.Count > 0 && s.Children.OfType<Image>().Any(m => (m.Source as FileImageSource)?.File == image));
-        }
-
         [Fact]
         public void FeedShowsPublishedQuestionsTheUserMaySeeWithTheirLatestAnswer()
         {
@@ -101,7 +40,7 @@ namespace QuadaRo.Tests
             Assert.Contains("label \"Is the monsoon scheme extended to December?\" · label \"Yes, until 31 December.\" · label \"Sanjay Patil\"", feed);
             Assert.Contains("label \"Which toner suits the X200 printer?\"", feed);   // HTML tags stripped
             // Meera's private question, shared with Ravi, unanswered yet.
-            string shared = Line(feed, "Which of your partners need extra X200 stock this quarter?");
+            string shared = RowText(feed, "Which of your partners need extra X200 stock this quarter?");
             Assert.Contains("label \"Meera Shah\"", shared);
             Assert.DoesNotContain("When will the new price list be published?", feed);   // pending
             Assert.DoesNotContain("Can partners sell outside their own state?", feed);   // rejected
@@ -119,11 +58,11 @@ namespace QuadaRo.Tests
             const string question = "Is the monsoon scheme extended to December?";
             using var phone = SignIn("sanjay.patil@quadaro.example", "Sanjay@123");
             string feed = OpenFeed(phone);
-            int likes = int.Parse(Line(feed, question).Split("[lblLike] \"")[1].Split('"')[0]);
+            int likes = int.Parse(RowText(feed, question).Split("[lblLike] \"")[1].Split('"')[0]);
 
-            feed = Touch(phone, p => VoteArea(p, question, "ic_like.png"));
+            feed = phone.Run($"tap ic_like.png@{RowOf(feed, question)}");
             Assert.Contains("You have liked this post.", phone.Toasts);
-            Assert.Contains($"[lblLike] \"{likes + 1}\"", Line(feed, question));
+            Assert.Contains($"[lblLike] \"{likes + 1}\"", RowText(feed, question));
 
             phone.Run($"tap Answer@{RowOf(feed, question)}");
             Assert.IsType<ChannelSpeakAnswersList>(phone.CurrentPage);
@@ -146,13 +85,13 @@ namespace QuadaRo.Tests
             string feed = OpenFeed(phone);
             Assert.Contains("Which toner suits the X200 printer?", feed);   // her partner's feed
             Assert.False(phone.CurrentPage.FindByName<View>("Abl_Add").IsVisible);
-            string likes = Line(feed, "Which toner suits the X200 printer?");
+            string likes = RowText(feed, "Which toner suits the X200 printer?");
 
-            feed = Touch(phone, p => VoteArea(p, "Which toner suits the X200 printer?", "ic_like.png"));
+            feed = phone.Run($"tap ic_like.png@{RowOf(feed, "Which toner suits the X200 printer?")}");
             phone.Run($"tap Answer@{RowOf(feed, "Which toner suits the X200 printer?")}");
             Assert.Equal(3, phone.Toasts.Count(t => t == "Permission not Allowed."));
             Assert.IsType<ChannelSpeak>(phone.CurrentPage);
-            Assert.Equal(likes, Line(phone.Screen(), "Which toner suits the X200 printer?"));
+            Assert.Equal(likes, RowText(phone.Screen(), "Which toner suits the X200 printer?"));
         }
 
         [Fact]
@@ -176,7 +115,7 @@ namespace QuadaRo.Tests
             phone.Run("back");
             phone.Run("back");
             feed = OpenFeed(phone);
-            Assert.Contains($"label \"{answer}\" · label \"Anita Desai\"", Line(feed, question));
+            Assert.Contains($"label \"{answer}\" · label \"Anita Desai\"", RowText(feed, question));
             phone.Run("back");
             phone.Run("menu");
             Assert.Contains($"label \"{question}\" · label \"{answer}\"", phone.Run("row MenuItemsListView 1"));   // Home
@@ -236,7 +175,7 @@ namespace QuadaRo.Tests
             Assert.IsType<AskQuesPartnerFilter>(phone.CurrentPage);
 
             phone.Run("tap imgRegionRadioBtn");
-            Touch(phone, p => Under(p.FindByName<StackLayout>("stkRegionChk")).OfType<Checkbox>().First());   // West
+            phone.Run("tap check#1");   // West
             Assert.Contains("picker [ddlState] (Select), 2 items: 1 Gujarat | 2 Maharashtra", phone.Screen());
             phone.Run("pick ddlState Maharashtra");
             phone.Run("pick ddlCity Mumbai");
@@ -246,12 +185,12 @@ namespace QuadaRo.Tests
             Assert.Contains("list [lvAllPartners] 1 rows", partners);
             Assert.Contains("1. label \"OfficeHub Traders\" · check off", partners);
 
-            Touch(phone, p => CheckInRow(p, "lvAllPartners", 0));
+            phone.Run("tap check@1");
             phone.Run("tap Proceed");
             Assert.IsType<AllEmployeeAskQuestion>(phone.CurrentPage);
             string employees = phone.Screen();
             int sanjay = RowOf(employees, "Sanjay Patil");
-            Touch(phone, p => CheckInRow(p, "lvAllEmployee", sanjay - 1));
+            phone.Run($"tap check@{sanjay}");
             string thanks = phone.Run("tap Submit");
 
             Assert.IsType<ThankYouPage>(phone.CurrentPage);

@@ -9,6 +9,7 @@ using PhoneStandIn;
 using QuadaRo.Server;
 using QuadaRo.Server.Data;
 using Xunit;
+using static QuadaRo.Tests.TestPhone;
 
 namespace QuadaRo.Tests
 {
@@ -27,19 +28,6 @@ namespace QuadaRo.Tests
         static User HeadOffice => Seeded(u => u.UserTypeID == 5 && u.RoleID == 22);
 
         static string NewState() => Path.Combine(Path.GetTempPath(), "quadaro-test-" + Guid.NewGuid().ToString("N") + ".json");
-
-        // Signs in on a new phone; the dashboard shows, with no popup (the phone has the current version).
-        static Phone SignIn(User u, string state = null)
-        {
-            var phone = TestPhone.Start(state);
-            phone.Run("type txtUserName " + u.LoginName);
-            phone.Run("type txtpassword " + u.Password);
-            phone.Run("tap Login");
-            Assert.IsType<UsersDetail>(phone.CurrentPage);
-            Assert.Empty(phone.Popups);
-            Assert.Empty(phone.Crashes);
-            return phone;
-        }
 
         // A label or entry on screen with its text, as the phone prints it.
         static string Shows(string name, object text) => $"[{name}] \"{text}\"";

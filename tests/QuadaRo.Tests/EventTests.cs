@@ -3,26 +3,16 @@
 // run: tests that decide on an event take one still pending and compare with the store.
 using System;
 using System.Linq;
-using System.Text.RegularExpressions;
 using PhoneStandIn;
 using QuadaRo.Server;
 using QuadaRo.Server.Data;
 using Xunit;
+using static QuadaRo.Tests.TestPhone;
 
 namespace QuadaRo.Tests
 {
     public class EventTests
     {
-        static Phone SignIn(string login, string password)
-        {
-            var phone = TestPhone.Start();
-            phone.Run("type txtUserName " + login);
-            phone.Run("type txtpassword " + password);
-            phone.Run("tap Login");
-            Assert.IsType<UsersDetail>(phone.CurrentPage);
-            return phone;
-        }
-
         static Phone Ravi() => SignIn("ravi.kumar@quadaro.example", "Ravi@123");
         static Phone Prakash() => SignIn("prakash@printworld.example", "Partner@123");
 
@@ -31,13 +21,6 @@ namespace QuadaRo.Tests
             phone.Run("menu");
             return phone.Run("tap Events");
         }
-
-        // The list rows of a screen ("  3. label ... "), by number.
-        static (int Number, string Text)[] Rows(string screen) =>
-            Regex.Matches(screen, @"^  (\d+)\.\*? (.*)$", RegexOptions.Multiline)
-                .Select(m => (int.Parse(m.Groups[1].Value), m.Groups[2].Value)).ToArray();
-
-        static int RowOf(string screen, string text) => Rows(screen).First(r => r.Text.Contains("\"" + text + "\"")).Number;
 
         static PartnerEvent Event(string no) => StubServer.Store.Events.First(e => e.ActivityNo == no);
 
@@ -59,7 +42,7 @@ namespace QuadaRo.Tests
             Assert.Equal(listed.Length, Rows(screen).Length);
             foreach (var e in listed)
             {
-                string row = Rows(screen).First(r => r.Text.Contains("\"" + e.ActivityNo + "\"")).Text;
+                string row = RowText(screen, e.ActivityNo);
                 Assert.Contains("\"" + e.Budget + "\"", row);
                 Assert.EndsWith(e.PendingWith(ravi.UserID) ? "button \"Proceed\"" : "button \"View Details\"", row);
             }
@@ -137,7 +120,7 @@ namespace QuadaRo.Tests
 
             Assert.Contains($"Event {e.ActivityNo} recommended to Meera Shah.", phone.Toasts);
             Assert.IsType<EventViewForEmployee>(phone.CurrentPage);
-            Assert.EndsWith("button \"View Details\"", Rows(screen).First(r => r.Text.Contains(e.ActivityNo)).Text);
+            Assert.EndsWith("button \"View Details\"", RowText(screen, e.ActivityNo));
             Assert.Equal(0, e.Status);
             Assert.Equal(User("meera.shah@quadaro.example").UserID, e.AssignedTo);
             Assert.Equal(steps + 1, e.Steps.Count);
@@ -172,11 +155,11 @@ namespace QuadaRo.Tests
             using (var phone = Prakash())
             {
                 string screen = OpenEvents(phone);
-                string row = Rows(screen).First(r => r.Text.Contains(e.ActivityNo)).Text;
+                string row = RowText(screen, e.ActivityNo);
                 Assert.Contains("\"Rejected\"", row);
                 Assert.Contains("\"Ravi Kumar\"", row);   // managed by
                 screen = phone.Run("tap View History@" + RowOf(screen, e.ActivityNo));
-                Assert.Contains("\"Ravi Kumar\" · label \"Prakash Jain\"", Rows(screen).Last().Text);
+                Assert.Contains("\"Ravi Kumar\" · label \"Prakash Jain\"", Rows(screen).Last());
                 Assert.Contains("\"Rejected: Budget too high\"", screen);
             }
         }
@@ -206,7 +189,7 @@ namespace QuadaRo.Tests
             Assert.IsType<EventViewForPartner>(phone.CurrentPage);
             var own = StubServer.Store.Events.Where(e => e.PartnerID == prakash.PartnerID && e.CreationDate >= DateTime.Now.AddDays(-365)).ToArray();
             Assert.Equal(own.Length, Rows(screen).Length);
-            string row = Rows(screen).First(r => r.Text.Contains("EVT2404")).Text;
+            string row = RowText(screen, "EVT2404");
             Assert.Contains("label \"" + Event("EVT2404").Budget + "\" · label \"Prakash Jain\" · label \"Approved\"", row);   // cost, created by, status
             Assert.DoesNotContain("EVT2406", screen);   // another partner's
             Assert.DoesNotContain("EVT2301", screen);   // applied 400 days ago
@@ -238,9 +221,9 @@ namespace QuadaRo.Tests
             Assert.IsType<EventDetailsForPartner>(phone.CurrentPage);
             var history = Rows(screen);
             Assert.Equal(5, history.Length);   // four steps, one dispatch
-            Assert.Contains("\"Ravi Kumar\" · label \"Meera Shah\"", history[1].Text);
-            Assert.Contains("\"Approved\"", history[2].Text);
-            Assert.Contains("label \"BlueLine Couriers\" · label \"BL4470011\"", history[4].Text);
+            Assert.Contains("\"Ravi Kumar\" · label \"Meera Shah\"", history[1]);
+            Assert.Contains("\"Approved\"", history[2]);
+            Assert.Contains("label \"BlueLine Couriers\" · label \"BL4470011\"", history[4]);
         }
 
         [Fact]

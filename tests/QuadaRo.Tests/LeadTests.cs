@@ -3,11 +3,11 @@
 using System;
 using System.Collections;
 using System.Linq;
-using System.Text.RegularExpressions;
 using PhoneStandIn;
 using QuadaRo.Server;
 using Xamarin.Forms;
 using Xunit;
+using static QuadaRo.Tests.TestPhone;
 using SLead = QuadaRo.Server.Data.Lead;
 using SStep = QuadaRo.Server.Data.LeadStep;
 
@@ -18,28 +18,13 @@ namespace QuadaRo.Tests
         const string HeadOffice = "meera.shah@quadaro.example Meera@123", Employee = "ravi.kumar@quadaro.example Ravi@123",
             PartnerUser = "prakash@printworld.example Partner@123", SubUser = "neha@printworld.example SubUser@123";
 
-        static Phone SignIn(string who)
-        {
-            var phone = TestPhone.Start();
-            var parts = who.Split(' ');
-            phone.Run("type txtUserName " + parts[0]);
-            phone.Run("type txtpassword " + parts[1]);
-            phone.Run("tap Login");
-            return phone;
-        }
+        // Signs in as WHO, one of the "login password" pairs above.
+        static Phone SignIn(string who) => TestPhone.SignIn(who.Split(' ')[0], who.Split(' ')[1]);
 
         static string OpenLeads(Phone phone)
         {
             phone.Run("menu");
             return phone.Run("row MenuItemsListView 3");
-        }
-
-        // The number of the list row that shows the lead.
-        static int RowOf(string screen, string leadNo)
-        {
-            var m = Regex.Match(screen, @"^\s+(\d+)\.\*? label """ + leadNo + @"""", RegexOptions.Multiline);
-            Assert.True(m.Success, leadNo + " is not listed:\n" + screen);
-            return int.Parse(m.Groups[1].Value);
         }
 
         static T View<T>(Phone phone, string name) where T : class => phone.CurrentPage.FindByName(name) as T;

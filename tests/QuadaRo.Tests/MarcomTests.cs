@@ -6,6 +6,7 @@ using PhoneStandIn;
 using QuadaRo.Server;
 using QuadaRo.viewModel;
 using Xunit;
+using static QuadaRo.Tests.TestPhone;
 
 namespace QuadaRo.Tests
 {
@@ -15,16 +16,6 @@ namespace QuadaRo.Tests
 
         // The store of the shared server (started by the first phone, or here).
         static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
-
-        static Phone SignIn(string login, string password)
-        {
-            var phone = TestPhone.Start();
-            phone.Run("type txtUserName " + login);
-            phone.Run("type txtpassword " + password);
-            phone.Run("tap Login");
-            Assert.IsType<UsersDetail>(phone.CurrentPage);
-            return phone;
-        }
 
         static Phone Employee() => SignIn(Ravi, "Ravi@123");
 
