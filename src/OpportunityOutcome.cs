@@ -225,11 +225,6 @@ namespace QuadaRo
 				heightConstraint: Constraint.RelativeToParent(parent => parent.Height));
 
 			Content = root;
-
-			// Each named field's view takes its name, as x:Name gives it on a XAML page.
-			foreach (var field in GetType().GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic))
-				if (field.GetValue(this) is Element element && element.StyleId == null)
-					element.StyleId = field.Name;
 		}
 	}
 }

@@ -49,6 +49,8 @@ namespace PhoneStandIn
         public readonly List<Page> Chain = new List<Page>();
         public Phone.Alert Alert;
         public Page Page;               // the page or popup shown
+        // Views of pages built in code, named by the page's field that holds them (x:Name's part).
+        readonly Dictionary<Element, string> _fieldNames = new Dictionary<Element, string>();
 
         public Display(Phone phone, Application app)
         {
@@ -142,10 +144,12 @@ namespace PhoneStandIn
         {
             if (line != null)
                 _lines.Add(line);
-            Seen.Add(new Seen { Element = e, Name = string.IsNullOrEmpty(e.StyleId) ? null : e.StyleId, Text = text, Row = row });
+            Seen.Add(new Seen { Element = e, Name = Named(e), Text = text, Row = row });
         }
 
-        static string NameOf(Element e) => string.IsNullOrEmpty(e.StyleId) ? "" : " [" + e.StyleId + "]";
+        string Named(Element e) => !string.IsNullOrEmpty(e.StyleId) ? e.StyleId : _fieldNames.TryGetValue(e, out var name) ? name : null;
+
+        string NameOf(Element e) => Named(e) is string name ? " [" + name + "]" : "";
 
         static bool Tappable(Element e) =>
             e is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().Any();
@@ -160,6 +164,9 @@ namespace PhoneStandIn
             switch (e)
             {
                 case Page page:
+                    foreach (var field in page.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+                        if (field.GetValue(page) is Element view && !(view is Page) && !_fieldNames.ContainsKey(view))
+                            _fieldNames[view] = field.Name;
                     if (page.IsBusy)
                         _lines.Add("busy");
                     if (page is ContentPage content)

@@ -327,7 +327,7 @@ namespace QuadaRo.Tests
             OpenLeads(phone);
             var screen = phone.Run("tap More@" + RowOf(phone.Run("tap txtclosed"), lead.Lead_No));
             Assert.IsType<LeadHistory>(phone.CurrentPage);
-            Assert.Contains("label \"Loss\"\nlabel \"Cheaper offer\"\nlabel \"Rival Corp\"", screen);
+            Assert.Contains("label [lblleadstatusdata] \"Loss\"\nlabel [lblcommentdata] \"Cheaper offer\"\nlabel [lblcompetitordata] \"Rival Corp\"", screen);
             Assert.Contains("label \"Visit\" · label \"Lead Status: \" · label \"Comment: \" · label \"" + Api.Day(DateTime.Now) + "\" · label \"In Process\" · label \"Met the buyer\"", screen);
             Assert.Contains("label \"Closed\" · label \"Lead Status: \" · label \"Comment: \" · label \"" + Api.Day(DateTime.Now) + "\" · label \"Loss\" · label \"Cheaper offer\"", screen);
             Assert.Contains("label \"Prakash Jain\" · label \"Head Office\" · label \"Open\"", screen);
@@ -343,8 +343,8 @@ namespace QuadaRo.Tests
             phone.Run("row MenuItemsListView 8");
             var screen = phone.Run("tap Lead L1004 closed as won");
             Assert.IsType<LeadHistory>(phone.CurrentPage);
-            Assert.Contains("label \"L1004\"", screen);
-            Assert.Contains("label \"Win\"\nlabel \"2\"\nlabel \"180000\"", screen);
+            Assert.Contains("label [lblleadno] \"L1004\"", screen);
+            Assert.Contains("label [lblleadstatusdata] \"Win\"\nlabel [lblunitdata] \"2\"\nlabel [lblamountdata] \"180000\"", screen);
             Assert.Contains("label \"Visit\" · label \"Lead Status: \" · label \"Comment: \"", screen);
             Assert.Contains("label \"Anita Desai\" · label \"Ravi Kumar\" · label \"Execution\"", screen);
         }
