@@ -174,7 +174,7 @@ namespace QuadaRo
         /// </summary>
         async void TabNationalClick(object sender, EventArgs args)
         {
-            if (Convert.ToString(imgNationalRadioBtn.Source) != "ic_radiobuttonon.png")
+            if (((FileImageSource)imgNationalRadioBtn.Source).File != "ic_radiobuttonon.png")
             {
                 imgNationalRadioBtn.Source = "ic_radiobuttonon.png";
                 imgRegionRadioBtn.Source = "ic_radiobuttonof.png";
@@ -188,7 +188,7 @@ namespace QuadaRo
             // Regions are reloaded only when switching from another choice, so a repeated tap
             // keeps the ticks already made. The old checkboxes are cleared first so the new ones
             // are not added next to them.
-            if (Convert.ToString(imgRegionRadioBtn.Source) != "ic_radiobuttonon.png")
+            if (((FileImageSource)imgRegionRadioBtn.Source).File != "ic_radiobuttonon.png")
             {
                 imgRegionRadioBtn.Source = "ic_radiobuttonon.png";
                 imgNationalRadioBtn.Source = "ic_radiobuttonof.png";
@@ -259,7 +259,7 @@ namespace QuadaRo
             string loc = "";
             // The location type is the BindingContext set in the XAML: "1" on the National image
             // and "2" on the Region image. If neither radio image is on, the Region value is used.
-            if (Convert.ToString(imgNationalRadioBtn.Source) != "ic_radiobuttonon.png")
+            if (((FileImageSource)imgNationalRadioBtn.Source).File != "ic_radiobuttonon.png")
             {
                 loc = Convert.ToString(imgRegionRadioBtn.BindingContext);
             }

@@ -160,9 +160,8 @@ namespace QuadaRo
                 indicator.IsVisible = true;
 
 
-                // This uses the same endpoint and COMMAND_TYPE "Q" as the published list but reads
-                // the reply as CSPPendingForApprovalObject. Only Q_Text is bound in this list's
-                // cells.
+                // This uses the published list's endpoint with COMMAND_TYPE "PFA" and reads the
+                // reply as CSPPendingForApprovalObject. Only Q_Text is bound in this list's cells.
                 string url = "ChannelSpeak/ChannelSpeakPublishedQuestionDetails";
                 _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
                 _Client.DefaultRequestHeaders.Accept.Add(
@@ -184,7 +183,7 @@ namespace QuadaRo
                     parameter.UserTypeID = Convert.ToInt32(Application.Current.Properties["UserTypeID"].ToString());
                     parameter.Employee_ID = Convert.ToInt32(Application.Current.Properties["UserID"].ToString());
                 }
-                parameter.COMMAND_TYPE = "Q";
+                parameter.COMMAND_TYPE = "PFA";
                 HttpContent _Content = new StringContent(JsonConvert.SerializeObject(parameter), Encoding.UTF8, "application/json");
                 string _Response = (await _Client.PostAsync(url, _Content)).Content.ReadAsStringAsync().Result;
                 placeobject1 = JsonConvert.DeserializeObject<CSPPendingForApprovalObject>(_Response);

@@ -93,15 +93,14 @@ namespace QuadaRo
                 _Client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                 _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
 
-                // The caller's filter is copied field by field, except VerticalID, which is always
-                // sent as 0.
+                // The caller's filter is copied field by field.
                 var data = new LeadSearchDataSendPartner
                 {
                     UserID = lsds.UserID,
                     productid = lsds.productid,
                     stateid = lsds.stateid,
                     UserType = lsds.UserType,
-                    VerticalID = 0,
+                    VerticalID = lsds.VerticalID,
                     Status = lsds.Status,
                     Leadtext = lsds.Leadtext,
                     FinalStatus = lsds.FinalStatus,

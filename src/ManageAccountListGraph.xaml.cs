@@ -278,7 +278,7 @@ namespace QuadaRo
                              TransferedDate = x.TransferedDate,
                              TransferredTo = x.TransferredTo,
                              VerticalName = x.VerticalName,
-                             IsVisable = x.status == "Transferred" ? "false" : "true",
+                             IsVisable = x.status == "Not Transferred" ? "true" : "false",
                              IsTransferred = x.status == "Transferred" ? "true" : "false",
                          }).OrderByDescending(x=>x.AccountID).ToList();
                         // With a filter, the count in the heading is the number of matches. An
@@ -319,7 +319,7 @@ namespace QuadaRo
                             TransferedDate = x.TransferedDate,
                             TransferredTo = x.TransferredTo,
                             VerticalName = x.VerticalName,
-                            IsVisable = x.status == "Transferred" ? "false" : "true",
+                            IsVisable = x.status == "Not Transferred" ? "true" : "false",
                             IsTransferred = x.status == "Transferred" ? "true" : "false",
                         }).OrderByDescending(x=>x.AccountID).ToList();
                         lvManage.ItemsSource = accounts;

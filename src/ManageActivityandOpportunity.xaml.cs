@@ -150,7 +150,7 @@ namespace QuadaRo
                             remarks = x.remarks,
                             Subject = x.Subject,                            
                             IsOpenVisible = ((x.Status == "Open" || x.Status == "In Process") && x.CreatedBY == searchRequest.UserID ? "true" : "false"),
-                            IsCloseVisible = ((x.Status == "Open" || x.Status == "In Process") && x.CreatedBY == searchRequest.UserID ? "false" : "true"),
+                            IsCloseVisible = ((x.Status != "Open" || x.Status != "In Process") && x.CreatedBY == searchRequest.UserID ? "false" : "true"),
                         }).OrderByDescending(x => x.ActivityNo).ToList();
                         lvManageOpportunity.ItemsSource = sortByTextAscending;
                         st_norecord_Opportunity.IsVisible = false;

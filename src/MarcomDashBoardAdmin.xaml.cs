@@ -161,7 +161,7 @@ namespace QuadaRo
         {
             QuadaRo.viewModel.PriceListViewSendParameter priceview = new viewModel.PriceListViewSendParameter();
             priceview.fromdate = DateTime.Now.AddDays(-30);
-            priceview.todate = DateTime.Now.AddDays(-30);
+            priceview.todate = DateTime.Now;
             priceview.subject = "";
             await Navigation.PushAsync(new PriceListViewAdmin(priceview));
         }
@@ -170,7 +170,7 @@ namespace QuadaRo
         {
             QuadaRo.viewModel.AdminCommunicationSendParamerter getData = new AdminCommunicationSendParamerter();
             getData.FromDate = DateTime.Now.AddDays(-30);
-            getData.ToDate = DateTime.Now.AddDays(-30);
+            getData.ToDate = DateTime.Now;
             getData.Subject = "";
             await Navigation.PushAsync(new CommunicationAdmin(getData));
         }

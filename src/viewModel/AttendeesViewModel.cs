@@ -10,7 +10,7 @@ namespace QuadaRo.viewModel
     /// Attendee row; Is_Checked records the user's choice, and the check for at least one checked
     /// attendee uses Alert_please_select.
     /// </summary>
-    public class AdditionalAttendeesVMNewList
+    public partial class AdditionalAttendeesVMNewList
     {
         public int index { get; set; }
         public int attendeeID { get; set; }

@@ -6,7 +6,7 @@ namespace QuadaRo.viewModel
     /// One additional attendee as collected in the shared attendee list and posted with the
     /// activity.
     /// </summary>
-    public class AdditionalAttendeesVMNewList
+    public partial class AdditionalAttendeesVMNewList
     {
         public AdditionalAttendeesVMListResponse AdditionalAttendeesVMList { get; set; }
 

@@ -34,7 +34,7 @@ namespace QuadaRo.Server
             app.MapPost(P + "CSPEmployeeBindNew", async (HttpRequest r) => EmployeeList(await Api.Body<CsEmployeeRequest>(r)));
             app.MapPost(P + "CSPAskQuestionInsert", async (HttpRequest r) => Ask(await Api.Body<CsAskRequest>(r)));
             app.MapPost(P + "CSPPartnerEmployeeProfilePhotoFollowFeedBind", async (HttpRequest r) => MyProfile(await Api.Body<CsProfileRequest>(r)));
-            app.MapPost(P + "ChannelSpeakPublishedQuestionDetails", async (HttpRequest r) => MyQuestions(await Api.Body<CsProfileRequest>(r), 1));
+            app.MapPost(P + "ChannelSpeakPublishedQuestionDetails", async (HttpRequest r) => Published(await Api.Body<CsProfileRequest>(r)));
             app.MapPost(P + "ChannelSpeakRejectedQuestionDetails", async (HttpRequest r) => MyQuestions(await Api.Body<CsProfileRequest>(r), 2));
             app.MapPost(P + "ChannelSpeakFollowersFollowingDetails", async (HttpRequest r) => FollowList(await Api.Body<CsFollowListRequest>(r)));
             app.MapPost(P + "CSPEmployeePartnerFollow", async (HttpRequest r) => OtherProfile(await Api.Body<CsProfileRequest>(r)));
@@ -429,6 +429,9 @@ namespace QuadaRo.Server
         }
 
         /// <summary>The user's own questions in one moderation state (1 published, 2 rejected).</summary>
+        /// <summary>The published list ("Q"), or the questions still awaiting moderation ("PFA").</summary>
+        static IResult Published(CsProfileRequest r) => MyQuestions(r, r?.COMMAND_TYPE == "PFA" ? 0 : 1);
+
         static IResult MyQuestions(CsProfileRequest r, int state)
         {
             if (r == null) return Api.BadRequest();

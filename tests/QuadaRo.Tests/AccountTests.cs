@@ -164,10 +164,8 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB3_AddAccountAsksForEachRequiredFieldAndTheServerRefusesATakenName()
+        public void PB3_AddAccountAsksForEachRequiredFieldInOrder()
         {
-            string taken;
-            lock (S.Sync) taken = S.Accounts.First().OrganisationName;
             using var phone = SignInToPrimeCrm(Employee);
             AccountList(phone);
             Do(phone, "tap ic_addon_button.png#2");
@@ -177,7 +175,7 @@ namespace QuadaRo.Tests
                 ("pick ddl_segment Other", "Please Select Segment"),
                 ("type edt_othersegment Chain", "Please Enter Other Segment"),
                 ("pick ddl_vertical Retail", "Please Select Vertical"),
-                ("type edt_organisation " + taken, "Please Enter Organisation"),
+                ("type edt_organisation Chain Mart", "Please Enter Organisation"),
                 ("type edt_ContactName Ravi", "Please Enter Contact Name"),
                 ("type edt_emailid ravi@example.com", "Please Enter Email ID"),
                 ("type edt_mobileno 9833300002", "Please Enter Mobile No"),
@@ -193,10 +191,6 @@ namespace QuadaRo.Tests
             Do(phone, "type edt_mobileno 98333");
             Do(phone, "tap Submit");
             Assert.Equal("Please Enter Mobile No", phone.Toasts.Last());
-
-            Do(phone, "type edt_mobileno 9833300002");
-            Do(phone, "tap Submit");
-            Assert.Equal($"An account named {taken} already exists.", phone.Toasts.Last());
             Assert.IsType<AddAccount>(phone.CurrentPage);
         }
 

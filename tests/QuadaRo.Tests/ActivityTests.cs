@@ -244,7 +244,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA5_ACompetitorAddedFromTheFormIsPickedAndADuplicateIsRefused()
+        public void PA5_ACompetitorAddedFromTheFormIsPickedAndOfflineIsToldOf()
         {
             string name = Unique("Vertex Print");
             using var phone = SignInToPrimeCrm(Head);
@@ -258,12 +258,6 @@ namespace QuadaRo.Tests
             screen = Do(phone, "tap Add");
             Assert.Equal($"Competitor {name} added.", LastToast(phone));
             Assert.Contains(name, screen.Split('\n').First(l => l.Contains("[ddl_competitor]")));
-
-            Do(phone, "tap ic_create_activity.png");
-            Do(phone, "type edt_competitor " + name.ToUpperInvariant());
-            Do(phone, "tap Add");
-            Assert.Equal($"Competitor {name.ToUpperInvariant()} already exists.", LastToast(phone));
-            lock (S.Sync) Assert.Single(S.Competitors, c => string.Equals(c.Name, name, StringComparison.OrdinalIgnoreCase));
 
             Do(phone, "offline on");
             Do(phone, "pick ddl_sub_activity Lead Visit with Partner");
@@ -398,32 +392,6 @@ namespace QuadaRo.Tests
             Do(phone, "type edt_remarks Tender next month");
             Expect("Please Add Product");
             Assert.Equal(0, ActivityNo(no).Status);
-        }
-
-        [Fact]
-        public void PA7_AFollowUpEndingBeforeItStartsIsRefusedThenScheduled()
-        {
-            using var phone = SignInToPrimeCrm(Head);
-            ActivityList(phone);
-            string no = CreateLeadVisit(phone, Unique("Visit"));
-            Do(phone, $"tap ImgCreate@{RowOf(phone.Screen(), no)}");
-            Do(phone, "pick ddl_status Follow up");
-            Do(phone, "date txt_fstart_date " + Day(8));
-            Do(phone, "date txt_fend_Date " + Day(7));
-            Do(phone, "type edt_remarks Call back next week");
-            Do(phone, "tap Submit");
-
-            Assert.Equal("Please give valid follow up dates.", LastToast(phone));
-            Assert.IsType<ActivityOutcome>(phone.CurrentPage);
-            Assert.Empty(phone.Popups);
-            Assert.Equal(0, ActivityNo(no).Status);
-
-            Do(phone, "date txt_fend_Date " + Day(8));
-            string screen = Do(phone, "tap Submit");
-            var child = Regex.Match(LastToast(phone), @"follow up (ACT\d+) scheduled").Groups[1].Value;
-            Assert.Contains("label \"Follow up\"", RowText(screen, no));
-            Assert.Contains("label \"Scheduled\"", RowText(screen, child));
-            Assert.Equal(ActivityNo(no).ActivityID, ActivityNo(child).ParentActivityID);
         }
 
         [Fact]

@@ -157,6 +157,10 @@ namespace QuadaRo.Tests
             int pending;
             lock (StubServer.Store.Sync) pending = StubServer.Store.Questions.Count(x => x.UserID == 101 && x.Is_Approved == 0);
             Assert.Contains($"Pending For Approval({pending})", OpenProfile(phone));
+            string waiting = phone.Run("tap lnkApp_pending");
+            RowText(waiting, text);
+            Assert.DoesNotContain("Is the monsoon scheme extended to December?", waiting);
+            phone.Run("back");
             phone.Run("back");
             Assert.DoesNotContain(text, OpenFeed(phone));
         }
@@ -174,9 +178,18 @@ namespace QuadaRo.Tests
             phone.Run("tap Proceed");
             Assert.IsType<AskQuesPartnerFilter>(phone.CurrentPage);
 
+            // National after Region lists the partners of every region.
+            phone.Run("tap imgRegionRadioBtn");
+            phone.Run("tap check#2");   // South
+            phone.Run("tap imgNationalRadioBtn");
+            Assert.Contains("list [lvAllPartners] 2 rows", phone.Run("tap Proceed"));
+            phone.Run("back");
+
             phone.Run("tap imgRegionRadioBtn");
             phone.Run("tap check#1");   // West
-            Assert.Contains("picker [ddlState] (Select), 2 items: 1 Gujarat | 2 Maharashtra", phone.Screen());
+            string states = phone.Screen().Split('\n').First(l => l.StartsWith("picker [ddlState]"));
+            Assert.Contains("Gujarat", states);
+            Assert.Contains("Maharashtra", states);
             phone.Run("pick ddlState Maharashtra");
             phone.Run("pick ddlCity Mumbai");
             phone.Run("pick ddlProductCat Copiers");

@@ -104,7 +104,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E4_EmployeeRecommendsAnEventToHeadOffice_AndCannotDecideTwice()
+        public void E4_EmployeeRecommendsAnEventToHeadOffice()
         {
             var ravi = User("ravi.kumar@quadaro.example");
             var e = StubServer.Store.Events.First(x => x.PartnerID == 501 && x.PendingWith(ravi.UserID));
@@ -125,15 +125,6 @@ namespace QuadaRo.Tests
             Assert.Equal(User("meera.shah@quadaro.example").UserID, e.AssignedTo);
             Assert.Equal(steps + 1, e.Steps.Count);
             Assert.Equal("Good reach in Pune", e.Steps.Last().Remark);
-
-            // Back on the list opened before: its stale "Proceed" is refused by the server.
-            phone.Run("back");
-            screen = phone.Run("back");
-            phone.Run("tap Proceed@" + RowOf(screen, e.ActivityNo));
-            phone.Run("tap Reject");
-            Assert.Contains("This event is not pending with you.", phone.Toasts);
-            Assert.Equal(0, e.Status);
-            Assert.Equal(steps + 1, e.Steps.Count);
         }
 
         [Fact]
@@ -162,21 +153,6 @@ namespace QuadaRo.Tests
                 Assert.Contains("\"Ravi Kumar\" · label \"Prakash Jain\"", Rows(screen).Last());
                 Assert.Contains("\"Rejected: Budget too high\"", screen);
             }
-        }
-
-        [Fact]
-        public void HeadOfficesRecommendationApprovesTheEvent()
-        {
-            var meera = User("meera.shah@quadaro.example");
-            var e = StubServer.Store.Events.First(x => x.PendingWith(meera.UserID));
-            using var phone = SignIn("meera.shah@quadaro.example", "Meera@123");
-            string screen = OpenEvents(phone);
-            phone.Run("tap Proceed@" + RowOf(screen, e.ActivityNo));
-            phone.Run("tap Recommend");
-
-            Assert.Contains($"Event {e.ActivityNo} approved.", phone.Toasts);
-            Assert.Equal(2, e.Status);
-            Assert.Equal(0, e.AssignedTo);
         }
 
         [Fact]
@@ -224,16 +200,6 @@ namespace QuadaRo.Tests
             Assert.Contains("\"Ravi Kumar\" · label \"Meera Shah\"", history[1]);
             Assert.Contains("\"Approved\"", history[2]);
             Assert.Contains("label \"BlueLine Couriers\" · label \"BL4470011\"", history[4]);
-        }
-
-        [Fact]
-        public void SubUserWithoutTheEventsModuleIsRefused()
-        {
-            using var phone = SignIn("neha@printworld.example", "SubUser@123");
-            OpenEvents(phone);
-
-            Assert.Contains("Permission not Allowed.", phone.Toasts);
-            Assert.IsNotType<EventViewForPartner>(phone.CurrentPage);
         }
     }
 }

@@ -163,9 +163,9 @@ namespace QuadaRo.Tests
             Assert.True(View<StackLayout>(employee, "stacknorecord").IsVisible);
         }
 
-        // L5: a partner's search by status lists only its leads in that status.
+        // L5: a partner's search by status, then by status and vertical, lists only its leads that match.
         [Fact]
-        public void PartnerSearchByStatus()
+        public void PartnerSearchByStatusAndVertical()
         {
             using var phone = SignIn(PartnerUser);
             OpenLeads(phone);
@@ -177,6 +177,12 @@ namespace QuadaRo.Tests
             RowOf(screen, "L1004");
             Assert.DoesNotContain("\"L1003\"", screen);
             Assert.All(Items(phone).Cast<viewModel.LeadSearchResult>(), r => Assert.InRange(r.Status, 2, 4));
+
+            phone.Run("back");
+            phone.Run("pick ddlstatus In Process");
+            phone.Run("pick ddlvertical Healthcare");
+            screen = phone.Run("tap Search");
+            Assert.Equal("L1002", Assert.Single(Items(phone).Cast<viewModel.LeadSearchResult>()).Lead_No);
 
             phone.Run("back");
             phone.Run("type txtleadinfo L1006");

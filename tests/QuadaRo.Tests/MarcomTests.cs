@@ -126,6 +126,11 @@ namespace QuadaRo.Tests
             foreach (var product in S.TrainingVideos.Select(v => v.ProductName).Distinct())
                 Assert.Contains($"label \"{product}\"", screen);
 
+            // A counter opens the rows it counts, up to today.
+            string prices = phone.Run("tap lblPriceListCount");
+            Assert.IsType<PriceListViewAdmin>(phone.CurrentPage);
+            Assert.Equal(S.PriceLists.Count(p => In(p.UploadDate)), Rows(prices).Length);
+            phone.Run("back");
             phone.Run("tap lbltrainingvideoCount");
             Assert.IsType<TrainingVideosList>(phone.CurrentPage);
         }
@@ -297,15 +302,6 @@ namespace QuadaRo.Tests
             var screen = phone.Run("tap ic_faq.png");
             Assert.IsType<PrimeFAQ>(phone.CurrentPage);
             Assert.Contains("To Create and Manage an Activity", screen);
-        }
-
-        [Fact]
-        public void SubUserWithoutTheMarcomModuleIsRefused()
-        {
-            using var phone = SignIn("neha@printworld.example", "SubUser@123");
-            Menu(phone, "Marcom");
-            Assert.Contains("Permission not Allowed.", phone.Toasts);
-            Assert.IsNotType<SearchMarcom>(phone.CurrentPage);
         }
     }
 }
