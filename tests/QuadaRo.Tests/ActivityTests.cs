@@ -13,7 +13,7 @@ namespace QuadaRo.Tests
 {
     public class ActivityTests
     {
-        static Store S => StubServer.Store;
+        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
 
         static User Senior { get { lock (S.Sync) return S.UserById(Employee.ManagerID); } }
         static User Head { get { _ = Employee; lock (S.Sync) return S.Users.First(u => u.UserTypeID == 5 && u.ManagerID == 0); } }

@@ -15,7 +15,7 @@ namespace QuadaRo.Tests
 {
     public class CoreTests
     {
-        static Store S => StubServer.Store;
+        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
 
         static User Seeded(Func<User, bool> which)
         {

@@ -22,12 +22,14 @@ namespace QuadaRo.Tests
             return phone.Run("tap Events");
         }
 
-        static PartnerEvent Event(string no) => StubServer.Store.Events.First(e => e.ActivityNo == no);
+        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
 
-        static User User(string login) => StubServer.Store.UserByLogin(login);
+        static PartnerEvent Event(string no) => S.Events.First(e => e.ActivityNo == no);
+
+        static User User(string login) => S.UserByLogin(login);
 
         // The events an employee's menu list shows: those they review or reviewed, of the last 365 days.
-        static PartnerEvent[] ListedFor(int userId) => StubServer.Store.Events
+        static PartnerEvent[] ListedFor(int userId) => S.Events
             .Where(e => (e.AssignedTo == userId || e.Steps.Any(s => s.AssignTo == userId)) && e.CreationDate >= DateTime.Now.AddDays(-365)).ToArray();
 
         [Fact]
@@ -107,7 +109,7 @@ namespace QuadaRo.Tests
         public void E4_EmployeeRecommendsAnEventToHeadOffice()
         {
             var ravi = User("ravi.kumar@quadaro.example");
-            var e = StubServer.Store.Events.First(x => x.PartnerID == 501 && x.PendingWith(ravi.UserID));
+            var e = S.Events.First(x => x.PartnerID == 501 && x.PendingWith(ravi.UserID));
             int steps = e.Steps.Count;
             using var phone = Ravi();
             string screen = OpenEvents(phone);
@@ -131,7 +133,7 @@ namespace QuadaRo.Tests
         public void E4_RejectedEventLeavesTheInProcessListAndShowsInThePartnersHistory()
         {
             var ravi = User("ravi.kumar@quadaro.example");
-            var e = StubServer.Store.Events.First(x => x.PartnerID == 501 && x.PendingWith(ravi.UserID));
+            var e = S.Events.First(x => x.PartnerID == 501 && x.PendingWith(ravi.UserID));
             using (var phone = Ravi())
             {
                 string screen = OpenEvents(phone);
@@ -163,7 +165,7 @@ namespace QuadaRo.Tests
             string screen = OpenEvents(phone);
 
             Assert.IsType<EventViewForPartner>(phone.CurrentPage);
-            var own = StubServer.Store.Events.Where(e => e.PartnerID == prakash.PartnerID && e.CreationDate >= DateTime.Now.AddDays(-365)).ToArray();
+            var own = S.Events.Where(e => e.PartnerID == prakash.PartnerID && e.CreationDate >= DateTime.Now.AddDays(-365)).ToArray();
             Assert.Equal(own.Length, Rows(screen).Length);
             string row = RowText(screen, "EVT2404");
             Assert.Contains("label \"" + Event("EVT2404").Budget + "\" · label \"Prakash Jain\" · label \"Approved\"", row);   // cost, created by, status

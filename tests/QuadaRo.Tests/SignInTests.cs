@@ -56,6 +56,7 @@ namespace QuadaRo.Tests
         public void AUserTypeNotOnPhonesIsRefusedWithItsText()
         {
             QuadaRo.Server.Data.User admin;
+            _ = TestPhone.Employee;
             lock (QuadaRo.Server.StubServer.Store.Sync)
                 admin = QuadaRo.Server.StubServer.Store.Users.First(u => u.UserTypeID != 2 && u.UserTypeID != 3 && u.UserTypeID != 5);
             using var phone = TestPhone.Start();
