@@ -14,7 +14,7 @@ namespace QuadaRo.Tests
     public class AccountTests
     {
         // The store of the shared server (TestPhone.Employee starts it).
-        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
+        static Store S => ServerStore;
 
         static Account NewAccount(string name, int userId)
         {
@@ -182,12 +182,7 @@ namespace QuadaRo.Tests
                 ("pick ddl_state Maharashtra", "Please Select State"),
                 ("pick ddl_city Pune", "Please Select City"),
             };
-            foreach (var (command, toast) in steps)
-            {
-                Do(phone, "tap Submit");
-                Assert.Equal(toast, phone.Toasts.Last());
-                Do(phone, command);
-            }
+            AsksInOrder(phone, "Submit", steps);
             Do(phone, "type edt_mobileno 98333");
             Do(phone, "tap Submit");
             Assert.Equal("Please Enter Mobile No", phone.Toasts.Last());
@@ -213,12 +208,7 @@ namespace QuadaRo.Tests
                 ("type edt_mobileno 98222", "Please Enter Mobile No"),
                 ("type edt_mobileno 9822200022", "Please Enter Valid Mobile No"),
             };
-            foreach (var (command, toast) in steps)
-            {
-                Do(phone, "tap Submit");
-                Assert.Equal(toast, phone.Toasts.Last());
-                Do(phone, command);
-            }
+            AsksInOrder(phone, "Submit", steps);
             Do(phone, "check chk_primary on");
             screen = Do(phone, "tap Submit");
             Assert.Equal("Contact added successfully.", phone.Toasts.Last());
@@ -487,12 +477,7 @@ namespace QuadaRo.Tests
                 ("pick ddl_category Warm", "Please Select Category"),
                 ("pick ddl_type Upgrade", "Please Select Type"),
             };
-            foreach (var (command, toast) in steps)
-            {
-                Do(phone, "tap Submit");
-                Assert.Equal(toast, phone.Toasts.Last());
-                Do(phone, command);
-            }
+            AsksInOrder(phone, "Submit", steps);
             Do(phone, "tap Submit");
             Assert.Equal("Please Add Product", phone.Toasts.Last());
 
@@ -504,12 +489,7 @@ namespace QuadaRo.Tests
                 ("type edt_exp_qty 2", "Please Enter Expected Quantity"),
                 ("type edt_exp_value 90000", "Please Enter Expected Value"),
             };
-            foreach (var (command, toast) in product)
-            {
-                Do(phone, "tap Add");
-                Assert.Equal(toast, phone.Toasts.Last());
-                Do(phone, command);
-            }
+            AsksInOrder(phone, "Add", product);
             Do(phone, "tap Add");
             Assert.IsType<OpportunityOutcome>(phone.CurrentPage);
 
@@ -519,12 +499,7 @@ namespace QuadaRo.Tests
                 ("date txt_fend_Date " + Day(1), "Please Select Follow up End Date"),
                 ("type edt_remarks Demo fixed", "Please Enter Remarks"),
             };
-            foreach (var (command, toast) in rest)
-            {
-                Do(phone, "tap Submit");
-                Assert.Equal(toast, phone.Toasts.Last());
-                Do(phone, command);
-            }
+            AsksInOrder(phone, "Submit", rest);
             Do(phone, "pick ddl_stage Closed");
             Do(phone, "pick ddl_status Lost");
             Do(phone, "tap Submit");

@@ -13,10 +13,10 @@ namespace QuadaRo.Tests
 {
     public class ActivityTests
     {
-        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
+        static Store S => ServerStore;
 
         static User Senior { get { lock (S.Sync) return S.UserById(Employee.ManagerID); } }
-        static User Head { get { _ = Employee; lock (S.Sync) return S.Users.First(u => u.UserTypeID == 5 && u.ManagerID == 0); } }
+        static User Head { get { lock (S.Sync) return S.Users.First(u => u.UserTypeID == 5 && u.ManagerID == 0); } }
 
         static string LastToast(Phone phone) => phone.Toasts.LastOrDefault();
 

@@ -15,11 +15,10 @@ namespace QuadaRo.Tests
 {
     public class CoreTests
     {
-        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
+        static Store S => ServerStore;
 
         static User Seeded(Func<User, bool> which)
         {
-            _ = TestPhone.Employee;   // the server runs
             lock (S.Sync) return S.Users.First(which);
         }
 

@@ -22,7 +22,7 @@ namespace QuadaRo.Tests
             return phone.Run("tap Events");
         }
 
-        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
+        static Store S => ServerStore;
 
         static PartnerEvent Event(string no) => S.Events.First(e => e.ActivityNo == no);
 

@@ -34,8 +34,7 @@ namespace QuadaRo.Tests
         // A lead of the partner PrintWorld, added today at the stage given, assigned to assignTo.
         static SLead AddLead(int stage, int assignTo)
         {
-            _ = TestPhone.Employee;
-            var s = StubServer.Store;
+            var s = ServerStore;
             lock (s.Sync)
             {
                 int id = Store.NextId(s.Leads, l => l.Lead_ID);

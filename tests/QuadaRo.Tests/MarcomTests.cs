@@ -15,7 +15,7 @@ namespace QuadaRo.Tests
         const string Ravi = "ravi.kumar@quadaro.example";
 
         // The store of the shared server (started by the first phone, or here).
-        static Store S { get { _ = TestPhone.Employee; return StubServer.Store; } }
+        static Store S => ServerStore;
 
         static Phone Employee() => SignIn(Ravi, "Ravi@123");
 

@@ -56,9 +56,8 @@ namespace QuadaRo.Tests
         public void AUserTypeNotOnPhonesIsRefusedWithItsText()
         {
             QuadaRo.Server.Data.User admin;
-            _ = TestPhone.Employee;
-            lock (QuadaRo.Server.StubServer.Store.Sync)
-                admin = QuadaRo.Server.StubServer.Store.Users.First(u => u.UserTypeID != 2 && u.UserTypeID != 3 && u.UserTypeID != 5);
+            lock (TestPhone.ServerStore.Sync)
+                admin = TestPhone.ServerStore.Users.First(u => u.UserTypeID != 2 && u.UserTypeID != 3 && u.UserTypeID != 5);
             using var phone = TestPhone.Start();
 
             phone.Run("type txtUserName " + admin.LoginName);

@@ -28,15 +28,11 @@ namespace QuadaRo.Tests
         public static Phone Start(string state = null) =>
             Phone.Start(Api.Value, state ?? Path.Combine(Path.GetTempPath(), "quadaro-test-" + Guid.NewGuid().ToString("N") + ".json"));
 
+        // The server's store, the server started first.
+        public static Store ServerStore { get { _ = Api.Value; return StubServer.Store; } }
+
         // A seeded employee (UserTypeID 5, not head office).
-        public static User Employee
-        {
-            get
-            {
-                _ = Api.Value;
-                return StubServer.Store.Users.First(u => u.UserTypeID == 5 && u.RoleID != 22);
-            }
-        }
+        public static User Employee => ServerStore.Users.First(u => u.UserTypeID == 5 && u.RoleID != 22);
 
         // Runs a command and fails on the phone's "??" (nothing to type into, tap, pick).
         public static string Do(Phone phone, string command)
@@ -71,6 +67,17 @@ namespace QuadaRo.Tests
             Do(phone, "menu");
             Do(phone, "tap Prime CRM");
             return phone;
+        }
+
+        // Taps BUTTON before each step: the toast names the step's field, then the step's command fills it.
+        public static void AsksInOrder(Phone phone, string button, (string command, string toast)[] steps)
+        {
+            foreach (var (command, toast) in steps)
+            {
+                Do(phone, "tap " + button);
+                Assert.Equal(toast, phone.Toasts.Last());
+                Do(phone, command);
+            }
         }
 
         // The list rows of a screen ("  3. label ... · button ..."), one line each.
