@@ -90,9 +90,9 @@ namespace QuadaRo
                     if (ByName != "")
                     {
                         // Matching is case-insensitive and checks either organisation or contact
-                        // name, so "acme" finds "ACME Ltd". A null COrgainisation or CPerson on
-                        // any contact throws here and ends in the catch below.
-                        var objFilterlist = objResponse.ContactDetails.Where(x => x.COrgainisation.ToUpper().Contains(ByName.ToUpper()) || x.CPerson.ToUpper().Contains(ByName.ToUpper())).ToList();
+                        // name, so "acme" finds "ACME Ltd". A null COrgainisation or CPerson is
+                        // treated as an empty name.
+                        var objFilterlist = objResponse.ContactDetails.Where(x => (x.COrgainisation ?? "").ToUpper().Contains(ByName.ToUpper()) || (x.CPerson ?? "").ToUpper().Contains(ByName.ToUpper())).ToList();
                         if (objFilterlist.Count > 0)
                         {
                             lvManage.ItemsSource = objFilterlist;
@@ -117,14 +117,17 @@ namespace QuadaRo
                     st_norecord.IsVisible = true;
                     XFToast.ShortMessage("No Record found");
                 }
-                // These lines run only when nothing above throws; after an exception the indicator
-                // keeps spinning.
+                // These lines run only when nothing above throws; after an exception the catch
+                // below stops the indicator.
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
             }
             catch (System.Exception ex)
             {
                 string strRes = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(strRes);
             }
         }
         private async System.Threading.Tasks.Task getUserPermissionAsync(Image picker)
