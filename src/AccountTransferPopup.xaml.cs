@@ -88,26 +88,33 @@ namespace QuadaRo
                     transferAccount.resellerId = val.id;
                 }
 
-                var content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(transferAccount), Encoding.UTF8, "application/json");
-                var response = await GlobalVariables.Client().PostAsync(GlobalAPIURL.ACCOUNT_TRANSFER, content);
-                var result = response.Content.ReadAsStringAsync().Result;
-
-                CommonResonse commonResponse = new CommonResonse();
-                commonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<CommonResonse>(result);
-
-                // The status is compared without regard to case, so "Success" and "SUCCESS" both
-                // count as success.
-                if (commonResponse.Status.ToUpper() == Strings.success.ToUpper())
+                try
                 {
-                    // Refresh the caller's list before popping, so the moved account no longer
-                    // shows under the old owner.
-                    AccountList.showListView();
-                    XFToast.ShortMessage(commonResponse.Message);
-                    await Navigation.PopPopupAsync();
+                    var content = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(transferAccount), Encoding.UTF8, "application/json");
+                    var response = await GlobalVariables.Client().PostAsync(GlobalAPIURL.ACCOUNT_TRANSFER, content);
+                    var result = response.Content.ReadAsStringAsync().Result;
+
+                    CommonResonse commonResponse = new CommonResonse();
+                    commonResponse = Newtonsoft.Json.JsonConvert.DeserializeObject<CommonResonse>(result);
+
+                    // The status is compared without regard to case, so "Success" and "SUCCESS" both
+                    // count as success.
+                    if (commonResponse.Status.ToUpper() == Strings.success.ToUpper())
+                    {
+                        // Refresh the caller's list before popping, so the moved account no longer
+                        // shows under the old owner.
+                        AccountList.showListView();
+                        XFToast.ShortMessage(commonResponse.Message);
+                        await Navigation.PopPopupAsync();
+                    }
+                    else
+                    {
+                        XFToast.ShortMessage(commonResponse.Message);
+                    }
                 }
-                else
+                catch (Exception e)
                 {
-                    XFToast.ShortMessage(commonResponse.Message);
+                    XFToast.ShortMessage(e.Message);
                 }
 
             }
@@ -225,6 +232,8 @@ namespace QuadaRo
         private void OnPartnerChange(object sender, EventArgs e)
         {
             var pickerPartner = (Picker)sender;
+            ddl_reseller.ItemsSource = null;
+            ddl_reseller.SelectedIndex = -1;
             int selectedIndex = pickerPartner.SelectedIndex;
             if (selectedIndex != -1)
             {
@@ -302,8 +311,8 @@ namespace QuadaRo
                     ResellerResponse getPartnerList = new ResellerResponse();
                     getPartnerList = Newtonsoft.Json.JsonConvert.DeserializeObject<ResellerResponse>(result);
 
-                    // On a non-success status the old reseller list stays, which can belong to a
-                    // previous partner.
+                    // On a non-success status the reseller list stays empty, as it was cleared on
+                    // the partner change.
                     if (getPartnerList.Status.ToUpper() == Strings.success.ToUpper())
                     {
                         ddl_reseller.ItemsSource = getPartnerList.ActivityTypeDetails;
