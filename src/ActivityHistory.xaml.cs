@@ -108,14 +108,19 @@ namespace QuadaRo
                     st_norecord.IsVisible = true;
                     XFToast.ShortMessage("No Record found");
                 }
-                // The indicator is only hidden on normal completion; if anything above throws, the
-                // catch leaves the spinner running.
+                // The indicator is hidden here on normal completion; if anything above throws, the
+                // catch hides it and shows the empty-state panel.
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                lvManageChild.ItemsSource = null;
+                st_norecord.IsVisible = true;
+                XFToast.ShortMessage("No Record found");
             }
         }
         /// <summary>
