@@ -359,17 +359,20 @@ namespace QuadaRo
             {
                 XFToast.ShortMessage(commonResonse.Message);
             }
-                // Attachments and the product list are reset after any reply, success or failure,
-                // so a failed submit drops the files the user picked.
-                lbl_selected.Text = "";
-                lbl_selected.IsVisible = false;
-                UploadFiles.mediaFile = null;
-                UploadFiles.fileData = null;
-                UploadFiles.mediaFileList = new ObservableCollection<FileUploadModel>();
-                UploadFiles.fileDataList = new ObservableCollection<FileUploadModel>();
-                UploadFiles.index = 1;
-                UploadFiles.FileCount = 0;
-                Utils.UpdatedOppotunityProductsVMList = new ObservableCollection<AddOppotunityProductsVM>();
+                // Attachments and the product list are reset only after a successful reply,
+                // so a failed submit keeps the files the user picked.
+                if (commonResonse.Status.ToUpper() == Strings.success.ToUpper())
+                {
+                    lbl_selected.Text = "";
+                    lbl_selected.IsVisible = false;
+                    UploadFiles.mediaFile = null;
+                    UploadFiles.fileData = null;
+                    UploadFiles.mediaFileList = new ObservableCollection<FileUploadModel>();
+                    UploadFiles.fileDataList = new ObservableCollection<FileUploadModel>();
+                    UploadFiles.index = 1;
+                    UploadFiles.FileCount = 0;
+                    Utils.UpdatedOppotunityProductsVMList = new ObservableCollection<AddOppotunityProductsVM>();
+                }
             }
             catch(Exception e)
             {
