@@ -30,6 +30,7 @@ namespace QuadaRo
         /// </summary>
         CityResponse objCity = new CityResponse();
         int PartnerID, ResellerID,LeadID;
+        int LeadCityID;
         /// <summary>
         /// PID, ResID and leadId are kept for the submit request. A leadId above zero prefills the
         /// form from that lead.
@@ -172,6 +173,11 @@ namespace QuadaRo
                     if (objCity.Status.ToUpper() == Strings.success.ToUpper())
                     {
                         ddl_city.ItemsSource = objCity.CityDetails;
+                        if (LeadCityID > 0)
+                        {
+                            ddl_city.SelectedItem = objCity.CityDetails.FirstOrDefault(x => x.CityID == LeadCityID);
+                            LeadCityID = 0;
+                        }
                     }
                 }
                 catch (Exception ex)
@@ -193,11 +199,13 @@ namespace QuadaRo
         /// </summary>
         public async void Submit()
         {
+            bool loaderOpen = false;
             try
             {
                 // The loader popup blocks input while the request runs. It is popped before the
                 // result toast so the toast is visible.
                 await Navigation.PushPopupAsync(new CustomLoaderPopup());
+                loaderOpen = true;
                 indicator.IsRunning = true;
                 indicator.IsVisible = true;
 
@@ -230,6 +238,7 @@ namespace QuadaRo
                 CommonResonse Response = new CommonResonse();
                 Response = JsonConvert.DeserializeObject<CommonResonse>(str);
                 await Navigation.PopPopupAsync();
+                loaderOpen = false;
                 if (Response.Status.ToUpper() == Strings.success.ToUpper())
                 {
                     XFToast.ShortMessage(Response.Message);
@@ -244,6 +253,11 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                if (loaderOpen)
+                {
+                    await Navigation.PopPopupAsync();
+                }
+                XFToast.ShortMessage("Something went wrong. Please try again.");
             }
 
             indicator.IsRunning = false;
@@ -367,10 +381,9 @@ namespace QuadaRo
 
                         ddl_vertical.SelectedItem = objResponse.VerticalDetails.FirstOrDefault(x=>x.Vertical_ID == objlead.Details.Vertical_ID);
                         // Setting the state fires OnStateChange, which starts a new city load. The
-                        // city lookup on the next line uses the list that objCity holds at this
-                        // moment.
+                        // lead's city is selected by BindCity once that load has finished.
+                        LeadCityID = objlead.Details.CityID;
                         ddl_state.SelectedItem= objState.StateDetails.FirstOrDefault(x => x.StateID == objlead.Details.StateID);
-                        ddl_city.SelectedItem = objCity.CityDetails.FirstOrDefault(x => x.CityID == objlead.Details.CityID);
 
                     }
                 }

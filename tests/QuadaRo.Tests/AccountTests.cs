@@ -161,6 +161,7 @@ namespace QuadaRo.Tests
             Assert.Contains($"entry [edt_emailid] \"{lead.EmailID}\"", screen);
             Assert.Contains($"entry [edt_mobileno] \"{lead.Mobile}\"", screen);
             Assert.Contains($"picker [ddl_state] \"{S.States.First(x => x.StateID == lead.StateID).Statename}\"", screen);
+            Assert.Contains($"picker [ddl_city] \"{S.Cities.First(x => x.CityID == lead.CityID).CityName}\"", screen);
         }
 
         [Fact]
