@@ -126,9 +126,8 @@ namespace QuadaRo
             if (selectedIndex != -1)
             {
                 Partenr ss = (Partenr)picker.ItemsSource[selectedIndex];
-                // Assumes a sub-type is already selected; with SelectedIndex at -1 this indexer
-                // would throw.
-                SubActivity s = (SubActivity)ddl_sub_activity.ItemsSource[ddl_sub_activity.SelectedIndex];
+                // With no sub-type selected, s stays null and no sub-type specific load runs.
+                SubActivity s = ddl_sub_activity.SelectedIndex > -1 ? (SubActivity)ddl_sub_activity.ItemsSource[ddl_sub_activity.SelectedIndex] : null;
                 ddl_reseller.SelectedIndex = -1;
                 ddl_lead.SelectedIndex = -1;
                 ddl_event.SelectedIndex = -1;
@@ -136,10 +135,13 @@ namespace QuadaRo
                 ddl_contact.SelectedIndex = -1;
                 BindLead(ss.PartnerID, 2);
                 BindReseller(ss.PartnerID);
-                // Always loads events for the signed-in user first. For sub-types 16, 17 and 19
-                // with radP unchecked, a second partner-scoped load also runs, and whichever
-                // finishes last sets the picker.
-                BindEvents(Convert.ToInt32(Application.Current.Properties["UserID"].ToString()), 5);
+                // Loads events for the signed-in user, except for sub-types 16, 17 and 19 with
+                // radP unchecked, where only the partner-scoped load below runs.
+                bool partnerEvents = !radP.IsChecked && s != null && (s.A_ID == 16 || s.A_ID == 17 || s.A_ID == 19);
+                if (!partnerEvents)
+                {
+                    BindEvents(Convert.ToInt32(Application.Current.Properties["UserID"].ToString()), 5);
+                }
                 // With radP checked, accounts come from the partner; otherwise OnResellerChange
                 // loads them when radS is checked.
                 if (radP.IsChecked)
@@ -148,7 +150,7 @@ namespace QuadaRo
                 }
                 else
                 {
-                    if (s.A_ID == 16 || s.A_ID == 17 || s.A_ID == 19)
+                    if (partnerEvents)
                     {
                         BindEvents(ss.PartnerID, 2);
                     }
@@ -446,14 +448,16 @@ namespace QuadaRo
         }
         /// <summary>
         /// Gathers every picker that has a selection into one request and posts it. The loader
-        /// popup is pushed first and popped only after the response is read; if an exception is
-        /// thrown before that, the popup stays open.
+        /// popup is pushed first and popped after the response is read; if an exception is
+        /// thrown before that, the catch pops it.
         /// </summary>
         public async void Submit()
         {
+            bool loaderOpen = false;
             try
             {
                 await Navigation.PushPopupAsync(new CustomLoaderPopup());
+                loaderOpen = true;
                 AddActivityRequest ss = new AddActivityRequest();
                 // Assumes an activity type is selected; validation runs before this in
                 // Save_Clicked.
@@ -549,6 +553,7 @@ namespace QuadaRo
                 CommonResonse Response = new CommonResonse();
                 Response = JsonConvert.DeserializeObject<CommonResonse>(rawResponse);
                 await Navigation.PopPopupAsync();
+                loaderOpen = false;
                 if (Response.Status.ToUpper() == Strings.success.ToUpper())
                 {
                     XFToast.ShortMessage(Response.Message);
@@ -566,6 +571,11 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                if (loaderOpen)
+                {
+                    await Navigation.PopPopupAsync();
+                }
+                XFToast.ShortMessage(ex.Message);
             }
         }
 
