@@ -171,9 +171,10 @@ namespace QuadaRo
                 }
                 catch (Exception ex)
                 {
-                    // Any exception, including a failed request or bad JSON, ends up here and no
+                    // Any exception, including a failed request or bad JSON, ends up here and its
                     // message is shown to the user.
                     string Msg = ex.Message.ToString();
+                    XFToast.ShortMessage(Msg);
                 }
                 
             }
