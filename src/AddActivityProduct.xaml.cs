@@ -149,11 +149,11 @@ namespace QuadaRo
                 // keeps the page open.
                 obj.expectedValue = Convert.ToInt32(edt_exp_value.Text);
                 obj.quantity = Convert.ToInt32(edt_exp_qty.Text);
-                // Index is set to the list count before any removal, so on update the replacement
-                // line gets a fresh index past the old ones rather than reusing the edited line's
-                // index.
+                // Index is set one past the highest existing index before any removal, so on update
+                // the replacement line gets a fresh index past the old ones rather than reusing the
+                // edited line's index.
                 if (Utils.UpdatedOppotunityProductsVMList.Count > 0)
-                    obj.Index = Utils.UpdatedOppotunityProductsVMList.Count;
+                    obj.Index = Utils.UpdatedOppotunityProductsVMList.Max(x => x.Index) + 1;
                 else
                     obj.Index = 0;
                 if (Utils.addOppotunityProductsVM != null)
