@@ -56,7 +56,7 @@ namespace QuadaRo
                 // The checkbox's BindingContext is the bound Attendees row, read by reflection;
                 // the row is matched back to the server record by the pair AttendeeID and
                 // AttendeeTypeID, since either alone can repeat across attendee types.
-                AdditionalAttendeesVMNewList vMAttendees = objResponse.AdditionalAttendee.Where(x => x.AttendeeID == Convert.ToInt16(check.BindingContext.GetType().GetProperty("AttendeeID").GetValue(check.BindingContext, null)) && x.AttendeeTypeID == Convert.ToInt16(check.BindingContext.GetType().GetProperty("AttendeeTypeID").GetValue(check.BindingContext, null))).Select(x => new AdditionalAttendeesVMNewList
+                AdditionalAttendeesVMNewList vMAttendees = objResponse.AdditionalAttendee.Where(x => x.AttendeeID == Convert.ToInt32(check.BindingContext.GetType().GetProperty("AttendeeID").GetValue(check.BindingContext, null)) && x.AttendeeTypeID == Convert.ToInt32(check.BindingContext.GetType().GetProperty("AttendeeTypeID").GetValue(check.BindingContext, null))).Select(x => new AdditionalAttendeesVMNewList
                 {
                     attendeeID = x.AttendeeID,
                     attendeeTypeId = x.AttendeeTypeID,
@@ -79,7 +79,7 @@ namespace QuadaRo
             {
                 // Unticking removes the first entry with the same ID/type pair; the count guard on
                 // ticking means there is at most one.
-                var vMAttendees = Utils.UpdatedVMLists.FirstOrDefault(x => x.attendeeID == Convert.ToInt16(check.BindingContext.GetType().GetProperty("AttendeeID").GetValue(check.BindingContext, null)) && x.attendeeTypeId == Convert.ToInt16(check.BindingContext.GetType().GetProperty("AttendeeTypeID").GetValue(check.BindingContext, null)));
+                var vMAttendees = Utils.UpdatedVMLists.FirstOrDefault(x => x.attendeeID == Convert.ToInt32(check.BindingContext.GetType().GetProperty("AttendeeID").GetValue(check.BindingContext, null)) && x.attendeeTypeId == Convert.ToInt32(check.BindingContext.GetType().GetProperty("AttendeeTypeID").GetValue(check.BindingContext, null)));
                 Utils.UpdatedVMLists.Remove(vMAttendees);
             }
             if (Utils.UpdatedVMLists.Count > 0)
@@ -171,6 +171,9 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 var message = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(message);
             }
         }
 
