@@ -37,9 +37,11 @@ namespace QuadaRo
         /// </summary>
         public async void Submit()
         {
+            bool loaderShown = false;
             try
             {
                 await Navigation.PushPopupAsync(new CustomLoaderPopup());
+                loaderShown = true;
                 ManageContactRequest data = new ManageContactRequest();
 
 
@@ -75,6 +77,7 @@ namespace QuadaRo
                 // The loader is closed before the result is checked, so it goes away on both the
                 // success and the error path.
                 await Navigation.PopPopupAsync();
+                loaderShown = false;
                 // The status is compared without regard to case, so "Success" and "SUCCESS" both
                 // count as success.
                 if (objResponse.Status.ToUpper() == Strings.success.ToUpper())
@@ -93,6 +96,11 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                if (loaderShown)
+                {
+                    await Navigation.PopPopupAsync();
+                }
+                XFToast.ShortMessage("There is some error.Please try again.");
             }
         }
 
