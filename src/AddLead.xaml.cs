@@ -421,6 +421,7 @@ namespace QuadaRo
                 catch (Exception ex)
                 {
                     var m = ex.Message.ToString();
+                    XFToast.ShortMessage("Unable to save lead. Please try again.");
                 }
             }
             else
