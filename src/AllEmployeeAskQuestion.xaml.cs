@@ -138,8 +138,8 @@ namespace QuadaRo
                 FinalQuestionObject Obj = new FinalQuestionObject();
 
                 Obj = JsonConvert.DeserializeObject<FinalQuestionObject>(resultValue);
-                // Navigation to the thank-you page happens only on "success". Failures and
-                // exceptions leave the user on this page with no message.
+                // Navigation to the thank-you page happens only on "success". Failures leave
+                // the user on this page with no message; exceptions show a short message.
                 if (Obj.Status == "success")
                 {
                     XFToast.ShortMessage(Obj.Message);
@@ -150,6 +150,7 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 string msg = ex.Message.ToString();
+                XFToast.ShortMessage("Unable to submit question. Please try again.");
             }
            
         }
