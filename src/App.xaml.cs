@@ -31,9 +31,10 @@ namespace QuadaRo
 
             CrossFirebasePushNotification.Current.OnTokenRefresh += (s, p) =>
             {
+                Utils.NotificationToken = p.Token;
             };
-            // The token is read once at startup. It may still be empty here, and the empty refresh
-            // handler means it is never updated afterwards.
+            // The token is read once at startup. It may still be empty here; the refresh
+            // handler updates it afterwards.
             Utils.NotificationToken = CrossFirebasePushNotification.Current.Token;
 
 
