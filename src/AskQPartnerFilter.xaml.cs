@@ -193,6 +193,8 @@ namespace QuadaRo
                 imgRegionRadioBtn.Source = "ic_radiobuttonon.png";
                 imgNationalRadioBtn.Source = "ic_radiobuttonof.png";
                 stkRegionChk.Children.Clear();
+                RegionID.Clear();
+                strAllRegions = "";
                 RegionsBind();
             }
             this.stkRegion.IsVisible = true;

@@ -190,6 +190,7 @@ namespace QuadaRo.Tests
             string states = phone.Screen().Split('\n').First(l => l.StartsWith("picker [ddlState]"));
             Assert.Contains("Gujarat", states);
             Assert.Contains("Maharashtra", states);
+            Assert.DoesNotContain("Karnataka", states);
             phone.Run("pick ddlState Maharashtra");
             phone.Run("pick ddlCity Mumbai");
             phone.Run("pick ddlProductCat Copiers");
