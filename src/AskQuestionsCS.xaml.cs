@@ -175,10 +175,15 @@ namespace QuadaRo
                             XFToast.ShortMessage(RegisData.Message);
                             await Navigation.PushAsync(new ThankYouPage(RegisData.Result.Q_Code));
                         }
+                        else
+                        {
+                            XFToast.ShortMessage("Question could not be submitted");
+                        }
                     }
                     catch (Exception ex)
                     {
                         string Exception = ex.Message.ToString();
+                        XFToast.ShortMessage("Question could not be submitted");
                     }
                 }
                 else
