@@ -79,9 +79,12 @@ namespace QuadaRo
                         // For example, "<b>Hi</b>&nbsp;there" becomes "Hithere", because the
                         // entity is removed without a space being added.
                         queobj.Q_Text = Regex.Replace(queobj.Q_Text, "<.*?>|&.*?;", string.Empty);
-                        // If Answer or Answer_Detail is null, the exception jumps to the catch. In
-                        // that case the list is not rebound.
-                        queobj.Answer.Answer_Detail = Regex.Replace(queobj.Answer.Answer_Detail.ToString(), "<.*?>|&.*?;", string.Empty);
+                        // If Answer or Answer_Detail is null, the question has no answer yet and
+                        // the answer text is left as it is.
+                        if (queobj.Answer != null && queobj.Answer.Answer_Detail != null)
+                        {
+                            queobj.Answer.Answer_Detail = Regex.Replace(queobj.Answer.Answer_Detail.ToString(), "<.*?>|&.*?;", string.Empty);
+                        }
                     }
                 }
                 
