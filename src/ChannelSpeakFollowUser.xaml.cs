@@ -131,8 +131,8 @@ namespace QuadaRo
         }
 
         /// <summary>
-        /// Not wrapped in a try block. A network or parse failure here goes unhandled out of an
-        /// async void method.
+        /// Wrapped in a try block. A network or parse failure here ends the follow without
+        /// telling the user.
         /// </summary>
         public async void FollowInsert()
         {
@@ -163,6 +163,8 @@ namespace QuadaRo
             }
 
             HttpContent contentsss = new StringContent(JsonConvert.SerializeObject(List_Materials), Encoding.UTF8, "application/json");
+            try
+            {
             HttpResponseMessage responseee = await _Client.PostAsync(ssss, contentsss);
             string resultee = responseee.Content.ReadAsStringAsync().Result;
 
@@ -178,6 +180,11 @@ namespace QuadaRo
             }
             else
                 XFToast.ShortMessage(result.Message);
+            }
+            catch (Exception ex)
+            {
+                var mm = ex.Message.ToString();
+            }
         }
         #endregion
     }
