@@ -130,6 +130,7 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                await DisplayAlert("Profile", "The profile could not be loaded. Please try again later.", "OK");
             }
 
             // Placed after the catch, so the indicator stops even when the request or parsing
