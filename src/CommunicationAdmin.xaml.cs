@@ -47,8 +47,8 @@ namespace QuadaRo
         /// </summary>
         public async void BindCommunicationForAdmin()
         {
-            // Shows the spinner for the whole request; it is hidden again only after a response
-            // has been parsed, so a failed request leaves it running.
+            // Shows the spinner for the whole request; it is hidden again once a response
+            // has been parsed or the request has failed.
             this.indicator.IsRunning = true;
             this.indicator.IsVisible = true;
             string api = "Communication/AdminCommunicationBind";
@@ -72,8 +72,19 @@ namespace QuadaRo
             // server receives as no subject filter.
             p.Subject = (txtsearchproduct.Text == null ? "" : txtsearchproduct.Text);
             var Json = new StringContent(Newtonsoft.Json.JsonConvert.SerializeObject(p), Encoding.UTF8, "application/json");
-            var response = await _Client.PostAsync(api, Json);
-            var result = response.Content.ReadAsStringAsync().Result;
+            string result;
+            try
+            {
+                var response = await _Client.PostAsync(api, Json);
+                result = response.Content.ReadAsStringAsync().Result;
+            }
+            catch (Exception)
+            {
+                Helpers.XFToast.ShortMessage("Unable to reach the server.");
+                this.indicator.IsRunning = false;
+                this.indicator.IsVisible = false;
+                return;
+            }
             // placeobject is kept so the View Text handler can look up the full message by ID
             // without another request.
             placeobject = Newtonsoft.Json.JsonConvert.DeserializeObject<AdminCommunicationObject>(result);
@@ -100,7 +111,11 @@ namespace QuadaRo
             var Data = btn.CommandParameter;
             // Matches on the Communication_ID bound to the row's button; it relies on placeobject
             // still holding the list that is on screen.
-            AdminCommunicationViewResult postEmail = placeobject.Result.Where(x => x.Communication_ID == Convert.ToInt32(Data)).Select(x => x).FirstOrDefault();
+            AdminCommunicationViewResult postEmail = placeobject.Result?.Where(x => x.Communication_ID == Convert.ToInt32(Data)).Select(x => x).FirstOrDefault();
+            if (postEmail == null)
+            {
+                return;
+            }
             CommunicationTextView ctv = new CommunicationTextView(postEmail.DownloadType, postEmail.PageFile, postEmail.EmailSubject, postEmail.EmailText);
             // The new page's binding context is the tapped button, not the message.
             ctv.BindingContext = sender;
