@@ -83,6 +83,9 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 var Error = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(Error);
             }
         }
 
@@ -161,6 +164,9 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 var Error = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(Error);
             }
         }
 
