@@ -60,8 +60,8 @@ namespace QuadaRo
 
                 EventDetailsObject EventDetailsObject = new EventDetailsObject();
                 EventDetailsObject = JsonConvert.DeserializeObject<EventDetailsObject>(jsonString);
-                // A null body or a null PREVIEWREQUEST throws into the catch below, and the
-                // indicator then keeps spinning.
+                // A null body or a null PREVIEWREQUEST throws into the catch below, which stops
+                // the indicator and shows the error.
                 if (EventDetailsObject.Status == "success")
                 {
 
@@ -96,6 +96,9 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 string x = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(x);
             }
         }
 
