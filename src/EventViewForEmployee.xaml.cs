@@ -110,9 +110,10 @@ namespace QuadaRo
             }
             catch (Exception ex)
             {
-                // Failures are swallowed and the indicator stays running, because the lines that
-                // hide it are skipped.
-                ex.Message.ToString();
+                // On failure the indicator is hidden and the error message is shown as a toast.
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(ex.Message);
             }
         }
     }
