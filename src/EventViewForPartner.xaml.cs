@@ -97,14 +97,17 @@ namespace QuadaRo
                     XFToast.ShortMessage(placeobject.Message);
                 }
 
-                // Reached only when no exception was thrown; after a failure the indicator keeps
-                // running.
+                // Reached only when no exception was thrown; after a failure the catch block
+                // stops the indicator.
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(ex.Message);
             }
         }
     }
