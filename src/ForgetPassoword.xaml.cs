@@ -66,6 +66,8 @@ namespace QuadaRo
                     _Client.DefaultRequestHeaders.Accept.Add(new MediaTypeWithQualityHeaderValue("application/json"));
                     _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
                 }
+                try
+                {
                 HttpContent _content = new StringContent(JsonConvert.SerializeObject(obj), Encoding.UTF8, "application/json");
                 HttpResponseMessage response = await _Client.PostAsync(url, _content);
                 // Blocks on the read inside an async handler; the status code is not checked, so
@@ -82,10 +84,17 @@ namespace QuadaRo
                 }
                 else
                     Helpers.XFToast.ShortMessage(jsonString.Message);
-                // Not reached if the request or parse throws, so the indicator would keep
-                // spinning.
+                }
+                catch (Exception)
+                {
+                    Helpers.XFToast.ShortMessage("Something went wrong, please try again");
+                }
+                finally
+                {
+                // Always reached, so the indicator stops even if the request or parse throws.
                 this.indicator.IsRunning = false;
                 this.indicator.IsVisible = false;
+                }
 
             }
             else if (this.txtUserName.Text == null||this.txtUserName.Text  == "")
