@@ -103,14 +103,18 @@ namespace QuadaRo
             catch (System.Exception err)
             {
                 err.Message.ToString();
-
+                QuadaRo.Helpers.XFToast.ShortMessage(viewModel.Strings.Can_not_continue_try_again);
             }
         }
         private async void LeadFollowupdataBind(object sender, EventArgs args)
         {
             var clickbtn = (Button)sender;
-            // Convert.ToInt32 turns a null parameter (tap before the bind succeeds) into 0, so the
-            // form would open for lead 0.
+            // A null parameter (tap before the bind succeeds) opens no form, rather than one for
+            // lead 0.
+            if (clickbtn.CommandParameter == null)
+            {
+                return;
+            }
             int LeadNo = Convert.ToInt32(clickbtn.CommandParameter);
             await Navigation.PushAsync(new LeadFollowPopUp(LeadNo));
         }
