@@ -65,13 +65,13 @@ namespace QuadaRo
                                 new Grid
                                 {
                                     Padding = new Thickness(10,0,0,20),
-                                    RowDefinitions = { new RowDefinition { Height = new GridLength(1.0, GridUnitType.Star) } },
+                                    RowDefinitions = { new RowDefinition { Height = new GridLength(1.0, GridUnitType.Star) }, new RowDefinition { Height = GridLength.Auto } },
                                     ColumnDefinitions = { new ColumnDefinition { Width = new GridLength(1.0, GridUnitType.Auto) }, new ColumnDefinition { Width = new GridLength(1.0, GridUnitType.Star) } },
                                     Children =
                                     {
                                         { new StackLayout { Children= { lblcname,lblcompaneyname,lblproductname,lblmobileno,lblemailid,lblstate,lblcity,lblvertical,lblcustomertype,lblcustomerremark},Orientation= StackOrientation.Vertical }, 0, 0 },
                                         { new StackLayout { Children= { lblenqname,lblenqcompanyname,lblenqproductname,lblenqmobileno,lblenqemailid,lblenqstate,lblenqcity,lblenqvertical,lblenqcustomertype,lblenqcustomerremark},Orientation= StackOrientation.Vertical }, 1, 0 },
-                                        new StackLayout
+                                        { new StackLayout
                                         {
                                             Orientation = StackOrientation.Horizontal,
                                             Children =
@@ -79,7 +79,7 @@ namespace QuadaRo
                                                   new Image {Source=ImageSource.FromFile("ic_callicon.png"),GestureRecognizers={ tapcallitem } },
                                                   new Image { Source=ImageSource.FromFile("ic_emailicon.png"), BindingContext="EmailID",Margin = new Thickness(10,0,0,0), GestureRecognizers={ tapmailitem } },
                                             }
-                                        }
+                                        }, 0, 1 }
                                     }
                                 },
                             }
