@@ -130,7 +130,10 @@ namespace QuadaRo
             }
             catch (Exception ex)
             {
-                ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                stacknorecord.IsVisible = true;
+                XFToast.ShortMessage(ex.Message);
             }
         }
 
