@@ -62,12 +62,21 @@ namespace QuadaRo
                     HttpContent _contex = new StringContent(JsonConvert.SerializeObject(new SendLoginData { lOGINNAME = txtUserName.Text, pASSWORD = txtpassword.Text, uSERTYPEID = "1", systemIP = "", systemBrowser = "", systemOS = "", DeviceID = CrossDeviceInfo.Current.Id, VersionID = DependencyService.Get<IScreen>().Version.ToString(), PlateformType = Device.RuntimePlatform, PushNotificationID = ""}),                                                                                                                                                                    
                         Encoding.UTF8, "application/json");
 
-                    var response = await _Client.PostAsync(cstId, _contex);
-                    string resultData = response.Content.ReadAsStringAsync().Result;
                     LoginResult data = new LoginResult();
-                    data = JsonConvert.DeserializeObject<LoginResult>(resultData);
+                    try
+                    {
+                        var response = await _Client.PostAsync(cstId, _contex);
+                        string resultData = await response.Content.ReadAsStringAsync();
+                        data = JsonConvert.DeserializeObject<LoginResult>(resultData);
+                    }
+                    catch (Exception)
+                    {
+                        await Navigation.PopPopupAsync();
+                        XFToast.ShortMessage("Something went wrong. Please try again.");
+                        return;
+                    }
 
-                    if (data.Status == "success")
+                    if (data != null && data.Status == "success")
                     {
                         Application.Current.Properties["UserID"] =data.Result.userID;
                         Application.Current.Properties["UserTypeID"] = data.Result.UserTypeID;
