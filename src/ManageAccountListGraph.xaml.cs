@@ -213,14 +213,17 @@ namespace QuadaRo
                 {
                     Helpers.XFToast.ShortMessage("No Record found");
                 }
-                // The indicator is stopped only on the normal path. An exception leaves it
-                // running, while the progress bar below is hidden either way.
+                // The indicator is stopped here on the normal path and in the catch on failure,
+                // while the progress bar below is hidden either way.
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                Helpers.XFToast.ShortMessage("Unable to load data. Please try again");
             }
             // This sits outside the try, so the progress bar is hidden after both success and
             // failure.
@@ -342,6 +345,9 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                Helpers.XFToast.ShortMessage("Unable to load data. Please try again");
             }
             progress.IsVisible = false;
         }
