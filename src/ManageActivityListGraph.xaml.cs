@@ -259,6 +259,9 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 string aa = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage("Unable to load data");
             }
         }
 
@@ -389,7 +392,7 @@ namespace QuadaRo
 
                 objResponse = JsonConvert.DeserializeObject<ManageActivityListResponse>(data);
 
-                // Here the spinner is hidden only on success; an exception leaves it running.
+                // Here the spinner is hidden on success, and in the catch when an exception occurs.
                 BindListData();
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
@@ -398,6 +401,10 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 string aa = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                progress.IsVisible = false;
+                XFToast.ShortMessage("Unable to load data");
             }
         }
 
@@ -437,6 +444,10 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 string aa = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                progress.IsVisible = false;
+                XFToast.ShortMessage("Unable to load data");
             }
         }
 
