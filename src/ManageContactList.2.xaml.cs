@@ -121,10 +121,9 @@ namespace QuadaRo
                     {
                         // Filtering by name matches ByName case-insensitively against either the
                         // contact name or the organisation name, and Secondary contacts are always
-                        // excluded. A null Name or Org_Name throws here, so the whole bind ends in
-                        // the catch with the indicator still showing.
-                        var requestData = (from x in objResponse.ActivityTypeDetails.Where(x => (x.ContactType != "Secondary" && (x.Name.ToLower().Contains(ByName.ToLower())
-                                                    || x.Org_Name.ToLower().Contains(ByName.ToLower()))))
+                        // excluded. A null Name or Org_Name is treated as an empty name.
+                        var requestData = (from x in objResponse.ActivityTypeDetails.Where(x => (x.ContactType != "Secondary" && ((x.Name ?? "").ToLower().Contains(ByName.ToLower())
+                                                    || (x.Org_Name ?? "").ToLower().Contains(ByName.ToLower()))))
                                            select new { x.AccountID, x.ContactNo, x.ContactType, x.Contact_ID, x.Department, x.designation,
                                                x.EmailID, x.Name, x.Org_Name, IsVisable = x.STATUS == "0" ? "false" : "true" }).OrderByDescending(x => x.AccountID).ToList();
                         if (requestData.Count > 0)
@@ -171,6 +170,9 @@ namespace QuadaRo
             catch (Exception chk)
             {
                 var msg = chk.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage("Unable to load contacts");
             }
         }
         private async Task getUserPermissionAsync(Image picker)
