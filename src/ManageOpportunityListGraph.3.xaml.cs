@@ -274,9 +274,9 @@ namespace QuadaRo
         {
             try
             {
-                // The cast throws unless this page is itself Application.Current.MainPage. The
-                // exception is caught below, and then no navigation happens.
-                var root = (ManageOpportunityListGraph)Application.Current.MainPage;
+                // Navigation goes through this page's own navigation stack, whatever page is
+                // currently Application.Current.MainPage.
+                var root = this;
                 var senderIMG = (Image)sender;
                 OpportunityActivityViewModel _viewMo = new OpportunityActivityViewModel();
                 // If the binding context is not a JObject, item is null and the next line throws
@@ -398,7 +398,7 @@ namespace QuadaRo
             organisationRow.Children.Add(organisationGrid);
 
             var detailsStack = new StackLayout();
-            detailsStack.Children.Add(CreateDetailRow("Category :", "category"));
+            detailsStack.Children.Add(CreateDetailRow("Category :", "Category"));
             detailsStack.Children.Add(organisationRow);
             detailsStack.Children.Add(CreateDetailRow("Contact Name :", "Contact"));
             detailsStack.Children.Add(CreateDetailRow("Order Type :", "orderType"));
@@ -418,9 +418,9 @@ namespace QuadaRo
                 Source = "ic_create_activity.png",
                 Margin = new Thickness(5, 0, 0, 0)
             };
-            // This replaces the image's binding context with the activityId value of the row, so
+            // This keeps the whole row as the image's binding context, so
             // Create_Click reads its sender's context after this binding is applied.
-            createImage.SetBinding(BindableObject.BindingContextProperty, "activityId");
+            createImage.SetBinding(BindableObject.BindingContextProperty, ".");
             var createTap = new TapGestureRecognizer { NumberOfTapsRequired = 1 };
             createTap.Tapped += Create_Click;
             createImage.GestureRecognizers.Add(createTap);
