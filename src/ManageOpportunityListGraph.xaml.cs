@@ -142,8 +142,7 @@ namespace QuadaRo
                     objResponse = JsonConvert.DeserializeObject<ManageOpportunityGraphResponse>(res);
                     BindGraph();
                 }
-                // The indicator is reset only on success. If an exception is swallowed by the
-                // catch below, the spinner keeps running.
+                // The indicator is reset on success and in the catch below.
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
             }
@@ -151,6 +150,9 @@ namespace QuadaRo
             {
 
                 string a = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage("Unable to load data");
             }
 
         }
@@ -184,6 +186,9 @@ namespace QuadaRo
             {
 
                 string a = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage("Unable to load data");
             }
 
         }
@@ -220,6 +225,9 @@ namespace QuadaRo
             {
 
                 string a = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage("Unable to load data");
             }
 
         }
