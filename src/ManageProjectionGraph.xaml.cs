@@ -89,14 +89,17 @@ namespace QuadaRo
                     XFToast.ShortMessage("No Record found");
                 }
 
-                // These lines run only when no exception is thrown; after a failure the indicator
-                // keeps spinning.
+                // These lines run only when no exception is thrown; after a failure the catch
+                // stops the indicator.
                 indicator.IsRunning = false;
                 indicator.IsVisible = false;
             }
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(ex.Message);
             }
         }
     }
