@@ -54,6 +54,8 @@ namespace QuadaRo
         {
             indicator.IsRunning = true;
             indicator.IsVisible = true;
+            try
+            {
             // Reading the "UserID" property throws if it was never stored in
             // Application.Current.Properties.
             var UserID = Xamarin.Forms.Application.Current.Properties["UserID"].ToString();
@@ -91,6 +93,12 @@ namespace QuadaRo
             else
             {
                 XFToast.ShortMessage(placeobject.Message);
+            }
+            }
+            catch (Exception)
+            {
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
             }
         }
 
