@@ -49,9 +49,8 @@ namespace QuadaRo
         }
 
         /// <summary>
-        /// Loads the user's notifications into the list. Any exception is caught and its message
-        /// discarded, so on a failed call the list stays empty and the indicator keeps spinning,
-        /// because the lines that hide it are skipped.
+        /// Loads the user's notifications into the list. Any exception is caught, the indicator
+        /// is hidden and the exception message is shown as a short toast.
         /// </summary>
         public async void NotificationData()
         {
@@ -106,6 +105,9 @@ namespace QuadaRo
             {
 
                 var abb = ie.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(abb);
               
             }
         }
@@ -140,11 +142,25 @@ namespace QuadaRo
             }
             sendParameters.NotificationID = DataObject.NotificationID;
             HttpContent theContent = new StringContent(JsonConvert.SerializeObject(sendParameters), Encoding.UTF8, "application/json");
-            HttpResponseMessage Test = await _Client.PostAsync(uri, theContent);
-
-            var result = Test.Content.ReadAsStringAsync().Result;
             NotificationReadObject placeobject = new NotificationReadObject();
-            placeobject = JsonConvert.DeserializeObject<NotificationReadObject>(result);
+            try
+            {
+                HttpResponseMessage Test = await _Client.PostAsync(uri, theContent);
+
+                var result = Test.Content.ReadAsStringAsync().Result;
+                placeobject = JsonConvert.DeserializeObject<NotificationReadObject>(result);
+                if (placeobject == null)
+                {
+                    throw new JsonException("Empty response.");
+                }
+            }
+            catch (Exception ie)
+            {
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage(ie.Message);
+                return;
+            }
             if(placeobject.Status == "success")
             {
                 // Category 1 opens the lead dashboard. When "ModuleAssign" is not "0", it opens
@@ -263,7 +279,7 @@ namespace QuadaRo
 
             }
 
-            // The indicator is hidden only on normal completion; an exception during the call or
+            // The indicator is hidden on normal completion or a failed call; an exception during
             // the navigation leaves it running.
             indicator.IsRunning = false;
             indicator.IsVisible = false;
