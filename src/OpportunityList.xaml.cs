@@ -113,8 +113,8 @@ namespace QuadaRo
         /// <summary>
         /// Loads the opportunity list from the service and filters it on the client. filterType 1
         /// shows only "Open" and "In Process" items and ignores ClosureDate. Any other filterType
-        /// applies the closure-date filter and shows every status. Every exception is swallowed,
-        /// and that path leaves the busy indicator and progress bar visible.
+        /// applies the closure-date filter and shows every status. On any exception the busy
+        /// indicator and progress bar are hidden and a short message is shown.
         /// </summary>
         public async void BindOpportunityList(ManageActivityRequest searchRequest, string byName, string sCustomerType)
         {
@@ -148,7 +148,7 @@ namespace QuadaRo
                 var responseResult = new ManageOpportunityListResponse();
                 responseResult = JsonConvert.DeserializeObject<ManageOpportunityListResponse>(responseContent);
                 // Throws if the response body does not deserialize or has no Status. That
-                // exception is caught and swallowed below.
+                // exception is caught below.
                 if (responseResult.Status.ToUpper() == Strings.success.ToUpper())
                 {
                     IList accountDetails = null;
@@ -269,6 +269,10 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 var toto = ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                progress.IsVisible = false;
+                XFToast.ShortMessage("Unable to load records");
             }
         }
 
