@@ -221,8 +221,9 @@ namespace QuadaRo
 				widthConstraint: Constraint.RelativeToParent(parent => parent.Width),
 				heightConstraint: Constraint.RelativeToParent(parent => parent.Height));
 			root.Children.Add(footer,
+				yConstraint: Constraint.RelativeToParent(parent => parent.Height - scroll.Margin.Bottom),
 				widthConstraint: Constraint.RelativeToParent(parent => parent.Width),
-				heightConstraint: Constraint.RelativeToParent(parent => parent.Height));
+				heightConstraint: Constraint.Constant(scroll.Margin.Bottom));
 
 			Content = root;
 		}
