@@ -27,9 +27,10 @@ namespace QuadaRo
             if (checkEmployee.IsChecked == true)
             {
                 checkEmployee.BindingContext = 1;
-                // Clearing the box may fire this handler again; the IsChecked test above lets that
-                // second pass do nothing.
-                checkEmployee.IsChecked = false;
+                stackdate.IsVisible = true;
+            }
+            else
+            {
                 stackdate.IsVisible = false;
             }
         }
