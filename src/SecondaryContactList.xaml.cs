@@ -93,9 +93,8 @@ namespace QuadaRo
 
                         // Filter is case-insensitive on organisation or person name, and secondary
                         // means any ContactType other than exactly "Primary". Higher Contact_ID
-                        // values come first. A null COrgainisation or CPerson on any row throws
-                        // here, so nothing is bound.
-                        var filterList = objResponse.ContactDetails.Where(x => x.ContactType != "Primary" && (x.COrgainisation.ToUpper().Contains(ByName.ToUpper()) || (x.CPerson.ToUpper().Contains(ByName.ToUpper())))).OrderByDescending(x => x.Contact_ID).ToList();
+                        // values come first. A null COrgainisation or CPerson is treated as empty.
+                        var filterList = objResponse.ContactDetails.Where(x => x.ContactType != "Primary" && ((x.COrgainisation ?? "").ToUpper().Contains(ByName.ToUpper()) || ((x.CPerson ?? "").ToUpper().Contains(ByName.ToUpper())))).OrderByDescending(x => x.Contact_ID).ToList();
                         if (filterList.Count > 0)
                         {
                             lvManage.ItemsSource = filterList;
@@ -132,9 +131,14 @@ namespace QuadaRo
             }
             catch (Exception ex)
             {
-                // Any failure in the request, parsing or filtering ends here, so the indicator
-                // stays visible and the list keeps its previous contents.
+                // Any failure in the request, parsing or filtering ends here; the indicator is
+                // hidden, the list is cleared and a message is shown.
                 ex.Message.ToString();
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                lvManage.ItemsSource = null;
+                st_norecord.IsVisible = true;
+                XFToast.ShortMessage("Unable to load contacts");
             }
 
         }
