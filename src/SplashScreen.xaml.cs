@@ -72,11 +72,18 @@ namespace QuadaRo
                     PlateformType = Device.RuntimePlatform,
                     PushNotificationID = "",
                 }), Encoding.UTF8, "application/json");
-                var LoginResult = (await _Client.PostAsync(uri, response[0])).Content.ReadAsStringAsync().Result;
                 viewModel.LoginResult lst = new viewModel.LoginResult();
-                lst = JsonConvert.DeserializeObject<viewModel.LoginResult>(LoginResult);
+                try
+                {
+                    var LoginResult = (await _Client.PostAsync(uri, response[0])).Content.ReadAsStringAsync().Result;
+                    lst = JsonConvert.DeserializeObject<viewModel.LoginResult>(LoginResult);
+                }
+                catch (Exception)
+                {
+                    lst = null;
+                }
 
-                if (lst.Status == "success")
+                if (lst != null && lst.Status == "success")
                 {
                     Application.Current.Properties["UserID"] = lst.Result.userID;
                     Application.Current.Properties["UserTypeID"] = lst.Result.UserTypeID;
