@@ -123,6 +123,8 @@ namespace QuadaRo
                 Product selectedProduct = (Product)ddl_product.ItemsSource[ddl_product.SelectedIndex];
 
                 Model selectedModel = (Model)ddl_model.ItemsSource[ddl_model.SelectedIndex];
+                int expValue = Convert.ToInt32(edt_exp_value.Text);
+                int qty = Convert.ToInt32(edt_exp_qty.Text);
                 if (Utils.addOppotunityProductsVM != null)
                 {
                     // The list entry is matched on Index, not on ProductDetailsId. New entries get
@@ -139,9 +141,9 @@ namespace QuadaRo
                         addOppotunityProductsVM.modelNumberName = selectedModel.Material_description;
                         // Convert.ToInt32 throws on text outside the Int32 range, and the
                         // ten-character limit allows such text. The catch below keeps the page
-                        // open. Fields assigned before the throw stay changed.
-                        addOppotunityProductsVM.expectedValue = Convert.ToInt32(edt_exp_value.Text);
-                        addOppotunityProductsVM.quantity = Convert.ToInt32(edt_exp_qty.Text);
+                        // open. The text is converted above, before any field is assigned.
+                        addOppotunityProductsVM.expectedValue = expValue;
+                        addOppotunityProductsVM.quantity = qty;
                         addOppotunityProductsVM.IsDeleted = false;
                         
                     }
@@ -151,8 +153,8 @@ namespace QuadaRo
                         addOppotunityProductsVM.productName = selectedProduct.ProductName;
                         addOppotunityProductsVM.ModelNumberId = selectedModel.Id;
                         addOppotunityProductsVM.modelNumberName = selectedModel.Material_description;
-                        addOppotunityProductsVM.expectedValue = Convert.ToInt32(edt_exp_value.Text);
-                        addOppotunityProductsVM.quantity = Convert.ToInt32(edt_exp_qty.Text);
+                        addOppotunityProductsVM.expectedValue = expValue;
+                        addOppotunityProductsVM.quantity = qty;
                         addOppotunityProductsVM.IsDeleted = false;
                     }
                 }
@@ -166,8 +168,8 @@ namespace QuadaRo
                         productName = selectedProduct.ProductName,
                         ModelNumberId = selectedModel.Id,
                         modelNumberName = selectedModel.Material_description,
-                        expectedValue = Convert.ToInt32(edt_exp_value.Text),
-                        quantity = Convert.ToInt32(edt_exp_qty.Text),
+                        expectedValue = expValue,
+                        quantity = qty,
                         IsDeleted= false
                     };
                     Utils.UpdatedOppotunityProductsVMList.Add(addOppotunityProductsVM);
@@ -182,6 +184,7 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 ex.Message.ToString();
+                XFToast.ShortMessage("Unable to save the product. Please check the entered values.");
             }
         }
         private void Save_Clicked(object sender, EventArgs e)
