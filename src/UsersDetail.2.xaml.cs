@@ -256,7 +256,7 @@ namespace QuadaRo
                 // The toast is posted to the main thread because it touches the UI.
                 Device.BeginInvokeOnMainThread(() =>
                 {
-                    bExit = false;
+                    bExit = true;
                     XFToast.ShortMessage(Strings.Press_again_to_exit);
 
                     if (bExit != false)
@@ -265,7 +265,7 @@ namespace QuadaRo
                     }
                 });
 
-                return bExit;
+                return true;
 
             }
             return false;
