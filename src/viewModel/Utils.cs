@@ -56,7 +56,7 @@ namespace QuadaRo.viewModel
         /// Null until some code assigns it, so readers must check before use.
         /// </summary>
         public static ObservableCollection<AdditionalAttendeesVMNewList> VMLists;
-        public static ObservableCollection<AdditionalAttendeesVMNewList> UpdatedVMLists;
+        public static ObservableCollection<AdditionalAttendeesVMNewList> UpdatedVMLists = new ObservableCollection<AdditionalAttendeesVMNewList>();
 
         /// <summary>
         /// The single product entry currently being edited, shared across pages through this static
