@@ -1,9 +1,0 @@
-using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
-
-namespace QuadaRo
-{
-    public partial class ManageAccountListGraph : ContentPage
-    {
-    }
-}
