@@ -529,7 +529,7 @@ namespace QuadaRo
             // Each row is projected to thirteen strings; the last two are a pair of flags derived
             // from status, e.g. status "0" gives "true","false" and any other status gives
             // "false","true", so exactly one of them is "true".
-            List<j<string, string, string, string, string, string, string, string, string, string, string, string, string>> lstJointData;
+            List<ActivityListRow<string, string, string, string, string, string, string, string, string, string, string, string, string>> lstJointData;
             if (SearchbyName != "" || CustomerType != "" || ActivityType != "")
             {
                 if (ActivityType == "Open" || ActivityType == "Scheduled")
@@ -542,7 +542,7 @@ namespace QuadaRo
                                     && (ActivityType == "" || x.ActivityStatus == ActivityType)
                                     && (SearchbyName == "" || x.activityType.ToUpper().Contains(SearchbyName.ToUpper()) || (SearchbyName == "" || x.PRName.ToUpper().Contains(SearchbyName.ToUpper()))
                                     || (SearchbyName == "" || x.ActivityStatus.ToUpper().Contains(SearchbyName.ToUpper())) || (SearchbyName == "" || x.PRorganisationName.ToUpper().Contains(SearchbyName.ToUpper())))
-                                    select new j<string, string, string, string, string, string, string, string, string, string, string, string, string>
+                                    select new ActivityListRow<string, string, string, string, string, string, string, string, string, string, string, string, string>
                                     (
                                      x.activityID,
                                      x.activityNo,
@@ -570,7 +570,7 @@ namespace QuadaRo
                                     && (ActivityType == "" || (x.ActivityStatus != "Open" && x.ActivityStatus != "Scheduled"))
                                     && (SearchbyName == "" || x.activityType.ToUpper().Contains(SearchbyName.ToUpper()) || (SearchbyName == "" || x.PRName.ToUpper().Contains(SearchbyName.ToUpper()))
                                     || (SearchbyName == "" || x.ActivityStatus.ToUpper().Contains(SearchbyName.ToUpper())) || (SearchbyName == "" || x.PRorganisationName.ToUpper().Contains(SearchbyName.ToUpper())))
-                                    select new j<string, string, string, string, string, string, string, string, string, string, string, string, string>
+                                    select new ActivityListRow<string, string, string, string, string, string, string, string, string, string, string, string, string>
                                     (
                                      x.activityID,
                                      x.activityNo,
@@ -594,7 +594,7 @@ namespace QuadaRo
                 // With no filter set, rows keep the server order; only the filtered branches sort
                 // by activityNo, and that sort compares strings, so "10" sorts before "9".
                 lstJointData = (from g in objResponse.AccountDetails
-                                select new j<string, string, string, string, string, string, string, string, string, string, string, string, string>
+                                select new ActivityListRow<string, string, string, string, string, string, string, string, string, string, string, string, string>
                                 (
                                 g.activityID,
                                  g.activityNo,

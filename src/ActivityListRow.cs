@@ -4,9 +4,9 @@ namespace QuadaRo
     /// Row of the activity list (ManageActivityListGraph): the thirteen projected values, read by
     /// the row template's bindings and by the row taps.
     /// </summary>
-    public class j<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, T11, T12, T13>
+    public class ActivityListRow<T1, T2, T3, T4, T5, T6, T7, T8, T9, T10, T11, T12, T13>
     {
-        public j(T1 activityID, T2 activityNo, T3 category, T4 PRorganisationName, T5 PRName, T6 activityType, T7 subActivityType, T8 startDate, T9 endDate, T10 ActivityStatus, T11 status, T12 IsOpenVisible, T13 IsCloseVisible)
+        public ActivityListRow(T1 activityID, T2 activityNo, T3 category, T4 PRorganisationName, T5 PRName, T6 activityType, T7 subActivityType, T8 startDate, T9 endDate, T10 ActivityStatus, T11 status, T12 IsOpenVisible, T13 IsCloseVisible)
         {
             this.activityID = activityID;
             this.activityNo = activityNo;
