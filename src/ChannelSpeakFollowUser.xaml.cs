@@ -40,7 +40,7 @@ namespace QuadaRo
                 indicator.IsRunning = true;
                 indicator.IsVisible = true;
 
-                string ssss = "ChannelSpeak/CSPEmployeePartnerFollow";
+                string url = "ChannelSpeak/CSPEmployeePartnerFollow";
                 // The shared client is set up only once, because adding the AuthToken header a
                 // second time would give the request two values for that header. FollowInsert runs
                 // the same guard, so either method can run first.
@@ -58,14 +58,14 @@ namespace QuadaRo
                     UserTypeID = User_Type
                 };
 
-                HttpContent contentsss = new StringContent(JsonConvert.SerializeObject(Assignvalue), Encoding.UTF8, "application/json");
-                HttpResponseMessage responseee = await _Client.PostAsync(ssss, contentsss);
+                HttpContent content = new StringContent(JsonConvert.SerializeObject(Assignvalue), Encoding.UTF8, "application/json");
+                HttpResponseMessage response = await _Client.PostAsync(url, content);
                 // Blocks on the read instead of awaiting it. The response status code is never
                 // checked, so an error body still gets deserialized here.
-                string resultee = responseee.Content.ReadAsStringAsync().Result;
+                string json = response.Content.ReadAsStringAsync().Result;
 
 
-                placeobject = JsonConvert.DeserializeObject<CSPFollowupprofileobject>(resultee);
+                placeobject = JsonConvert.DeserializeObject<CSPFollowupprofileobject>(json);
 
                 // Only "success" fills the view. With any other status the labels keep their
                 // earlier values and no message is shown.
@@ -136,7 +136,7 @@ namespace QuadaRo
         /// </summary>
         public async void FollowInsert()
         {
-            string ssss = "ChannelSpeak/ChannelSpeakFollowToFollowByInsert";
+            string url = "ChannelSpeak/ChannelSpeakFollowToFollowByInsert";
             if (_Client.BaseAddress == null)
             {
                 _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
@@ -162,15 +162,15 @@ namespace QuadaRo
                 List_Materials.Followed_To_Usertype_Id = 2;
             }
 
-            HttpContent contentsss = new StringContent(JsonConvert.SerializeObject(List_Materials), Encoding.UTF8, "application/json");
+            HttpContent content = new StringContent(JsonConvert.SerializeObject(List_Materials), Encoding.UTF8, "application/json");
             try
             {
-            HttpResponseMessage responseee = await _Client.PostAsync(ssss, contentsss);
-            string resultee = responseee.Content.ReadAsStringAsync().Result;
+            HttpResponseMessage response = await _Client.PostAsync(url, content);
+            string json = response.Content.ReadAsStringAsync().Result;
 
             CSPFollowupprofileobject result = new CSPFollowupprofileobject();
 
-            result = JsonConvert.DeserializeObject<CSPFollowupprofileobject>(resultee);
+            result = JsonConvert.DeserializeObject<CSPFollowupprofileobject>(json);
 
             if (result.Status == "success")
             {

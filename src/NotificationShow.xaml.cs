@@ -78,11 +78,11 @@ namespace QuadaRo
                 }
                
                 HttpContent theContent = new StringContent(JsonConvert.SerializeObject(sendDataForSearch), Encoding.UTF8, "application/json");
-                HttpResponseMessage Test = await _Client.PostAsync(uri, theContent);
+                HttpResponseMessage response = await _Client.PostAsync(uri, theContent);
 
                 // Blocks on the body read; the awaited PostAsync has already completed, so this is
                 // not waiting on the network for the headers.
-                var result = Test.Content.ReadAsStringAsync().Result;
+                var result = response.Content.ReadAsStringAsync().Result;
                 placeobject = JsonConvert.DeserializeObject<NotificationObject>(result);
                 // The status is compared as the exact lowercase string "success"; any other value
                 // is shown as a short toast of the server message.
@@ -145,9 +145,9 @@ namespace QuadaRo
             NotificationReadObject placeobject = new NotificationReadObject();
             try
             {
-                HttpResponseMessage Test = await _Client.PostAsync(uri, theContent);
+                HttpResponseMessage response = await _Client.PostAsync(uri, theContent);
 
-                var result = Test.Content.ReadAsStringAsync().Result;
+                var result = response.Content.ReadAsStringAsync().Result;
                 placeobject = JsonConvert.DeserializeObject<NotificationReadObject>(result);
                 if (placeobject == null)
                 {
