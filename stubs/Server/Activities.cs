@@ -43,7 +43,7 @@ namespace QuadaRo.Server
         /// </summary>
         public static Func<int, DateTime, DateTime, IEnumerable<object>> AccountChart;
 
-        // Paths shared with the accounts area (issue 6) are mapped once: ActivityTypeChart,
+        // Paths shared with the accounts area are mapped once: ActivityTypeChart,
         // HierarchyWiseEmployeeDetails, PartnerBind, ResellerBind, the outcome's order/category/type
         // look-up, ProductBind and ModelBind here; SegementVerticalBind, StateBind, CityBind there.
         public static void Map(WebApplication app)

@@ -1,4 +1,4 @@
-// Prime CRM accounts, contacts and opportunities (PB1-PB12), through the phone as a user would.
+// Prime CRM accounts, contacts and opportunities, through the phone as a user would.
 using System;
 using System.Globalization;
 using System.Linq;
@@ -42,7 +42,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB1_AccountChartCountsAccountsBySegmentAndTheFilterPicksAnEmployee()
+        public void AccountChartCountsAccountsBySegmentAndTheFilterPicksAnEmployee()
         {
             var senior = S.UserById(Employee.ManagerID);
             NewAccount(Unique("Senior's Firm"), senior.UserID);
@@ -67,7 +67,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB2_PB3_AnAddedAccountTopsTheListAndItsPrimaryContactIsListed()
+        public void AnAddedAccountTopsTheListAndItsPrimaryContactIsListed()
         {
             string name = Unique("Sharma Stores");
             using var phone = SignInToPrimeCrm(Employee);
@@ -102,7 +102,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB3_PB4_AnAccountAndContactAddedFromAddActivityFillItsPickers()
+        public void AnAccountAndContactAddedFromAddActivityFillItsPickers()
         {
             string name = Unique("Patil Movers");
             using var phone = SignInToPrimeCrm(Employee);
@@ -136,7 +136,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB3_AnActivitysLeadPrefillsTheNewAccountsContact()
+        public void AnActivitysLeadPrefillsTheNewAccountsContact()
         {
             Lead lead;
             string partner;
@@ -165,7 +165,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB3_AddAccountAsksForEachRequiredFieldInOrder()
+        public void AddAccountAsksForEachRequiredFieldInOrder()
         {
             using var phone = SignInToPrimeCrm(Employee);
             AccountList(phone);
@@ -191,7 +191,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB4_AContactAddedToAnAccountShowsInItsContactsAndAPrimaryOneReplacesTheOld()
+        public void AContactAddedToAnAccountShowsInItsContactsAndAPrimaryOneReplacesTheOld()
         {
             var account = NewAccount(Unique("Contact Test Co"), Employee.UserID);
             string first = account.ContactName;
@@ -222,7 +222,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB5_ATransferAsksForPartnerAndResellerThenTheListShowsIt()
+        public void ATransferAsksForPartnerAndResellerThenTheListShowsIt()
         {
             var account = NewAccount(Unique("Transfer Co"), Employee.UserID);
             string partner, reseller;
@@ -255,7 +255,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB6_PB9_AnAccountsContactsAreSearchedCalledAndMailed()
+        public void AnAccountsContactsAreSearchedCalledAndMailed()
         {
             var account = NewAccount(Unique("Search Co"), Employee.UserID);
             lock (S.Sync)
@@ -284,7 +284,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB9_ACallWithThePhonePermissionRefusedIsDenied()
+        public void ACallWithThePhonePermissionRefusedIsDenied()
         {
             using var phone = SignInToPrimeCrm(Employee);
             AccountList(phone);
@@ -297,7 +297,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB7_PB8_ManageContactsListsPrimariesAndTheSecondariesOfAnAccount()
+        public void ManageContactsListsPrimariesAndTheSecondariesOfAnAccount()
         {
             var account = NewAccount(Unique("Secondary Co"), Employee.UserID);
             using var phone = SignInToPrimeCrm(Employee);
@@ -352,7 +352,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB10_OpportunityChartsShowFunnelsInLacsAndTheFilterKeepsTheChosenStage()
+        public void OpportunityChartsShowFunnelsInLacsAndTheFilterKeepsTheChosenStage()
         {
             using var phone = SignInToPrimeCrm(Employee);
             string screen = Do(phone, "tap Opportunity");
@@ -381,7 +381,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB11_TheListsShowOpenAndClosedOpportunitiesAndARowOpensItsHistory()
+        public void TheListsShowOpenAndClosedOpportunitiesAndARowOpensItsHistory()
         {
             var o = NewOpportunity(Unique("Toner contract"));
             string won;
@@ -423,7 +423,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB12_AnOutcomeMovesTheStageAndReplacesTheProducts()
+        public void AnOutcomeMovesTheStageAndReplacesTheProducts()
         {
             var o = NewOpportunity(Unique("Copier fleet"));
             using var phone = SignInToPrimeCrm(Employee);
@@ -465,7 +465,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PB12_TheOutcomeAndItsProductAskForEachRequiredField()
+        public void TheOutcomeAndItsProductAskForEachRequiredField()
         {
             var o = NewOpportunity(Unique("Blank outcome"), categoryId: 0);
             using var phone = SignInToPrimeCrm(Employee);

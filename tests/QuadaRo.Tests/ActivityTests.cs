@@ -1,4 +1,4 @@
-// Prime CRM activities (PA1-PA9), through the phone as a user would. Tests that write sign in as
+// Prime CRM activities, through the phone as a user would. Tests that write sign in as
 // the head of the hierarchy (no other area counts his figures) and work on activities they create.
 using System;
 using System.Linq;
@@ -56,7 +56,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA1_DashboardShowsTheTopActivitiesAndItsTilesAndFaqOpen()
+        public void DashboardShowsTheTopActivitiesAndItsTilesAndFaqOpen()
         {
             using var phone = SignInToPrimeCrm(Employee);
             string screen = phone.Screen();
@@ -80,7 +80,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA2_ManageDashboardOpensOnTheTabOfTheItemAndItsFilterSearches()
+        public void ManageDashboardOpensOnTheTabOfTheItemAndItsFilterSearches()
         {
             using var phone = SignInToPrimeCrm(Employee);
             string dashboard = phone.Screen();
@@ -115,7 +115,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA3_ChartsCountTheTeamsActivitiesAndFollowTheEmployeeFilter()
+        public void ChartsCountTheTeamsActivitiesAndFollowTheEmployeeFilter()
         {
             int Visits(int userId)
             {
@@ -146,7 +146,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA4_ListFiltersByCategoryStatusAndText()
+        public void ListFiltersByCategoryStatusAndText()
         {
             using var phone = SignInToPrimeCrm(Senior);
             string screen = ActivityList(phone);
@@ -175,7 +175,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA5_PA6_ACreatedActivityIsListedAndKeepsItsAttendees()
+        public void ACreatedActivityIsListedAndKeepsItsAttendees()
         {
             string remarks = Unique("Demo at the partner");
             using var phone = SignInToPrimeCrm(Head);
@@ -204,7 +204,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA5_CreateAsksForTheFirstMissingFieldAndSendsTheNewPartnersMobile()
+        public void CreateAsksForTheFirstMissingFieldAndSendsTheNewPartnersMobile()
         {
             using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
@@ -244,7 +244,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA5_ACompetitorAddedFromTheFormIsPickedAndOfflineIsToldOf()
+        public void ACompetitorAddedFromTheFormIsPickedAndOfflineIsToldOf()
         {
             string name = Unique("Vertex Print");
             using var phone = SignInToPrimeCrm(Head);
@@ -265,7 +265,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA6_AttendeesAreSearchedAndAtLeastOneIsNeeded()
+        public void AttendeesAreSearchedAndAtLeastOneIsNeeded()
         {
             using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
@@ -290,7 +290,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA7_AnOrderOutcomeWithAProductAndFilesMakesTheOpportunity()
+        public void AnOrderOutcomeWithAProductAndFilesMakesTheOpportunity()
         {
             var pdf = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Unique("quote").Replace(' ', '_') + ".pdf");
             var jpg = System.IO.Path.ChangeExtension(pdf, ".jpg");
@@ -346,7 +346,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA7_OutcomeAsksForTheFirstMissingFieldAndProductsCanBeDropped()
+        public void OutcomeAsksForTheFirstMissingFieldAndProductsCanBeDropped()
         {
             using var phone = SignInToPrimeCrm(Head);
             ActivityList(phone);
@@ -395,7 +395,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA8_AnAccountsActivitiesAreListedAndSearched()
+        public void AnAccountsActivitiesAreListedAndSearched()
         {
             Account account;
             lock (S.Sync)
@@ -442,7 +442,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void PA9_AnActivitysNumberShowsItsHistoryPage()
+        public void AnActivitysNumberShowsItsHistoryPage()
         {
             using var phone = SignInToPrimeCrm(Senior);
             string screen = ActivityList(phone);

@@ -1,4 +1,4 @@
-// CS1-CS8 Channel Speak (feed, votes, answers, asking public and private questions, profiles,
+// Channel Speak (feed, votes, answers, asking public and private questions, profiles,
 // my questions and follows), through the phone as a user would. The server is shared by the whole
 // run: counts are read relative to the store, and each writing test uses a user or a record the
 // others leave alone.

@@ -1,7 +1,6 @@
-// The core jobs through the phone, as a user runs them: forgot password (C3), the side menu (C4),
-// logout (C5), the dashboards (C6, C7), the senior card (C8), the dashboard shortcuts (C9), push
-// registration (C10), the version check (C11), notifications (C12-C14), the thank-you page (C15).
-// Sign-in (C2) is in SignInTests, start-up (C1) in StartUpTests.
+// The core jobs through the phone, as a user runs them: forgot password, the side menu, logout,
+// the dashboards, the senior card, the dashboard shortcuts, push registration, the version check,
+// notifications and the thank-you page. Sign-in is in SignInTests, start-up in StartUpTests.
 using System;
 using System.IO;
 using System.Linq;
@@ -39,7 +38,7 @@ namespace QuadaRo.Tests
             phone.Run("back");
         }
 
-        // ---- C3 forgot password ----
+        // ---- forgot password ----
 
         [Fact]
         public void ForgotPasswordMailsAKnownUserAndReturnsToLogin()
@@ -77,7 +76,7 @@ namespace QuadaRo.Tests
             Assert.IsType<Login>(phone.CurrentPage);
         }
 
-        // ---- C4 side menu ----
+        // ---- side menu ----
 
         [Fact]
         public void MenuShowsTheProfileAndTheUnreadCount()
@@ -142,7 +141,7 @@ namespace QuadaRo.Tests
             Assert.IsType<UsersDetail>(phone.CurrentPage);
         }
 
-        // ---- C5 logout ----
+        // ---- logout ----
 
         [Fact]
         public void LogoutReturnsToLoginAndTheNextStartShowsLogin()
@@ -158,7 +157,7 @@ namespace QuadaRo.Tests
             Assert.IsType<Login>(again.CurrentPage);
         }
 
-        // ---- C6 partner dashboard ----
+        // ---- partner dashboard ----
 
         [Fact]
         public void PartnerAndSubUserDashboardsShowTheFirmsFigures()
@@ -198,7 +197,7 @@ namespace QuadaRo.Tests
             Assert.DoesNotContain("Training Videos", subScreen);
         }
 
-        // ---- C7 employee dashboards ----
+        // ---- employee dashboards ----
 
         [Fact]
         public void EmployeeDashboardShowsLeadTilesAndCrmFigures()
@@ -255,7 +254,7 @@ namespace QuadaRo.Tests
             Assert.Contains(Shows("lblEmployeeInProcess", allocation), screen);
         }
 
-        // ---- C8 senior contact card ----
+        // ---- senior contact card ----
 
         [Fact]
         public void SeniorCardCallsAndMailsTheManager()
@@ -296,7 +295,7 @@ namespace QuadaRo.Tests
             finally { phone.RefusePermissions = false; }
         }
 
-        // ---- C9 dashboard shortcuts ----
+        // ---- dashboard shortcuts ----
 
         [Fact]
         public void PartnerDashboardShortcutsOpenTheirPages()
@@ -337,7 +336,7 @@ namespace QuadaRo.Tests
             Assert.Contains(latest.EmailSubject, phone.Screen());
         }
 
-        // ---- C10 push registration ----
+        // ---- push registration ----
 
         [Fact]
         public void DashboardRegistersThePushTokenForUserAndDevice()
@@ -353,7 +352,7 @@ namespace QuadaRo.Tests
             Assert.True(reg.UpdatedDate >= before);
         }
 
-        // ---- C11 app version check ----
+        // ---- app version check ----
 
         [Fact]
         public void AnOlderAppIsAskedToUpdate()
@@ -370,7 +369,7 @@ namespace QuadaRo.Tests
             Assert.IsType<UsersDetail>(old.CurrentPage);
         }
 
-        // ---- C12-C14 notifications ----
+        // ---- notifications ----
 
         [Fact]
         public void ReadingANotificationOpensItsPageAndLowersTheCount()
@@ -455,7 +454,7 @@ namespace QuadaRo.Tests
             Assert.Empty(partner.Popups);
         }
 
-        // ---- C15 thank-you page ----
+        // ---- thank-you page ----
 
         [Fact]
         public void ThankYouAfterAQuestionLeadsBackToTheDashboard()

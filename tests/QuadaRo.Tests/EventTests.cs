@@ -1,4 +1,4 @@
-// Events (issue 9): E1-E4 the employee's list, filter, details and decision, E5-E7 the partner's
+// Events: the employee's list, filter, details and decision, and the partner's
 // list, filter and history, through the phone as a user would. The server is shared by the test
 // run: tests that decide on an event take one still pending and compare with the store.
 using System;
@@ -33,7 +33,7 @@ namespace QuadaRo.Tests
             .Where(e => (e.AssignedTo == userId || e.Steps.Any(s => s.AssignTo == userId)) && e.CreationDate >= DateTime.Now.AddDays(-365)).ToArray();
 
         [Fact]
-        public void E1_EmployeeListsTheirEventsWithWhatTheyMayDo()
+        public void EmployeeListsTheirEventsWithWhatTheyMayDo()
         {
             using var phone = Ravi();
             var ravi = User("ravi.kumar@quadaro.example");
@@ -52,7 +52,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E1_EventNotificationOpensTheEventsInProcess()
+        public void EventNotificationOpensTheEventsInProcess()
         {
             using var phone = Ravi();
             var ravi = User("ravi.kumar@quadaro.example");
@@ -65,7 +65,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E2_EmployeeFiltersByActivityNumberStatusAndDates()
+        public void EmployeeFiltersByActivityNumberStatusAndDates()
         {
             using var phone = Ravi();
             OpenEvents(phone);
@@ -88,7 +88,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E3_EmployeeOpensAnEventsDetailsWithItsMaterials()
+        public void EmployeeOpensAnEventsDetailsWithItsMaterials()
         {
             using var phone = Ravi();
             string screen = OpenEvents(phone);
@@ -106,7 +106,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E4_EmployeeRecommendsAnEventToHeadOffice()
+        public void EmployeeRecommendsAnEventToHeadOffice()
         {
             var ravi = User("ravi.kumar@quadaro.example");
             var e = S.Events.First(x => x.PartnerID == 501 && x.PendingWith(ravi.UserID));
@@ -130,7 +130,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E4_RejectedEventLeavesTheInProcessListAndShowsInThePartnersHistory()
+        public void RejectedEventLeavesTheInProcessListAndShowsInThePartnersHistory()
         {
             var ravi = User("ravi.kumar@quadaro.example");
             var e = S.Events.First(x => x.PartnerID == 501 && x.PendingWith(ravi.UserID));
@@ -158,7 +158,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E5_PartnerListsItsFirmsEvents()
+        public void PartnerListsItsFirmsEvents()
         {
             var prakash = User("prakash@printworld.example");
             using var phone = Prakash();
@@ -174,7 +174,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E6_PartnerFiltersByStatusWithoutDates()
+        public void PartnerFiltersByStatusWithoutDates()
         {
             using var phone = Prakash();
             OpenEvents(phone);
@@ -190,7 +190,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void E7_PartnerSeesAnEventsHistoryAndDispatch()
+        public void PartnerSeesAnEventsHistoryAndDispatch()
         {
             using var phone = Prakash();
             string screen = OpenEvents(phone);

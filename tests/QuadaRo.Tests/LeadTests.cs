@@ -1,4 +1,4 @@
-// Leads (issue 7, jobs L1-L10) through the phone, for head office, an employee, a partner and
+// Leads through the phone, for head office, an employee, a partner and
 // its sub-user. Tests that write work on leads they add to the store themselves.
 using System;
 using System.Collections;
@@ -51,7 +51,7 @@ namespace QuadaRo.Tests
             }
         }
 
-        // L1: the role's tile captions, and each count is the length of the list its tile loads.
+        // The role's tile captions, and each count is the length of the list its tile loads.
         [Theory]
         [InlineData(HeadOffice, "Open", "Allocation", "Excution")]
         [InlineData(Employee, "Allocation", "Excution", "Closed")]
@@ -71,7 +71,7 @@ namespace QuadaRo.Tests
             }
         }
 
-        // L2: a row's call icon dials after the permission, its mail icon opens the mail; refused, no call.
+        // A row's call icon dials after the permission, its mail icon opens the mail; refused, no call.
         [Fact]
         public void CallAndMailFromARow()
         {
@@ -101,7 +101,7 @@ namespace QuadaRo.Tests
                 phone.Run(line);
         }
 
-        // L3: a partner adds a lead from the lead dashboard's "+"; the thank-you page gives its number and it lists as open.
+        // A partner adds a lead from the lead dashboard's "+"; the thank-you page gives its number and it lists as open.
         [Fact]
         public void PartnerAddsALeadThatListsAsOpen()
         {
@@ -121,7 +121,7 @@ namespace QuadaRo.Tests
             RowOf(phone.Run("tap txtopen"), lead.Lead_No);
         }
 
-        // L3 validation: the first missing or invalid field is named, and nothing is sent.
+        // Validation: the first missing or invalid field is named, and nothing is sent.
         [Fact]
         public void AddLeadNamesTheFirstMissingField()
         {
@@ -138,7 +138,7 @@ namespace QuadaRo.Tests
             Assert.Equal(before, StubServer.Store.Leads.Count);
         }
 
-        // L4: head office finds a lead by its number; an employee finds none outside their own leads.
+        // Head office finds a lead by its number; an employee finds none outside their own leads.
         [Fact]
         public void EmployeeSearchFindsByNumberWithinTheSearchersLeads()
         {
@@ -162,7 +162,7 @@ namespace QuadaRo.Tests
             Assert.True(View<StackLayout>(employee, "stacknorecord").IsVisible);
         }
 
-        // L5: a partner's search by status, then by status and vertical, lists only its leads that match.
+        // A partner's search by status, then by status and vertical, lists only its leads that match.
         [Fact]
         public void PartnerSearchByStatusAndVertical()
         {
@@ -189,7 +189,7 @@ namespace QuadaRo.Tests
             Assert.Contains("No record found.", phone.Toasts);
         }
 
-        // L6: a row's button opens the assign page (allocation), the follow-up page (execution) or the history (closed).
+        // A row's button opens the assign page (allocation), the follow-up page (execution) or the history (closed).
         [Fact]
         public void RowButtonsOpenAssignFollowUpOrHistory()
         {
@@ -205,7 +205,7 @@ namespace QuadaRo.Tests
             }
         }
 
-        // L7: head office assigns a new lead for execution; role and name are asked for first.
+        // Head office assigns a new lead for execution; role and name are asked for first.
         [Fact]
         public void HeadOfficeAssignsForExecution()
         {
@@ -229,7 +229,7 @@ namespace QuadaRo.Tests
             RowOf(ravi.Run("tap txtprocess"), lead.Lead_No);
         }
 
-        // L7: allocation needs a region's allocator; the lead then waits in the allocator's list.
+        // Allocation needs a region's allocator; the lead then waits in the allocator's list.
         [Fact]
         public void HeadOfficeAllocatesToARegionsAllocator()
         {
@@ -254,7 +254,7 @@ namespace QuadaRo.Tests
             RowOf(anita.Run("tap txtopen"), lead.Lead_No);
         }
 
-        // L8: the follow-up page shows the lead and the follow-ups recorded.
+        // The follow-up page shows the lead and the follow-ups recorded.
         [Fact]
         public void FollowUpPageShowsTheLeadAndItsFollowUps()
         {
@@ -273,7 +273,7 @@ namespace QuadaRo.Tests
             return phone.Run("tap Next Follow UP");
         }
 
-        // L9: the assignee records a follow-up, then closes the lead as won (units and amount required).
+        // The assignee records a follow-up, then closes the lead as won (units and amount required).
         [Fact]
         public void AssigneeFollowsUpThenClosesAsWon()
         {
@@ -312,7 +312,7 @@ namespace QuadaRo.Tests
             RowOf(phone.Run("tap txtclosed"), lead.Lead_No);
         }
 
-        // L9 then L10: a lead lost to a competitor; its history shows the assignments, the follow-up and the close.
+        // A lead lost to a competitor; its history shows the assignments, the follow-up and the close.
         [Fact]
         public void LostLeadsHistoryShowsEachStep()
         {
@@ -339,7 +339,7 @@ namespace QuadaRo.Tests
             Assert.Contains("label \"Meera Shah\" · label \"Ravi Kumar\" · label \"Execution\"", screen);
         }
 
-        // L10: a category-7 notification opens the lead's history.
+        // A category-7 notification opens the lead's history.
         [Fact]
         public void NotificationOpensTheHistory()
         {
@@ -354,7 +354,7 @@ namespace QuadaRo.Tests
             Assert.Contains("label \"Anita Desai\" · label \"Ravi Kumar\" · label \"Execution\"", screen);
         }
 
-        // L1: the sub-user sees the firm's leads but its "+" is refused.
+        // The sub-user sees the firm's leads but its "+" is refused.
         [Fact]
         public void SubUserMayNotAddALeadFromTheDashboard()
         {

@@ -1,4 +1,4 @@
-// Issue 10 (M1-M14): Marcom, price lists, schemes, training videos, communications and the FAQ,
+// Marcom, price lists, schemes, training videos, communications and the FAQ,
 // through the phone as a user would, against the server stand-in's store.
 using System;
 using System.Linq;
@@ -38,7 +38,7 @@ namespace QuadaRo.Tests
         static QuadaRo.Server.Data.Creative LatestX200 => S.Creatives.Where(c => c.Caption.Contains("X200")).OrderByDescending(c => c.UploadDate).First();
 
         [Fact]
-        public void M1_SearchFindsCreativesByCaptionProductTypeAndMonth()
+        public void SearchFindsCreativesByCaptionProductTypeAndMonth()
         {
             using var phone = Employee();
             var screen = SearchCaption(phone, "x200");
@@ -68,7 +68,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M1_DashboardSearchThatFindsNothingSaysSo()
+        public void DashboardSearchThatFindsNothingSaysSo()
         {
             using var phone = Employee();
             phone.Run("type txtsearchproduct Banner");
@@ -79,7 +79,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M2_ViewDetailsShowsTheCreative()
+        public void ViewDetailsShowsTheCreative()
         {
             var c = LatestX200;
             using var phone = Employee();
@@ -94,7 +94,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M3_GetCreativeMailsTheLinkToTheUser()
+        public void GetCreativeMailsTheLinkToTheUser()
         {
             var c = LatestX200;
             int before = S.SentMails.Count(m => m.To == Ravi);
@@ -110,7 +110,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M4_MarcomNotificationOpensTheDashboardWithCountsOfTheStore()
+        public void MarcomNotificationOpensTheDashboardWithCountsOfTheStore()
         {
             DateTime from = DateTime.Today.AddDays(-30), to = DateTime.Today.AddDays(1);
             bool In(DateTime d) => d >= from && d < to;
@@ -136,7 +136,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M5_EmployeeSearchesPriceListsBySubject()
+        public void EmployeeSearchesPriceListsBySubject()
         {
             var ravi = S.UserByLogin(Ravi);
             int expected = S.PriceLists.Count(p => p.IsFor(ravi) && p.UploadDate >= DateTime.Today.AddDays(-90));
@@ -153,7 +153,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M5_PartnerSeesOnlyThePriceListsMeantForThemOfAnyDateWhenUnfiltered()
+        public void PartnerSeesOnlyThePriceListsMeantForThemOfAnyDateWhenUnfiltered()
         {
             using var phone = Partner();
             var screen = phone.Run("tap Price List");
@@ -170,7 +170,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M6_ViewTextShowsThePriceListText()
+        public void ViewTextShowsThePriceListText()
         {
             using var phone = Employee();
             phone.Run("tap Price List");
@@ -182,7 +182,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M7_SchemeMenuListsTheSchemesAndReadsOne()
+        public void SchemeMenuListsTheSchemesAndReadsOne()
         {
             var ravi = S.UserByLogin(Ravi);
             var since = DateTime.Now.AddMonths(-6).Date;
@@ -200,7 +200,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M8_SchemeFilterNarrowsByProductAndShowsThePanelWhenNothingMatches()
+        public void SchemeFilterNarrowsByProductAndShowsThePanelWhenNothingMatches()
         {
             using var phone = Employee();
             Menu(phone, "Scheme");
@@ -221,7 +221,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M9_DashboardListsTheTrainingVideos()
+        public void DashboardListsTheTrainingVideos()
         {
             using var phone = Employee();
             var screen = phone.Run("tap Training Videos");
@@ -230,7 +230,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M10_FilterByProductModelSpecificationAndVideoFindsThatVideo()
+        public void FilterByProductModelSpecificationAndVideoFindsThatVideo()
         {
             var video = S.TrainingVideos.First(v => v.Caption == "X200 network set-up");
             using var phone = Employee();
@@ -248,7 +248,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M11_PlayVideoShowsThePlayersAddress()
+        public void PlayVideoShowsThePlayersAddress()
         {
             var latest = S.TrainingVideos.OrderByDescending(v => v.UploadDate).First();
             using var phone = Employee();
@@ -259,7 +259,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M12_CommunicationsOfTheUserAreListedAndSearchedBySubject()
+        public void CommunicationsOfTheUserAreListedAndSearchedBySubject()
         {
             DateTime from = DateTime.Today.AddDays(-30);
             int expected = S.Communications.Count(c => Store.Codes(c.SharedWith).Contains(5) && c.Date >= from && c.Date <= DateTime.Now);
@@ -276,7 +276,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M13_ViewTextAndReadMoreShowTheCommunication()
+        public void ViewTextAndReadMoreShowTheCommunication()
         {
             using var phone = Employee();
             phone.Run("tap View All#5");
@@ -295,7 +295,7 @@ namespace QuadaRo.Tests
         }
 
         [Fact]
-        public void M14_PrimeCrmToolbarOpensTheFaq()
+        public void PrimeCrmToolbarOpensTheFaq()
         {
             using var phone = Employee();
             Menu(phone, "Prime CRM");

@@ -1,4 +1,4 @@
-// C2 sign in (Login), through the phone as a user would.
+// Sign in (Login), through the phone as a user would.
 using System.Linq;
 using Xunit;
 

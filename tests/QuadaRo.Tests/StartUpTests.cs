@@ -1,4 +1,4 @@
-// C1 start-up: a second start signs in again from the splash with what the first one kept.
+// Start-up: a second start signs in again from the splash with what the first one kept.
 using System;
 using System.IO;
 using Xunit;
