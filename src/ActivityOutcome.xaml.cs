@@ -354,25 +354,22 @@ namespace QuadaRo
                 Utils.Add_Activity = "ADD";
                 Utils.Type = 1;
                 await Navigation.PopAsync();
+                // Attachments and the product list are reset only after a successful reply,
+                // so a failed submit keeps the files the user picked.
+                lbl_selected.Text = "";
+                lbl_selected.IsVisible = false;
+                UploadFiles.mediaFile = null;
+                UploadFiles.fileData = null;
+                UploadFiles.mediaFileList = new ObservableCollection<FileUploadModel>();
+                UploadFiles.fileDataList = new ObservableCollection<FileUploadModel>();
+                UploadFiles.index = 1;
+                UploadFiles.FileCount = 0;
+                Utils.UpdatedOppotunityProductsVMList = new ObservableCollection<AddOppotunityProductsVM>();
             }
             else
             {
                 XFToast.ShortMessage(commonResonse.Message);
             }
-                // Attachments and the product list are reset only after a successful reply,
-                // so a failed submit keeps the files the user picked.
-                if (commonResonse.Status.ToUpper() == Strings.success.ToUpper())
-                {
-                    lbl_selected.Text = "";
-                    lbl_selected.IsVisible = false;
-                    UploadFiles.mediaFile = null;
-                    UploadFiles.fileData = null;
-                    UploadFiles.mediaFileList = new ObservableCollection<FileUploadModel>();
-                    UploadFiles.fileDataList = new ObservableCollection<FileUploadModel>();
-                    UploadFiles.index = 1;
-                    UploadFiles.FileCount = 0;
-                    Utils.UpdatedOppotunityProductsVMList = new ObservableCollection<AddOppotunityProductsVM>();
-                }
             }
             catch(Exception e)
             {
