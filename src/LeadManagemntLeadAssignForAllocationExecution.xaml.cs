@@ -54,49 +54,58 @@ namespace QuadaRo
         /// </summary>
         public async void LoadData(int LeadID)
         {
-            string url = "LeadManagement/BindingLeadDetailsAssignForAllocationExecution";
-            indicator.IsRunning = true;
-            indicator.IsVisible = true;
-            if (_Client.BaseAddress == null)
+            try
             {
-                _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
-                _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
-                _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                string url = "LeadManagement/BindingLeadDetailsAssignForAllocationExecution";
+                indicator.IsRunning = true;
+                indicator.IsVisible = true;
+                if (_Client.BaseAddress == null)
+                {
+                    _Client.BaseAddress = new Uri(GlobalVariables.BaseAddress);
+                    _Client.DefaultRequestHeaders.Accept.Add(new System.Net.Http.Headers.MediaTypeWithQualityHeaderValue("application/json"));
+                    _Client.DefaultRequestHeaders.Add("AuthToken", GlobalVariables.AuthToken);
+                }
+                LeadManagementSendParameterForAllocationExecution offermsg = new LeadManagementSendParameterForAllocationExecution()
+                {
+                    LeadID = LeadID.ToString()
+                };
+
+                HttpContent httpContentreg = new StringContent(JsonConvert.SerializeObject(offermsg), Encoding.UTF8, "application/json");
+                HttpResponseMessage _responseregis6 = await _Client.PostAsync(url, httpContentreg);
+                // Reading .Result here waits on the body read inside the async method before
+                // deserializing.
+                var _contentregis6 = _responseregis6.Content.ReadAsStringAsync();
+                var _resultregis6 = _contentregis6.Result;
+                LeadManagementLeadDetailsBindsForAllocationExecutionObject _deserialized_postregis6 = new LeadManagementLeadDetailsBindsForAllocationExecutionObject();
+
+
+                _deserialized_postregis6 = JsonConvert.DeserializeObject<LeadManagementLeadDetailsBindsForAllocationExecutionObject>(_resultregis6);
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+
+                // Only the exact string "success" counts. Any other status, including a different
+                // casing, goes to the toast branch.
+                if (_deserialized_postregis6.Status == "success")
+                {
+                    lblLeadNo.Text = _deserialized_postregis6.Result.Lead_No;
+                    lblEntryDate.Text = (_deserialized_postregis6.Result.EntryDate);
+                    lblCustomerName.Text = (_deserialized_postregis6.Result.CompanyCustomerName);
+                    lblProductInterested.Text = (_deserialized_postregis6.Result.ProductName);
+                    lblState.Text = (_deserialized_postregis6.Result.Statename);
+                    lblCity.Text = (_deserialized_postregis6.Result.Cityname);
+                    lblcustomerRemark.Text = (_deserialized_postregis6.Result.CustomerRemarks);
+
+                }
+                else
+                {
+                    XFToast.ShortMessage(_deserialized_postregis6.Message);
+                }
             }
-            LeadManagementSendParameterForAllocationExecution offermsg = new LeadManagementSendParameterForAllocationExecution()
+            catch (Exception)
             {
-                LeadID = LeadID.ToString()
-            };
-
-            HttpContent httpContentreg = new StringContent(JsonConvert.SerializeObject(offermsg), Encoding.UTF8, "application/json");
-            HttpResponseMessage _responseregis6 = await _Client.PostAsync(url, httpContentreg);
-            // Reading .Result here waits on the body read inside the async method before
-            // deserializing.
-            var _contentregis6 = _responseregis6.Content.ReadAsStringAsync();
-            var _resultregis6 = _contentregis6.Result;
-            LeadManagementLeadDetailsBindsForAllocationExecutionObject _deserialized_postregis6 = new LeadManagementLeadDetailsBindsForAllocationExecutionObject();
-
-
-            _deserialized_postregis6 = JsonConvert.DeserializeObject<LeadManagementLeadDetailsBindsForAllocationExecutionObject>(_resultregis6);
-            indicator.IsRunning = false;
-            indicator.IsVisible = false;
-
-            // Only the exact string "success" counts. Any other status, including a different
-            // casing, goes to the toast branch.
-            if (_deserialized_postregis6.Status == "success")
-            {
-                lblLeadNo.Text = _deserialized_postregis6.Result.Lead_No;
-                lblEntryDate.Text = (_deserialized_postregis6.Result.EntryDate);
-                lblCustomerName.Text = (_deserialized_postregis6.Result.CompanyCustomerName);
-                lblProductInterested.Text = (_deserialized_postregis6.Result.ProductName);
-                lblState.Text = (_deserialized_postregis6.Result.Statename);
-                lblCity.Text = (_deserialized_postregis6.Result.Cityname);
-                lblcustomerRemark.Text = (_deserialized_postregis6.Result.CustomerRemarks);
-
-            }
-            else
-            {
-                XFToast.ShortMessage(_deserialized_postregis6.Message);
+                indicator.IsRunning = false;
+                indicator.IsVisible = false;
+                XFToast.ShortMessage("Something went wrong. Please try after some time.");
             }
 
         }

@@ -110,9 +110,7 @@ namespace QuadaRo
         async void AccoutTransfer_Click(object sender, EventArgs args)
         {
             Image img = (Image)sender;
-            // Convert.ToInt16 accepts only IDs in the range -32768 to 32767. Any larger AccountID
-            // throws OverflowException.
-            await Navigation.PushPopupAsync(new AccountTransferPopup(context, Convert.ToInt16(img.BindingContext.ToString())), true);
+            await Navigation.PushPopupAsync(new AccountTransferPopup(context, Convert.ToInt32(img.BindingContext.ToString())), true);
         }
 
         async void CallClick(object sender, EventArgs args)

@@ -150,7 +150,7 @@ namespace QuadaRo
                             remarks = x.remarks,
                             Subject = x.Subject,                            
                             IsOpenVisible = ((x.Status == "Open" || x.Status == "In Process") && x.CreatedBY == searchRequest.UserID ? "true" : "false"),
-                            IsCloseVisible = ((x.Status != "Open" || x.Status != "In Process") && x.CreatedBY == searchRequest.UserID ? "false" : "true"),
+                            IsCloseVisible = ((x.Status == "Open" || x.Status == "In Process") && x.CreatedBY == searchRequest.UserID ? "false" : "true"),
                         }).OrderByDescending(x => x.ActivityNo).ToList();
                         lvManageOpportunity.ItemsSource = sortByTextAscending;
                         st_norecord_Opportunity.IsVisible = false;
@@ -171,6 +171,7 @@ namespace QuadaRo
             catch (Exception ex)
             {
                 string msg = ex.Message.ToString();
+                XFToast.ShortMessage("Something went wrong. Please try after some time.");
             }
             // The indicator is hidden after the try and catch, so it stops whether the request
             // succeeds or throws.
@@ -188,9 +189,7 @@ namespace QuadaRo
         async private void OpportunityClick(object sender, EventArgs args)
         {
             Image img = (Image)sender;
-            // The BindingContext here must parse as a 16-bit integer, from -32768 to 32767.
-            // Anything else makes the conversion throw.
-            await Navigation.PushAsync(new OpportunityOutcome(Convert.ToInt16((img.BindingContext.ToString()))));
+            await Navigation.PushAsync(new OpportunityOutcome(Convert.ToInt32((img.BindingContext.ToString()))));
         }
         void ClearValue()
         {

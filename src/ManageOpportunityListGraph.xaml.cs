@@ -62,10 +62,7 @@ namespace QuadaRo
         {
             var handler = (Image)sender;
             XFToast.ShortMessage("A Id=" + handler.BindingContext.ToString());
-            // The image's BindingContext must be a number that fits in Int16. A larger id makes
-            // Convert.ToInt16 throw an OverflowException, and since this is async void, nothing
-            // here catches it.
-            await Navigation.PushAsync(new OpportunityOutcome(Convert.ToInt16(handler.BindingContext.ToString())));
+            await Navigation.PushAsync(new OpportunityOutcome(Convert.ToInt32(handler.BindingContext.ToString())));
         }
         /// <summary>
         /// Switches to list view and loads opportunities for the default window, from 30 days

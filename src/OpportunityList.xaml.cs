@@ -107,8 +107,8 @@ namespace QuadaRo
         {
             Image btnSender = (Image)sender;
             // The create image is bound directly to opportunityId, so its BindingContext is the id
-            // itself. Convert.ToInt16 throws OverflowException for ids above 32767.
-            await Navigation.PushAsync(new OpportunityOutcome(Convert.ToInt16((((object)btnSender.BindingContext).ToString()))));
+            // itself.
+            await Navigation.PushAsync(new OpportunityOutcome(Convert.ToInt32((((object)btnSender.BindingContext).ToString()))));
         }
         /// <summary>
         /// Loads the opportunity list from the service and filters it on the client. filterType 1

@@ -102,7 +102,7 @@ namespace QuadaRo
             if (!string.IsNullOrEmpty(edt_fstart_date.Text))
             {
                 edt_fstart_date.Text = edt_fstart_date.Text;
-                SelectedfStartDate = edt_fstart_date.Text;
+                SelectedfStartDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
                 // Parsing goes back through edt_fstart_date.Text, which is in "dd MMM yyyy" form,
                 // so Convert.ToDateTime depends on the current culture reading that form.
                 txt_fend_Date.MinimumDate = Convert.ToDateTime(edt_fstart_date.Text);
@@ -116,7 +116,7 @@ namespace QuadaRo
             if (!string.IsNullOrEmpty(edt_fstart_date.Text))
             {
                 edt_fstart_date.Text = edt_fstart_date.Text;
-                SelectedfStartDate = edt_fstart_date.Text;
+                SelectedfStartDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
                 txt_fend_Date.MinimumDate = Convert.ToDateTime(edt_fstart_date.Text);
             }
         }
@@ -151,13 +151,12 @@ namespace QuadaRo
             }
             if (!string.IsNullOrEmpty(edt_fend_date.Text) && !string.IsNullOrEmpty(edt_fstart_date.Text))
             {
-                // When the end equals the start, SelectedfEndDate is set from the display text
-                // ("dd MMM yyyy"). It is not set from the "dd/MM/yyyy" form, so the two selected
-                // values can differ in format.
+                // When the end equals the start, SelectedfEndDate takes the start in the
+                // "dd/MM/yyyy" form.
                 if (Convert.ToDateTime(edt_fend_date.Text) == Convert.ToDateTime(edt_fstart_date.Text))
                 {
                     edt_fend_date.Text = edt_fstart_date.Text;
-                    SelectedfEndDate = edt_fstart_date.Text;
+                    SelectedfEndDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
                 }
             }
         }
@@ -175,7 +174,7 @@ namespace QuadaRo
                 if (Convert.ToDateTime(edt_fend_date.Text) == Convert.ToDateTime(edt_fstart_date.Text))
                 {
                     edt_fend_date.Text = edt_fstart_date.Text;
-                    SelectedfEndDate = edt_fstart_date.Text;
+                    SelectedfEndDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
                 }
             }
         }
@@ -193,7 +192,7 @@ namespace QuadaRo
                 if (!string.IsNullOrEmpty(edt_fstart_date.Text))
                 {
                     edt_fend_date.Text = edt_fstart_date.Text;
-                    SelectedfEndDate = edt_fstart_date.Text;
+                    SelectedfEndDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
                 }
                 if (string.IsNullOrEmpty(edt_fstart_date.Text))
                 {
@@ -394,8 +393,7 @@ namespace QuadaRo
         /// </summary>
         async void Submit()
         {
-            // The loader popup is popped only after a response is parsed. An exception before that
-            // leaves it open.
+            // The loader popup is popped after the request, whether it succeeds or throws.
             await this.Navigation.PushPopupAsync(new CustomLoaderPopup());
             OpportunityRequest RequestPost = new OpportunityRequest();
             RequestPost.opportunityId = OprtunityID;
@@ -442,7 +440,7 @@ namespace QuadaRo
             if (lbl_exp_date.Text == Strings.Actual_Closure_date)
             {
                 RequestPost.ActualCloseDate = Convert.ToString(txt_expected_end_Date.Date.ToString("dd/MM/yyyy"));
-                RequestPost.expectedClosureDate = Convert.ToString(objResponse.Details.expectedClosureDate);
+                RequestPost.expectedClosureDate = Convert.ToString(objResponse.Details.expectedClosureDate.ToString("dd/MM/yyyy"));
             }
             else
             {
@@ -451,22 +449,29 @@ namespace QuadaRo
             RequestPost.remarks = edt_remarks.Text;
 
             HttpContent contentPost = new StringContent(JsonConvert.SerializeObject(RequestPost), Encoding.UTF8, "application/json");
-            var Response = await GlobalVariables.Client().PostAsync(GlobalAPIURL.OPPORTUNITY_UPDATE, contentPost);
-            var Details = Response.Content.ReadAsStringAsync().Result;
-            CommonResonse Response1 = new CommonResonse();
-            Response1 = JsonConvert.DeserializeObject<CommonResonse>(Details);
+            try
+            {
+                var Response = await GlobalVariables.Client().PostAsync(GlobalAPIURL.OPPORTUNITY_UPDATE, contentPost);
+                var Details = Response.Content.ReadAsStringAsync().Result;
+                CommonResonse Response1 = new CommonResonse();
+                Response1 = JsonConvert.DeserializeObject<CommonResonse>(Details);
+                if (Response1.Status.ToUpper() == Strings.success.ToUpper())
+                {
+                    XFToast.ShortMessage(Response1.Message);
+                    // Signals the previous page to refresh once this page is popped.
+                    Utils.Add_Outcome = "ADD";
+                    await Navigation.PopAsync();
+                }
+                else
+                {
+                    XFToast.ShortMessage(Response1.Message);
+                }
+            }
+            catch (Exception)
+            {
+                XFToast.ShortMessage("Something went wrong. Please try after some time.");
+            }
             await this.Navigation.PopPopupAsync();
-            if (Response1.Status.ToUpper() == Strings.success.ToUpper())
-            {
-                XFToast.ShortMessage(Response1.Message);
-                // Signals the previous page to refresh once this page is popped.
-                Utils.Add_Outcome = "ADD";
-                await Navigation.PopAsync();
-            }
-            else
-            {
-                XFToast.ShortMessage(Response1.Message);
-            }
         }
         private void Save_Clicked(object sender, EventArgs e)
         {

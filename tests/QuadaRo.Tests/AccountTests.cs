@@ -16,13 +16,14 @@ namespace QuadaRo.Tests
         // The store of the shared server (TestPhone.Employee starts it).
         static Store S => ServerStore;
 
-        static Account NewAccount(string name, int userId)
+        // An account of the user's, its ID at least firstId.
+        static Account NewAccount(string name, int userId, int firstId = 1)
         {
             lock (S.Sync)
             {
                 var a = new Account
                 {
-                    AccountID = Store.NextId(S.Accounts, x => x.AccountID), UserID = userId, Segment_id = 1, Vertical_ID = 1,
+                    AccountID = Math.Max(firstId, Store.NextId(S.Accounts, x => x.AccountID)), UserID = userId, Segment_id = 1, Vertical_ID = 1,
                     OrganisationName = name, ContactName = "Asha " + name, EmailID = "asha@example.com", ContactNo = "9000000001",
                     StateID = 1, CityID = 1, CreatedDate = DateTime.Now,
                 };
@@ -224,7 +225,8 @@ namespace QuadaRo.Tests
         [Fact]
         public void ATransferAsksForPartnerAndResellerThenTheListShowsIt()
         {
-            var account = NewAccount(Unique("Transfer Co"), Employee.UserID);
+            // An ID past 32767 opens the transfer as well.
+            var account = NewAccount(Unique("Transfer Co"), Employee.UserID, firstId: 40000);
             string partner, reseller;
             lock (S.Sync)
             {
@@ -332,11 +334,12 @@ namespace QuadaRo.Tests
             Assert.Equal("No Record found", phone.Toasts.Last());
         }
 
-        static Opportunity NewOpportunity(string subject, int categoryId = 1)
+        // An open opportunity of the employee's, its ID at least firstId.
+        internal static Opportunity NewOpportunity(string subject, int categoryId = 1, int firstId = 1)
         {
             lock (S.Sync)
             {
-                int id = Store.NextId(S.Opportunities, o => o.OpportunityID);
+                int id = Math.Max(firstId, Store.NextId(S.Opportunities, o => o.OpportunityID));
                 var o = new Opportunity
                 {
                     OpportunityID = id, OpportunityNo = "OPP" + id.ToString("D4", CultureInfo.InvariantCulture), UserID = Employee.UserID,
@@ -383,7 +386,7 @@ namespace QuadaRo.Tests
         [Fact]
         public void TheListsShowOpenAndClosedOpportunitiesAndARowOpensItsHistory()
         {
-            var o = NewOpportunity(Unique("Toner contract"));
+            var o = NewOpportunity(Unique("Toner contract"), firstId: 40000);
             string won;
             lock (S.Sync) won = S.Opportunities.First(x => x.UserID == Employee.UserID && x.Status == "Won").OpportunityNo;
             using var phone = SignInToPrimeCrm(Employee);
@@ -445,6 +448,11 @@ namespace QuadaRo.Tests
             Do(phone, "tap DELETE@1");
             Assert.Equal("Successfully Deleted", phone.Toasts.Last());
             Do(phone, "back");
+            // Out of reach: a short message, the loader closes and the outcome can be sent again.
+            Unreachable(phone, "tap Submit");
+            Assert.Equal(WentWrong, phone.Toasts.Last());
+            Assert.Empty(phone.Popups);
+            Assert.Empty(phone.Crashes);
             string screen = Do(phone, "tap Submit");
 
             Assert.Equal($"Opportunity {o.OpportunityNo} updated successfully.", phone.Toasts.Last());

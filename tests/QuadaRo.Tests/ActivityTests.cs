@@ -82,13 +82,26 @@ namespace QuadaRo.Tests
         [Fact]
         public void ManageDashboardOpensOnTheTabOfTheItemAndItsFilterSearches()
         {
+            var deal = AccountTests.NewOpportunity(Unique("Dashboard deal"), firstId: 40000);
+            string won;
+            lock (S.Sync) won = S.Opportunities.First(x => x.UserID == Employee.UserID && x.Status == "Won").OpportunityNo;
             using var phone = SignInToPrimeCrm(Employee);
             string dashboard = phone.Screen();
             int opportunity = Rows(dashboard).Select((l, i) => (l, i)).First(x => x.l.Contains("label \"Opportunity\"")).i + 1;
 
+            // Out of reach, the page says so.
+            Unreachable(phone, "tap lab_viewAll@1");
+            Assert.Equal(WentWrong, LastToast(phone));
+            Do(phone, "back");
+
             string screen = Do(phone, $"tap lab_viewAll@{opportunity}");
             Assert.Contains("*Manage Opportunity*", screen);
             Assert.Contains("toolbar: [ic_filltericon.png]", screen);
+            // The user's won opportunity shows the cross; an open one (its ID past 32767) opens its outcome.
+            Assert.Contains("ic_cross.png", RowText(screen, won));
+            Do(phone, $"tap ImgCreate@{RowOf(screen, deal.OpportunityNo)}");
+            Assert.IsType<OpportunityOutcome>(phone.CurrentPage);
+            Do(phone, "back");
             Do(phone, "back");
             screen = Do(phone, "tap lab_viewAll@1");
             Assert.Contains("*Manage Activity*", screen);

@@ -213,6 +213,11 @@ namespace QuadaRo.Tests
             using var phone = SignIn(HeadOffice);
             OpenLeads(phone);
             var screen = phone.Run("tap txtopen");
+            // Out of reach, the page says so.
+            Unreachable(phone, "tap Assign@" + RowOf(screen, lead.Lead_No));
+            Assert.Equal(WentWrong, phone.Toasts.Last());
+            Assert.Empty(phone.Crashes);
+            phone.Run("back");
             screen = phone.Run("tap Assign@" + RowOf(screen, lead.Lead_No));
             Assert.Contains("[lblLeadNo] \"" + lead.Lead_No + "\"", screen);
             phone.Run("tap Submit");

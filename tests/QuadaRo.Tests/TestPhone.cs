@@ -5,10 +5,13 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Net;
+using System.Net.Sockets;
 using System.Text.RegularExpressions;
 using PhoneStandIn;
 using QuadaRo.Server;
 using QuadaRo.Server.Data;
+using QuadaRo.viewModel;
 using Xunit;
 
 // Xamarin.Forms' state (Application.Current, DependencyService, the UI thread) is static.
@@ -93,6 +96,21 @@ namespace QuadaRo.Tests
 
         // The number of the first list row that shows TEXT, as `tap NAME@ROW` takes it.
         public static int RowOf(string screen, string text) => int.Parse(Regex.Match(RowText(screen, text), @"\d+").Value);
+
+        // Runs COMMAND with the API out of reach (a loopback port nothing listens on), as when the network fails.
+        public static string Unreachable(Phone phone, string command)
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string api = GlobalVariables.BaseAddress;
+            GlobalVariables.BaseAddress = $"http://127.0.0.1:{port}/API/";
+            try { return phone.Run(command); }
+            finally { GlobalVariables.BaseAddress = api; }
+        }
+
+        public const string WentWrong = "Something went wrong. Please try after some time.";
 
         public static string Day(int days) => DateTime.Today.AddDays(days).ToString("dd/MM/yyyy", CultureInfo.InvariantCulture);
 
