@@ -156,7 +156,7 @@ namespace QuadaRo
                 if (Convert.ToDateTime(edt_fend_date.Text) == Convert.ToDateTime(edt_fstart_date.Text))
                 {
                     edt_fend_date.Text = edt_fstart_date.Text;
-                    SelectedfEndDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
+                    SelectedfEndDate = SelectedfStartDate;
                 }
             }
         }
@@ -174,7 +174,7 @@ namespace QuadaRo
                 if (Convert.ToDateTime(edt_fend_date.Text) == Convert.ToDateTime(edt_fstart_date.Text))
                 {
                     edt_fend_date.Text = edt_fstart_date.Text;
-                    SelectedfEndDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
+                    SelectedfEndDate = SelectedfStartDate;
                 }
             }
         }
@@ -192,7 +192,7 @@ namespace QuadaRo
                 if (!string.IsNullOrEmpty(edt_fstart_date.Text))
                 {
                     edt_fend_date.Text = edt_fstart_date.Text;
-                    SelectedfEndDate = Convert.ToDateTime(edt_fstart_date.Text).ToString(Format);
+                    SelectedfEndDate = SelectedfStartDate;
                 }
                 if (string.IsNullOrEmpty(edt_fstart_date.Text))
                 {
